@@ -1,0 +1,81 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class CameraMenu : MonoBehaviour
+{
+	public float velocita;
+
+	public float startmenu;
+
+	public float mainmenu;
+
+	public float levelmenu;
+
+	public float controlsmenu;
+
+	public float difficultymenu;
+
+	public float credits;
+
+	/// <summary>
+	/// Screen heights: ids 1, 4 and 5 share y 1, ids 2 and 3 share y -45.
+	/// </summary>
+	public CameraMenu()
+	{
+		velocita = 0.1f;
+		startmenu = 1f;
+		mainmenu = -45f;
+		levelmenu = 1f;
+		controlsmenu = -45f;
+		difficultymenu = 1f;
+		credits = -45f;
+	}
+
+	/// <summary>
+	/// Eases the camera 10% of the remaining distance per physics step toward the screen chosen by
+	/// CurrentMenu.fa; other ids leave it still.
+	/// </summary>
+	public virtual void FixedUpdate()
+	{
+		if (CurrentMenu.fa == 1)
+		{
+			float newY = Mathf.Lerp(transform.position.y, startmenu, velocita);
+			Vector3 position = transform.position;
+			position.y = newY;
+			transform.position = position;
+		}
+		if (CurrentMenu.fa == 2)
+		{
+			float newY = Mathf.Lerp(transform.position.y, mainmenu, velocita);
+			Vector3 position2 = transform.position;
+			position2.y = newY;
+			transform.position = position2;
+		}
+		if (CurrentMenu.fa == 3)
+		{
+			float newY = Mathf.Lerp(transform.position.y, credits, velocita);
+			Vector3 position3 = transform.position;
+			position3.y = newY;
+			transform.position = position3;
+		}
+		if (CurrentMenu.fa == 4)
+		{
+			float newY = Mathf.Lerp(transform.position.y, levelmenu, velocita);
+			Vector3 position4 = transform.position;
+			position4.y = newY;
+			transform.position = position4;
+		}
+		if (CurrentMenu.fa == 5)
+		{
+			float newY = Mathf.Lerp(transform.position.y, difficultymenu, velocita);
+			Vector3 position5 = transform.position;
+			position5.y = newY;
+			transform.position = position5;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

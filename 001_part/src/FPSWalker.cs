@@ -1,0 +1,26 @@
+using UnityEngine;
+
+// Require a character controller to be attached to the same game object
+[RequireComponent(typeof(CharacterController))]
+public class FPSWalker : MonoBehaviour {
+
+	public float speed = 6.0f;
+	public float jumpSpeed = 8.0f;
+	public float gravity = 20.0f;
+
+	private Vector3 moveDirection = Vector3.zero;
+	private bool grounded = false;
+
+	public void FixedUpdate() {
+
+		if (grounded) {
+			
+			// Input and jump are read only while grounded, so steering stays fixed in the air.
+			moveDirection = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));       moveDirection = transform.TransformDirection(moveDirection);       moveDirection *= speed;        if (Input.GetButton ("Jump")) moveDirection.y = jumpSpeed;    }
+	 // Gravity also applies when grounded, keeping downward contact so CollidedBelow stays set.
+	 moveDirection.y -= gravity * Time.deltaTime;     
+		CharacterController controller = GetComponent(typeof(CharacterController)) as CharacterController;
+		var flags = controller.Move(moveDirection * Time.deltaTime);
+		grounded = (flags & CollisionFlags.CollidedBelow) != 0;
+	}
+}

@@ -1,0 +1,30 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class GUIratio : MonoBehaviour
+{
+	public virtual void Awake()
+	{
+		// This runs only once on Awake, so call it again if the screen size changes.
+		RefreshAspect();
+	}
+
+	/// <summary>
+	/// This sets the x scale to the y scale divided by the aspect. For example, at 16:9 (aspect
+	/// 1.778) a y scale of 1 gives an x of 0.5625.
+	/// </summary>
+	public virtual void RefreshAspect()
+	{
+		var f = 1 / Camera.main.aspect;
+		var f2 = transform.localScale.y * f;
+		var vector = transform.localScale;
+		var num = vector.x = f2;
+		var position = transform.localScale = vector;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,90 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class Hold : MonoBehaviour
+{
+	public float position1;
+
+	public float position2;
+
+	public float position3;
+
+	public float position4;
+
+	public float velocita;
+
+	public bool held;
+
+	public Hold()
+	{
+		position1 = 10f;
+		position2 = 10f;
+		position3 = 10f;
+		position4 = 10f;
+		velocita = 0.1f;
+	}
+
+	/// <summary>
+	/// On the start screen, holding Action lowers this object; once below position3 it latches
+	/// held, and on release it returns to position1 and moves to screen 2 after one second.
+	/// </summary>
+	public virtual void FixedUpdate()
+	{
+		bool isHeld = true;
+		if (CurrentMenu.fa == 1)
+		{
+			if (Input.GetButton("Action"))
+			{
+				float newY = Mathf.Lerp(transform.position.y, position2, velocita);
+				Vector3 position = transform.position;
+				position.y = newY;
+				transform.position = position;
+				if (!(transform.position.y >= position3))
+				{
+					held = true;
+				}
+			}
+			// While held, nothing below runs, so release logic waits for Action to be let go.
+			if (Input.GetButton("Action"))
+			{
+				return;
+			}
+			if (!held)
+			{
+				float releasedY = Mathf.Lerp(transform.position.y, position4, velocita);
+				Vector3 position2 = transform.position;
+				position2.y = releasedY;
+				transform.position = position2;
+			}
+			if (held != isHeld)
+			{
+				return;
+			}
+			float heldY = Mathf.Lerp(transform.position.y, position1, velocita);
+			Vector3 position3 = transform.position;
+			position3.y = heldY;
+			transform.position = position3;
+			StartCoroutine_Auto(nextmenu());
+		}
+		else
+		{
+			// On any other screen the object eases back to position1.
+			float restY = Mathf.Lerp(transform.position.y, position1, velocita);
+			Vector3 position4 = transform.position;
+			position4.y = restY;
+			transform.position = position4;
+		}
+	}
+
+	public virtual IEnumerator nextmenu()
+	{
+		yield return new WaitForSeconds(1f);
+		CurrentMenu.fa = 2;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,297 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Two-player menu: four duel modes, a back button at index 4 and a difficulty toggle at index 5.
+/// </summary>
+public class GUI_MenuPlay2Player : GUI_MenuBase
+{
+    private const int BTN_2PLAYER_1 = 0;
+
+    private const int BTN_2PLAYER_2 = 1;
+
+    private const int BTN_2PLAYER_3 = 2;
+
+    private const int BTN_2PLAYER_4 = 3;
+
+    private const int BTN_BACK = 4;
+
+    private const int BTN_DIFFICULTY = 5;
+
+    private const int BTN_NUM = 6;
+
+    public GUISkin guiSkin;
+
+    public Texture voidTexture;
+
+    public Texture completeTexture;
+
+    public Texture bestTexture;
+
+    public Texture mouseOverTexture;
+
+    public Texture buttonDownTexture;
+
+    /// <summary>
+    /// Reset to 1 on every Start, so this menu always opens on the middle difficulty and never
+    /// persists the choice.
+    /// </summary>
+    private static int currentDifficulty;
+
+    private int[][] scoreMatrix;
+
+    private int[][] completeMatrix;
+
+    private string[] buttonLabels;
+
+    private string difficultyLabel;
+
+    private static string[] difficultyNames = new string[]
+    {
+        GUI_Service.getString (GUI_Service.StringEnum.DIFFICULTY_EASY_SHORT),
+        GUI_Service.getString (GUI_Service.StringEnum.DIFFICULTY_MEDIUM_SHORT),
+        GUI_Service.getString (GUI_Service.StringEnum.DIFFICULTY_HARD_SHORT)
+    };
+
+    private void Start ()
+    {
+        this.currentPage = 0;
+        base.PAGE_NUM = 1;
+        // Six entries: four modes, back and the difficulty toggle, matching BTN_NUM.
+        this.buttonRect = new Rect[6];
+        this.selectTextureWidht = new float[6];
+        this.clickAction = new Action[6];
+        GUI_MenuPlay2Player.currentDifficulty = 1;
+        // Each mode stops the music, stores its level key and loads the loading scene.
+        this.clickAction[0] = delegate
+        {
+            Music_Script.Instance.audio.Stop ();
+            PlayerPrefs.SetString ("CurrentLevel", "2PLAYER");
+            Application.LoadLevel ("LOADING");
+        };
+        this.clickAction[1] = delegate
+        {
+            Music_Script.Instance.audio.Stop ();
+            PlayerPrefs.SetString ("CurrentLevel", "2PLAYER2");
+            Application.LoadLevel ("LOADING");
+        };
+        this.clickAction[2] = delegate
+        {
+            Music_Script.Instance.audio.Stop ();
+            PlayerPrefs.SetString ("CurrentLevel", "2PLAYER3");
+            Application.LoadLevel ("LOADING");
+        };
+        this.clickAction[3] = delegate
+        {
+            Music_Script.Instance.audio.Stop ();
+            PlayerPrefs.SetString ("CurrentLevel", "2PLAYER4");
+            Application.LoadLevel ("LOADING");
+        };
+        // Cycles 0 -> 1 -> 2 -> 0 with no unlock check and no save to PlayerPrefs.
+        this.clickAction[5] = delegate
+        {
+            GUI_MenuPlay2Player.currentDifficulty++;
+            if (GUI_MenuPlay2Player.currentDifficulty > 2)
+            {
+                GUI_MenuPlay2Player.currentDifficulty = 0;
+            }
+        };
+        this.clickAction[4] = delegate
+        {
+            Application.LoadLevel ("MAIN_MENU");
+        };
+        this.difficultyLabel = GUI_Service.getString (GUI_Service.StringEnum.MENU_DIFFICULTY);
+        // Order must match the button indices, since focus is set by name from this array using
+        // selectedButtonInt.
+        this.buttonLabels = new string[]
+        {
+            GUI_Service.getString (GUI_Service.StringEnum.LVL_SHOOT),
+            GUI_Service.getString (GUI_Service.StringEnum.LVL_RACE),
+            GUI_Service.getString (GUI_Service.StringEnum.LVL_SOCCER),
+            GUI_Service.getString (GUI_Service.StringEnum.LVL_TANK_DUEL),
+            GUI_Service.getString (GUI_Service.StringEnum.MENU_BACK),
+            this.difficultyLabel
+        };
+        // Rows are difficulties 0..2 (suffixes -1..-3), columns the four modes.
+        this.scoreMatrix = new int[][]
+        {
+            new int[] {
+                PlayerPrefs.GetInt ("score-2player1-1"),
+                PlayerPrefs.GetInt ("score-2player2-1"),
+                PlayerPrefs.GetInt ("score-2player3-1"),
+                PlayerPrefs.GetInt ("score-2player4-1")
+			},
+            new int[] {
+                PlayerPrefs.GetInt ("score-2player1-2"),
+                PlayerPrefs.GetInt ("score-2player2-2"),
+                PlayerPrefs.GetInt ("score-2player3-2"),
+                PlayerPrefs.GetInt ("score-2player4-2")
+			},
+            new int[] {
+                PlayerPrefs.GetInt ("score-2player1-3"),
+                PlayerPrefs.GetInt ("score-2player2-3"),
+                PlayerPrefs.GetInt ("score-2player3-3"),
+                PlayerPrefs.GetInt ("score-2player4-3")
+			}
+        };
+        this.completeMatrix = new int[][]
+        {
+            new int[] {
+                PlayerPrefs.GetInt ("complete-2player1-1"),
+                PlayerPrefs.GetInt ("complete-2player2-1"),
+                PlayerPrefs.GetInt ("complete-2player3-1"),
+                PlayerPrefs.GetInt ("complete-2player4-1")
+			},
+            new int[] {
+                PlayerPrefs.GetInt ("complete-2player1-2"),
+                PlayerPrefs.GetInt ("complete-2player2-2"),
+                PlayerPrefs.GetInt ("complete-2player3-2"),
+                PlayerPrefs.GetInt ("complete-2player4-2")
+			},
+            new int[] {
+                PlayerPrefs.GetInt ("complete-2player1-3"),
+                PlayerPrefs.GetInt ("complete-2player2-3"),
+                PlayerPrefs.GetInt ("complete-2player3-3"),
+                PlayerPrefs.GetInt ("complete-2player4-3")
+			}
+        };
+        base.customSelection = new GUI_MenuBase.MoveSelectionDelegate (CustomMoveSelection);
+    }
+
+    public void CustomMoveSelection (bool up, bool down, bool left, bool right)
+    {
+        // Back (4) and the difficulty toggle (5) sit side by side, so left from back and right
+        // from the toggle step between them.
+        if (left && this.selectedButtonInt == 4)
+        {
+            this.selectedButtonInt++;
+        }
+        else if (right && this.selectedButtonInt == 5)
+        {
+            this.selectedButtonInt--;
+        }
+    }
+
+    private void OnGUI ()
+    {
+        GUI.skin = this.guiSkin;
+        this.menuButtonWidth = GUI_Service.getMenuButtonWidth ();
+        GUILayout.BeginArea (GUI_Service.getMenuRect ());
+        GUILayout.BeginHorizontal (new GUILayoutOption[0]);
+        GUILayout.Label (GUI_Service.getString (GUI_Service.StringEnum.MENU_2PLAYERS), "newscore", new GUILayoutOption[0]);
+        GUILayout.EndHorizontal ();
+        if (this.currentPage == 0)
+        {
+            this.addLevel (0, this.buttonLabels[0]);
+            this.addLevel (1, this.buttonLabels[1]);
+            this.addLevel (2, this.buttonLabels[2]);
+            this.addLevel (3, this.buttonLabels[3]);
+        }
+        // In landscape one horizontal group holds the toggle and back button; in portrait it opens
+        // just before back, so toggle and back land on separate rows. Either way the single
+        // EndHorizontal below closes it.
+        if (GUI_Service.isLandscape ())
+        {
+            if (!GUI_Service.isTablet ())
+            {
+                GUILayout.FlexibleSpace ();
+            }
+            GUILayout.BeginHorizontal (new GUILayoutOption[0]);
+        }
+        string difficultyText = this.difficultyLabel + ' ' + GUI_MenuPlay2Player.difficultyNames[GUI_MenuPlay2Player.currentDifficulty];
+        GUI.SetNextControlName (this.difficultyLabel);
+        if (GUILayout.Button (difficultyText, "button_transp", new GUILayoutOption[0]))
+        {
+            base.onClick (5);
+        }
+        GUI_Service.debugText = string.Empty + GUI_MenuPlay2Player.currentDifficulty;
+        GUILayoutOption backButtonOption = GUILayout.ExpandWidth (true);
+        // In landscape the back button gets a margin and the menu button width; in portrait it
+        // stretches across the row.
+        if (GUI_Service.isLandscape ())
+        {
+            GUILayout.Space ((float)GUI_Service.margin);
+            backButtonOption = GUILayout.MaxWidth ((float)this.menuButtonWidth);
+        }
+        else
+        {
+            GUILayout.BeginHorizontal (new GUILayoutOption[0]);
+        }
+        GUI.SetNextControlName (this.buttonLabels[4]);
+        if (GUILayout.Button (new GUIContent (GUI_Service.getString (GUI_Service.StringEnum.MENU_BACK)), "button_back", new GUILayoutOption[]
+		{
+			backButtonOption
+		}))
+        {
+            base.onClick (4);
+        }
+        // Stores the back button's rect for the selection animation.
+        this.getButtonPos (4);
+        GUILayout.EndHorizontal ();
+        if (InputManager.IsMouseActive ())
+        {
+            base.buttonAnimationUpdate (this.mouseOverTexture, 6);
+        }
+        else
+        {
+            base.buttonAnimationUpdate (this.buttonDownTexture, 6);
+        }
+        GUILayout.EndArea ();
+        GUI.FocusControl (this.buttonLabels[this.selectedButtonInt]);
+    }
+
+    /// <summary>
+    /// Like the single-player row but without the endless threshold or lock icon, and with an 8 px
+    /// inset, e.g. a 40 px label gives a 24x24 badge.
+    /// </summary>
+    private void addLevel (int lvlNum, string levelName)
+    {
+        GUILayout.BeginHorizontal (new GUILayoutOption[0]);
+        int score = this.scoreMatrix[GUI_MenuPlay2Player.currentDifficulty][lvlNum];
+        int complete = this.completeMatrix[GUI_MenuPlay2Player.currentDifficulty][lvlNum];
+        GUILayout.Label (score.ToString ("00000"), new GUILayoutOption[0]);
+        Rect lastRect = GUILayoutUtility.GetLastRect ();
+        Texture image = this.voidTexture;
+        // A completed mode shows the best badge from 10000 points, otherwise the complete badge.
+        if (complete == 1)
+        {
+            if (score < 10000)
+            {
+                image = this.completeTexture;
+            }
+            else
+            {
+                image = this.bestTexture;
+            }
+        }
+        lastRect.x = lastRect.xMax - lastRect.height;
+        lastRect.width = lastRect.height;
+        int padding = 8;
+        lastRect.x += (float)padding;
+        lastRect.width -= (float)(padding * 2);
+        lastRect.y += (float)padding;
+        lastRect.height -= (float)(padding * 2);
+        GUI.DrawTexture (lastRect, image);
+        GUI.SetNextControlName (levelName);
+        if (GUILayout.Button (levelName, new GUILayoutOption[]
+		{
+			GUILayout.MaxWidth ((float)this.menuButtonWidth)
+		}))
+        {
+            base.onClick (lvlNum);
+        }
+        this.getButtonPos (lvlNum);
+        GUILayout.EndHorizontal ();
+    }
+
+    /// <summary>
+    /// Layout rects are only valid during Repaint, so other events keep the previous value.
+    /// </summary>
+    private void getButtonPos (int btn)
+    {
+        if (Event.current.type == EventType.Repaint)
+        {
+            this.buttonRect[btn] = GUILayoutUtility.GetLastRect ();
+        }
+    }
+}
