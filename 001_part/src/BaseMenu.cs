@@ -14,7 +14,7 @@ public class BaseMenu : MonoBehaviour {
 	
 	protected bool unlocked = true;
 	protected bool requestPurchase;
-	void RequestPurchase(){
+	protected void RequestPurchase(){
 		Debug.Log("OuyaSDK.requestPurchase!");
 		
 		OuyaGetInfo.RequestPurchase();
@@ -25,7 +25,7 @@ public class BaseMenu : MonoBehaviour {
 		}
 	}
 	
-	void Update()
+	public virtual void Update()
     {
         unlocked = OuyaGetInfo.GameUnlocked();
 
@@ -57,4 +57,10 @@ public class BaseMenu : MonoBehaviour {
         if (!buttonClick && InputManager.IsMenuAction() && selectedButtonInt != -1)
             clickAction[selectedButtonInt]();
     }
+	public virtual void Start(){}
+	public virtual System.Collections.IEnumerator PlayerReachedTarget(Transform player){ yield break; }
+	public virtual void UpdateRank(){}
+	public virtual System.Collections.IEnumerator ResetPlayerPosition(int index){ yield break; }
+	public virtual System.Collections.IEnumerator ResetLevel(){ yield break; }
+	public virtual void OnGUI(){}
 }

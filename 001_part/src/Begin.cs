@@ -74,7 +74,7 @@ public class Begin : MonoBehaviour
 		}
 		else if (!string.IsNullOrEmpty(hs_get.text))
 		{
-			login_script.user_id_volatile = UnityBuiltins.parseInt(hs_get.text.ToString());
+			LoginManager.user_id_volatile = UnityBuiltins.parseInt(hs_get.text.ToString());
 			StartCoroutine(goToMenu());
 		}
 		else if (logintrials < 4)

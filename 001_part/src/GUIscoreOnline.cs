@@ -13,17 +13,17 @@ public class GUIscoreOnline : MonoBehaviour
 
 	public string timename;
 
-	public timewindow timewindow;
+	public GUIScoreOnline.TimeFrame timewindow;
 
 	public string difficultyname;
 
-	public difficulty difficulty;
+	public GUIScoreOnline.Difficulty difficulty;
 
 	public string levelname;
 
-	public level level;
+	public GUIScoreOnline.Level level;
 
-	public find_me find_me;
+	public GUIScoreOnline.FindMe find_me;
 
 	public string results;
 
@@ -55,8 +55,8 @@ public class GUIscoreOnline : MonoBehaviour
 
 	public virtual IEnumerator Get_Leaderboard()
 	{
-		string hash = Md5.Md5Sum(login_script.user_id_volatile.ToString() + secretKey);
-		string my_url = PlayerPrefs.GetString("GlobalUrl") + loginIdUrl + "user_id=" + login_script.user_id_volatile.ToString() + "&difficulty=" + difficulty.ToString()[1] + "&level=" + level.ToString()[1] + "&find_me=" + find_me.ToString()[1] + "&timewindow=" + timewindow.ToString()[1] + "&page=" + (page * 10).ToString() + "&hash=" + hash;
+		string hash = Md5.Md5Sum(LoginManager.user_id_volatile.ToString() + secretKey);
+		string my_url = PlayerPrefs.GetString("GlobalUrl") + loginIdUrl + "user_id=" + LoginManager.user_id_volatile.ToString() + "&difficulty=" + difficulty.ToString()[1] + "&level=" + level.ToString()[1] + "&find_me=" + find_me.ToString()[1] + "&timewindow=" + timewindow.ToString()[1] + "&page=" + (page * 10).ToString() + "&hash=" + hash;
 		WWW hs_get = new WWW(my_url);
 		yield return hs_get;
 		if (!string.IsNullOrEmpty(hs_get.error))

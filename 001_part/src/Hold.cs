@@ -41,7 +41,7 @@ public class Hold : MonoBehaviour
 				Vector3 position = transform.position;
 				position.y = newY;
 				transform.position = position;
-				if (!(transform.position.y >= position3))
+				if (!(transform.position.y >= this.position3))
 				{
 					held = true;
 				}

@@ -139,28 +139,28 @@ public class MultiplayerManager : BaseMenu {
 		buttonLabels[0] = GUI_Service.getString(GUI_Service.StringEnum.REMATCH);
 		buttonLabels[1] = GUI_Service.getString(GUI_Service.StringEnum.MENU);
 		
-		string stringWait = GUI_Service.getString(GUI_Service.StringEnum.BONUS_WAIT);
+		string stringWait = GUI_Service.getString(GUI_Service.StringEnum.PLEASE_WAIT);
 		// The localised wait string must hold one '#' separator, because both tmp[0] and tmp[1]
 		// are read.
 		string[] tmp = stringWait.Split("#"[0]);
 		waitString1 = tmp[0];
 		waitString2 = tmp[1];
 		
-		buyString = GUI_Service.getString(GUI_Service.StringEnum.BUY);
+		buyString = GUI_Service.getString(GUI_Service.StringEnum.BUYNOW);
 		continueString = GUI_Service.getString(GUI_Service.StringEnum.CONTINUE);
-		featureString = GUI_Service.getString(GUI_Service.StringEnum.FEATURE) + Notification.price;
+		featureString = GUI_Service.getString(GUI_Service.StringEnum.FEATURES) + Notification.price;
 		
 		pnString = new string[4];
-		pnString[0] = GUI_Service.getString(GUI_Service.StringEnum.PLAYER1);
-		pnString[1] = GUI_Service.getString(GUI_Service.StringEnum.PLAYER2);
-		pnString[2] = GUI_Service.getString(GUI_Service.StringEnum.PLAYER3);
-		pnString[3] = GUI_Service.getString(GUI_Service.StringEnum.PLAYER4);
+		pnString[0] = GUI_Service.getString(GUI_Service.StringEnum.P1);
+		pnString[1] = GUI_Service.getString(GUI_Service.StringEnum.P2);
+		pnString[2] = GUI_Service.getString(GUI_Service.StringEnum.P3);
+		pnString[3] = GUI_Service.getString(GUI_Service.StringEnum.P4);
 		
 		posString = new string[4];
-		posString[0] = GUI_Service.getString(GUI_Service.StringEnum.FST);
-		posString[1] = GUI_Service.getString(GUI_Service.StringEnum.SCND);
-		posString[2] = GUI_Service.getString(GUI_Service.StringEnum.RD);
-		posString[3] = GUI_Service.getString(GUI_Service.StringEnum.TH);
+		posString[0] = GUI_Service.getString(GUI_Service.StringEnum._1ST);
+		posString[1] = GUI_Service.getString(GUI_Service.StringEnum._2ND);
+		posString[2] = GUI_Service.getString(GUI_Service.StringEnum._3RD);
+		posString[3] = GUI_Service.getString(GUI_Service.StringEnum._4TH);
 		
 		clickAction = new System.Action[BTN_NUM];
 		clickAction[BTN_REMATCH] = delegate() {
@@ -347,7 +347,7 @@ public class MultiplayerManager : BaseMenu {
 				var current = PlayerPrefs.GetString("CurrentLevel");
 				var nextLevel = "COSENZ";
 							
-				string level = PlayerPrefs.GetString("MultiLevel"); //CURRENT ALL RANDOM
+				string level = PlayerPrefs.GetString("MultiLevel"); //ALL, RANDOM, or CURRENT / a fixed level name (replayed)
 				
 				// "ALL" cycles through the levels in a fixed order. BONUS is included only once it
 				// is unlocked, and any unknown current level falls back to COSENZ.
@@ -395,7 +395,7 @@ public class MultiplayerManager : BaseMenu {
 					PlayerPrefs.SetString ("CurrentLevel", nextLevel);
                     Application.LoadLevel("LOADING");
 					
-				} else if (level == "CURRENT") {
+				} else {
 					
 					StartCoroutine(ResetLevel());
 	                
@@ -622,18 +622,18 @@ public class MultiplayerManager : BaseMenu {
 					GUI.Button(new Rect(posX,posY, btnWidth, btnHeight), pnString[playerOrder[0]] + " " + GUI_Service.getString(GUI_Service.StringEnum.WINNER), "newscore");
 					
 					style.normal.background = colorsTexture[playerOrder[1]];
-                    GUI.Button(new Rect(posX,posY + btnHeight + margin,btnWidth,btnHeight),pnString[playerOrder[1]] + " " + posString[1] + " " + GUI_Service.getString(GUI_Service.StringEnum.POSITION), "newscore");
+                    GUI.Button(new Rect(posX,posY + btnHeight + margin,btnWidth,btnHeight),pnString[playerOrder[1]] + " " + posString[1] + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore");
                     
                     l = 2;
                     if (playerNum > 2) {
                     	style.normal.background = colorsTexture[playerOrder[2]];
-                    	GUI.Button(new Rect(posX,posY + l * btnHeight + l * margin, btnWidth, btnHeight), pnString[playerOrder[2]] + " " + posString[2] + " " + GUI_Service.getString(GUI_Service.StringEnum.POSITION), "newscore");
+                    	GUI.Button(new Rect(posX,posY + l * btnHeight + l * margin, btnWidth, btnHeight), pnString[playerOrder[2]] + " " + posString[2] + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore");
                     	l ++;
                     }
                     
                     if (playerNum > 3) {
                     	style.normal.background = colorsTexture[playerOrder[3]];
-                    	GUI.Button(new Rect(posX,posY + l * btnHeight + l * margin, btnWidth, btnHeight), pnString[playerOrder[3]] + " " + posString[3] + " " + GUI_Service.getString(GUI_Service.StringEnum.POSITION), "newscore");
+                    	GUI.Button(new Rect(posX,posY + l * btnHeight + l * margin, btnWidth, btnHeight), pnString[playerOrder[3]] + " " + posString[3] + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore");
                     	l ++;
                     }
                     
@@ -709,7 +709,7 @@ public class MultiplayerManager : BaseMenu {
 				    	    	style.normal.background  = colorsTexture[playerColors[i]];
 	                    		style.normal.textColor = Color.black;
 				    	    	GUI.Label(new Rect(posX + winWidth*index, posY + 4*btnHeight + 4 * margin, btnWidth, btnHeight), 
-					    	    		(playerRank[i] != 0 ? GUI_Service.getString(GUI_Service.StringEnum.LOOSER) : GUI_Service.getString(GUI_Service.StringEnum.WINNER2)), 
+					    	    		(playerRank[i] != 0 ? GUI_Service.getString(GUI_Service.StringEnum.YOU_LOSE) : GUI_Service.getString(GUI_Service.StringEnum.YOU_WIN)), 
 					    	    		style.name);
 					    	        
 					    	        style.normal.background = origTexture;

@@ -22,5 +22,5 @@ public class SetControls : UnityEngine.MonoBehaviour
     {
     }
 
-    private  string[] buttonNames;
+    private  string[] buttonNames = new string[7];
 }

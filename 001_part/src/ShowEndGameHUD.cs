@@ -46,7 +46,7 @@ public class ShowEndGameHUD : BaseMenu
 	{
 		// Read once per scene load; "RANDOM" hides the bonus row in OnGUI.
 		currentLevel = PlayerPrefs.GetString("CurrentLevel");
-		buttonLabels = (new string[]{GUI_Service.getString(GUI_Service.StringEnum.EXIT_LEVEL), GUI_Service.getString(GUI_Service.StringEnum.RETRY_LEVEL)});
+		buttonLabels = (new string[]{GUI_Service.getString(GUI_Service.StringEnum.BACK_TO_MENU), GUI_Service.getString(GUI_Service.StringEnum.RESTART)});
 		clickAction = new Action[BTN_NUM];
 		clickAction[BTN_MENU] = delegate {
 			Application.LoadLevel("MENU_PLAY");
@@ -60,8 +60,8 @@ public class ShowEndGameHUD : BaseMenu
 	public virtual void Start()
 	{
 		METERS_PER_SECOND_ABBR = GUI_Service.getString(GUI_Service.StringEnum.METERS_PER_SECOND_ABBR);
-		METERS_ABBR = GUI_Service.getString(GUI_Service.StringEnum.NEW_RECORD_METERS_ABBR);
-		DOTS = GUI_Service.getString(GUI_Service.StringEnum.BONUS_DOTS);
+		METERS_ABBR = GUI_Service.getString(GUI_Service.StringEnum.METERS_ABBR);
+		DOTS = GUI_Service.getString(GUI_Service.StringEnum.DOTS);
 		GOLD = GUI_Service.getString(GUI_Service.StringEnum.GOLD);
 		POINTS_ABBR = GUI_Service.getString(GUI_Service.StringEnum.POINTS_ABBR);
 		TAP_ANYWHERE_TO_RETRY = GUI_Service.getString(GUI_Service.StringEnum.TAP_ANYWHERE_TO_RETRY);
@@ -150,7 +150,7 @@ public class ShowEndGameHUD : BaseMenu
 			{
 				imin++;
 				GUI.Button(new Rect(MARGIN_RIGHT + 50, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM, w / 8, h), restartButton, "back_label");
-				GUI.Button(new Rect(MARGIN_RIGHT + h / 4, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM + 10, w, h), GUI_Service.getString(GUI_Service.StringEnum.OUYA_TO_RETRY), "button3");
+				GUI.Button(new Rect(MARGIN_RIGHT + h / 4, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM + 10, w, h), GUI_Service.getString(GUI_Service.StringEnum.PRESS_O_TO_RETRY), "button3");
 			}
 			else
 			{

@@ -34,7 +34,7 @@ public class ShowPauseMenu : BaseMenu
 		{
 			pauseGuiTexture.enabled = false;
 		}
-		buttonLabels = (new string[]{GUI_Service.getString(GUI_Service.StringEnum.CONTINUE_BTN), GUI_Service.getString(GUI_Service.StringEnum.EXIT_LEVEL), GUI_Service.getString(GUI_Service.StringEnum.RETRY_LEVEL)});
+		buttonLabels = (new string[]{GUI_Service.getString(GUI_Service.StringEnum.RETURN_TO_GAME), GUI_Service.getString(GUI_Service.StringEnum.BACK_TO_MENU), GUI_Service.getString(GUI_Service.StringEnum.RESTART)});
 		clickAction = new Action[BTN_NUM];
 		clickAction[BTN_RETURN] = delegate {
 			PauseTime.TogglePause();

@@ -123,7 +123,7 @@ public class GUI_Achievements : GUI_MenuBase
 								
 				//HEADER LABEL
 				GUILayout.BeginHorizontal();
-				GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.STRING_PAGE) + " " + (currentPage+1) + "/" + PAGE_NUM, "newscore");
+				GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.PAGE) + " " + (currentPage+1) + "/" + PAGE_NUM, "newscore");
 				
 				Rect labelRect = GUILayoutUtility.GetLastRect();
 				string leftArrow = "<";
@@ -145,27 +145,27 @@ public class GUI_Achievements : GUI_MenuBase
 				if (currentPage == 0)
 				{
 						GUILayout.BeginHorizontal();
-						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.STRING_ACH1_NAME), currAchTextures[ACH_UNSPOKEN_RUNNER]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
-						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.STRING_ACH2_NAME), currAchTextures[ACH_GOLDEN_GUN]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
+						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_UNSPOKEN_RUNNER), currAchTextures[ACH_UNSPOKEN_RUNNER]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
+						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_GOLDEN_GUN), currAchTextures[ACH_GOLDEN_GUN]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
 						GUILayout.EndHorizontal();
 						GUILayout.BeginHorizontal();
-						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.STRING_ACH3_NAME), currAchTextures[ACH_LIGHTSPEED]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
-						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.STRING_ACH4_NAME), currAchTextures[ACH_KILLER_RUN]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
+						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_LIGHTSPEED), currAchTextures[ACH_LIGHTSPEED]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
+						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_KILLER_RUN), currAchTextures[ACH_KILLER_RUN]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
 						GUILayout.EndHorizontal();
 						GUILayout.BeginHorizontal();
-						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.STRING_ACH5_NAME), currAchTextures[ACH_LAST_STATION]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
-						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.STRING_ACH6_NAME), currAchTextures[ACH_SILENT_SAGE]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
+						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_LAST_STATION), currAchTextures[ACH_LAST_STATION]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
+						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_SILENT_SAGE), currAchTextures[ACH_SILENT_SAGE]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
 						GUILayout.EndHorizontal();
 				}
 				else
 				{
 						GUILayout.BeginHorizontal();
-						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.STRING_ACH7_NAME), currAchTextures[ACH_GOLDEN_SAGE]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
-						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.STRING_ACH8_NAME), currAchTextures[ACH_THE_FARMER]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
+						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_GOLDEN_SAGE), currAchTextures[ACH_GOLDEN_SAGE]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
+						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_THE_FARMER), currAchTextures[ACH_THE_FARMER]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
 						GUILayout.EndHorizontal();
 						GUILayout.BeginHorizontal();
-						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.STRING_ACH9_NAME), currAchTextures[ACH_RANDOM_MIND]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
-						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.STRING_ACH10_NAME), currAchTextures[ACH_LOVEPILLS]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
+						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_RANDOM_MIND), currAchTextures[ACH_RANDOM_MIND]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
+						GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_LOVEPILLS), currAchTextures[ACH_LOVEPILLS]), "trophynames", GUILayout.MaxWidth((menuRect.width)/2));
 						GUILayout.EndHorizontal();
 						GUILayout.BeginHorizontal();
 						GUILayout.Label(string.Empty, "trophynames", GUILayout.MaxWidth((menuRect.width)/2));

@@ -72,13 +72,13 @@ public class GUI_MainMenu : GUI_MenuBase
 			
 		};
 		clickAction = aConnectionClick;
-		buttonLabels = new string[BTN_NUM] { GUI_Service.getString(GUI_Service.StringEnum.STRING_PLAY), 
-		GUI_Service.getString(GUI_Service.StringEnum.STRING_TWO_PLAYERS),
-		GUI_Service.getString(GUI_Service.StringEnum.STRING_RECORDS), 
-		GUI_Service.getString(GUI_Service.StringEnum.STRING_TUTORIAL),
-		GUI_Service.getString(GUI_Service.StringEnum.STRING_OPTIONS),
-		GUI_Service.getString(GUI_Service.StringEnum.STRING_BUY_NOW),
-		GUI_Service.getString(GUI_Service.StringEnum.STRING_CREDITS)};
+		buttonLabels = new string[BTN_NUM] { GUI_Service.getString(GUI_Service.StringEnum.PLAY), 
+		GUI_Service.getString(GUI_Service.StringEnum.MULTIPLAYER),
+		GUI_Service.getString(GUI_Service.StringEnum.RECORDS), 
+		GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL),
+		GUI_Service.getString(GUI_Service.StringEnum.OPTIONS),
+		GUI_Service.getString(GUI_Service.StringEnum.BUYNOW),
+		GUI_Service.getString(GUI_Service.StringEnum.CREDITS)};
         
         //To work properly in the main menu the mouse won't work horizontally, thus 
         //it's not possible to select the credit link in the bottom left
@@ -119,7 +119,7 @@ public class GUI_MainMenu : GUI_MenuBase
 		GUILayout.BeginArea(menuRect);
 		
 		//Titolo principale
-		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.STRING_TITLE), "newscore");
+		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.MAIN_MENU), "newscore");
 		
 		GUILayout.BeginHorizontal();
 		
@@ -128,15 +128,15 @@ public class GUI_MainMenu : GUI_MenuBase
 		string RCText = string.Empty;
 		if(GUI_Service.isOuya())
 		{
-			RCText = GUI_Service.getString(GUI_Service.StringEnum.STRING_RC_OUYA);
+			RCText = GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS_OUYA);
 		}
 		else if(GUI_Service.isMobilePlatform())
 		{
-			RCText = GUI_Service.getString(GUI_Service.StringEnum.STRING_RC_MOBILE);
+			RCText = GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS_MOBILE);
 		}
 		else
 		{
-			RCText = GUI_Service.getString(GUI_Service.StringEnum.STRING_RC_PC);
+			RCText = GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS);
 		}
 		GUILayout.Box(RCText , "box3", GUILayout.MaxWidth(boxWidth), GUILayout.MaxHeight(boxHeight));
 

@@ -153,7 +153,7 @@ public class GUI_MenuBase : MonoBehaviour {
         GUI.Label(new Rect(x, y + h * myButtonHeihgt + h * spaceHeight, menuButtonWidth, myButtonHeihgt), GUI_Service.getString(GUI_Service.StringEnum.UNLOCK), "newscore");
         ++h;
 
-        GUI.Label(new Rect(x, y + h * myButtonHeihgt + h*spaceHeight, menuButtonWidth, myButtonHeihgt), GUI_Service.getString(GUI_Service.StringEnum.BUY)+Notification.price, "area_black");
+        GUI.Label(new Rect(x, y + h * myButtonHeihgt + h*spaceHeight, menuButtonWidth, myButtonHeihgt), GUI_Service.getString(GUI_Service.StringEnum.BUYNOW)+Notification.price, "area_black");
         ++h;
 
         h = 8;
@@ -267,7 +267,7 @@ public class GUI_MenuBase : MonoBehaviour {
         GUILayout.BeginHorizontal();
         if (canConfirm) {
             GUILayout.Label(confirmButton, "label_black", GUILayout.Width(32));
-            GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.HINT_CONFIRM), "label_black");
+            GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.TO_CONFIRM), "label_black");
             GUILayout.Space(25);
         }
         if (canGoBack) {

@@ -151,7 +151,7 @@ public class GUI_MenuCredits : GUI_MenuBase
         }
 
         GUILayout.BeginArea(menuRect);
-        GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.CREDITS_TITLE), "newscore");
+        GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.CREDITS), "newscore");
         GUILayout.Space((int)UnityEngine.GUI.skin.button.margin.top);
         scrollViewVector = GUILayout.BeginScrollView(scrollViewVector);
         GUILayout.BeginVertical();

@@ -58,19 +58,19 @@ public class GUI_MenuMulti : GUI_MenuBase
         
         bool bonusLevelUnlocked = GUI_Service.isBonusLevelUnlocked();
         modeNames = new string[]{
-            GUI_Service.getString(GUI_Service.StringEnum.HUMANS),
-            GUI_Service.getString(GUI_Service.StringEnum.AI)
+            GUI_Service.getString(GUI_Service.StringEnum.MODE_RACE),
+            GUI_Service.getString(GUI_Service.StringEnum.MODE_BONUS)
         };
         if (bonusLevelUnlocked)
         {
             levelNames = new string[] {
-                GUI_Service.getString(GUI_Service.StringEnum.RANDOM_LEVEL),
-                GUI_Service.getString(GUI_Service.StringEnum.FIXED_LEVEL),
+                GUI_Service.getString(GUI_Service.StringEnum.ALL),
+                GUI_Service.getString(GUI_Service.StringEnum.RANDOM),
                 GUI_Service.getString(GUI_Service.StringEnum.COSENZ),
                 GUI_Service.getString(GUI_Service.StringEnum.CAVOUR),
                 GUI_Service.getString(GUI_Service.StringEnum.CAIROLI),
                 GUI_Service.getString(GUI_Service.StringEnum.CADORNA),
-                GUI_Service.getString(GUI_Service.StringEnum.BONUS)
+                GUI_Service.getString(GUI_Service.StringEnum.MODE_BONUS)
             };
             // Must stay in the same order and length as levelNames; Confirm saves
             // levelPrefs[currentLevel].
@@ -81,8 +81,8 @@ public class GUI_MenuMulti : GUI_MenuBase
         else
         {
             levelNames = new string[] {
-                GUI_Service.getString(GUI_Service.StringEnum.RANDOM_LEVEL),
-                GUI_Service.getString(GUI_Service.StringEnum.FIXED_LEVEL),
+                GUI_Service.getString(GUI_Service.StringEnum.ALL),
+                GUI_Service.getString(GUI_Service.StringEnum.RANDOM),
                 GUI_Service.getString(GUI_Service.StringEnum.COSENZ),
                 GUI_Service.getString(GUI_Service.StringEnum.CAVOUR),
                 GUI_Service.getString(GUI_Service.StringEnum.CAIROLI),
@@ -93,18 +93,18 @@ public class GUI_MenuMulti : GUI_MenuBase
         }
         
         difficultyNames = new string[]{
-            GUI_Service.getString(GUI_Service.StringEnum.EASY),
-            GUI_Service.getString(GUI_Service.StringEnum.MEDIUM),
-            GUI_Service.getString(GUI_Service.StringEnum.HARD)};
+            GUI_Service.getString(GUI_Service.StringEnum.DIFF_ADAGIO),
+            GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO),
+            GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO)};
         victoryNames = new string[]{
-            GUI_Service.getString(GUI_Service.StringEnum.VICTORY_1),
-            GUI_Service.getString(GUI_Service.StringEnum.VICTORY_2),
-            GUI_Service.getString(GUI_Service.StringEnum.VICTORY_3),
-            GUI_Service.getString(GUI_Service.StringEnum.VICTORY_4),
-            GUI_Service.getString(GUI_Service.StringEnum.VICTORY_5),
-            GUI_Service.getString(GUI_Service.StringEnum.VICTORY_6),
-            GUI_Service.getString(GUI_Service.StringEnum.VICTORY_7),
-            GUI_Service.getString(GUI_Service.StringEnum.VICTORY_8)};
+            GUI_Service.getString(GUI_Service.StringEnum.ONE),
+            GUI_Service.getString(GUI_Service.StringEnum.TWO),
+            GUI_Service.getString(GUI_Service.StringEnum.THREE),
+            GUI_Service.getString(GUI_Service.StringEnum.FOUR),
+            GUI_Service.getString(GUI_Service.StringEnum.FIVE),
+            GUI_Service.getString(GUI_Service.StringEnum.SIX),
+            GUI_Service.getString(GUI_Service.StringEnum.SEVEN),
+            GUI_Service.getString(GUI_Service.StringEnum.EIGHT)};
         // Index i stores i + 1 victories, so currentVictories 2 saves 3.
         victoryPrefs = new int[8] {1,2,3,4,5,6,7,8};
 
@@ -167,9 +167,9 @@ public class GUI_MenuMulti : GUI_MenuBase
         buttonLabels = new string[] { 
             GUI_Service.getString(GUI_Service.StringEnum.MODE), 
             GUI_Service.getString(GUI_Service.StringEnum.LEVEL),
-            GUI_Service.getString(GUI_Service.StringEnum.AI_LEVEL),
+            GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY),
             GUI_Service.getString(GUI_Service.StringEnum.VICTORIES),
-            GUI_Service.getString(GUI_Service.StringEnum.CONFIRM)
+            GUI_Service.getString(GUI_Service.StringEnum.START)
         };
     }
 
@@ -185,7 +185,7 @@ public class GUI_MenuMulti : GUI_MenuBase
 
             GUILayout.BeginArea(menuRect);
             GUILayout.BeginHorizontal();
-            GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.SELECT_MULTI), "newscore");
+            GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.MULTIPLAYER), "newscore");
             GUILayout.EndHorizontal();
             // The mode button is never drawn, so selection moves past it to the level button.
             if (selectedButtonInt == BTN_MODE)

@@ -76,35 +76,35 @@ public class GUI_MenuOptions : GUI_MenuBase
 	/// </summary>
 	private	void loadText() {
 		difficultyNames = new string[]{
-			GUI_Service.getString(GUI_Service.StringEnum.difficultyEasy),
-			GUI_Service.getString(GUI_Service.StringEnum.difficultyNormal),
-			GUI_Service.getString(GUI_Service.StringEnum.difficultyHard)
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_ADAGIO),
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO),
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO)
 		};
 		
 		controlNames = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.controlTouch),
-			GUI_Service.getString(GUI_Service.StringEnum.controlTilt)
+			GUI_Service.getString(GUI_Service.StringEnum.CONTROL_NORMAL),
+			GUI_Service.getString(GUI_Service.StringEnum.CONTROL_ATOMIC)
 		};
 		
 		onOff = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.on),
-			GUI_Service.getString(GUI_Service.StringEnum.off)
+			GUI_Service.getString(GUI_Service.StringEnum.ON),
+			GUI_Service.getString(GUI_Service.StringEnum.OFF)
 		};
 		
 		qualityNames = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.quality_fast),
-			GUI_Service.getString(GUI_Service.StringEnum.quality_fantastic)
+			GUI_Service.getString(GUI_Service.StringEnum.GRAPHIC_VECTOR),
+			GUI_Service.getString(GUI_Service.StringEnum.GRAPHIC_FLAT)
 		};
 		
 		skinNames = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.skin_arak),
-			GUI_Service.getString(GUI_Service.StringEnum.skin_scifi)
+			GUI_Service.getString(GUI_Service.StringEnum.SKIN_COMPLEX),
+			GUI_Service.getString(GUI_Service.StringEnum.SKIN_PURE)
 		};
 		
 		languageNames = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.Language_English),
-			GUI_Service.getString(GUI_Service.StringEnum.Language_French),
-			GUI_Service.getString(GUI_Service.StringEnum.Language_German)
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_ENGLISH),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_ITALIAN),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_JAPANESE)
 		};	
 	}
 	
@@ -292,17 +292,17 @@ public class GUI_MenuOptions : GUI_MenuBase
 		// GUI LABELS
 		buttonLabels = new string[PAGE_NUM][];
 		buttonLabels[0] = new string[BTN_NUM] {
-			GUI_Service.getString(GUI_Service.StringEnum.difficulty),
-			GUI_Service.getString(GUI_Service.StringEnum.controls),
-			GUI_Service.getString(GUI_Service.StringEnum.musicVolume),
-			GUI_Service.getString(GUI_Service.StringEnum.sfxVolume),
-			GUI_Service.getString(GUI_Service.StringEnum.quality),
-			GUI_Service.getString(GUI_Service.StringEnum.skin)			
+			GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY),
+			GUI_Service.getString(GUI_Service.StringEnum.CONTROLS),
+			GUI_Service.getString(GUI_Service.StringEnum.MUSIC),
+			GUI_Service.getString(GUI_Service.StringEnum.SFX),
+			GUI_Service.getString(GUI_Service.StringEnum.QUALITY),
+			GUI_Service.getString(GUI_Service.StringEnum.SKIN)			
 		};
 		buttonLabels[1] = new string[BTN_NUM] {
-			GUI_Service.getString(GUI_Service.StringEnum.hands),
-			GUI_Service.getString(GUI_Service.StringEnum.cameraDist),
-			GUI_Service.getString(GUI_Service.StringEnum.language),
+			GUI_Service.getString(GUI_Service.StringEnum.HANDS),
+			GUI_Service.getString(GUI_Service.StringEnum.CAMERA_DISTANCE),
+			GUI_Service.getString(GUI_Service.StringEnum.LANGUAGE),
 			"empty1",
 			"empty2",
 			"empty3"
@@ -352,7 +352,7 @@ public class GUI_MenuOptions : GUI_MenuBase
 		
 		GUILayout.BeginArea(menuRect);
 	
-		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.page)+" "+(currentPage+1)+"/"+PAGE_NUM,"newscore");
+		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.PAGE)+" "+(currentPage+1)+"/"+PAGE_NUM,"newscore");
 		Rect arrowPos = GUILayoutUtility.GetLastRect();
 		// The arrow buttons split the page label: each is half its width minus 70. The right arrow
 		// starts 140 after the left one ends, leaving the page number visible between them.

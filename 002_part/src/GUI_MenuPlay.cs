@@ -77,9 +77,9 @@ public class GUI_MenuPlay : GUI_MenuBase
 
     private static string[] difficultyNames = new string[]
     {
-        GUI_Service.getString (GUI_Service.StringEnum.DIFFICULTY_EASY_SHORT),
-        GUI_Service.getString (GUI_Service.StringEnum.DIFFICULTY_MEDIUM_SHORT),
-        GUI_Service.getString (GUI_Service.StringEnum.DIFFICULTY_HARD_SHORT)
+        GUI_Service.getString (GUI_Service.StringEnum.DIFF_ADAGIO),
+        GUI_Service.getString (GUI_Service.StringEnum.DIFF_ENERGICO),
+        GUI_Service.getString (GUI_Service.StringEnum.DIFF_FURIOSO)
     };
 
     private void Start ()
@@ -271,16 +271,16 @@ public class GUI_MenuPlay : GUI_MenuBase
                 PlayerPrefs.GetInt ("completeRandom-3")
 			}
         };
-        this.difficultyLabel = GUI_Service.getString (GUI_Service.StringEnum.MENU_DIFFICULTY);
+        this.difficultyLabel = GUI_Service.getString (GUI_Service.StringEnum.DIFFICULTY_COLON);
         this.buttonLabels = new string[base.PAGE_NUM][];
         this.buttonLabels[0] = new string[]
         {
-            GUI_Service.getString (GUI_Service.StringEnum.LVL_COSENZ),
-            GUI_Service.getString (GUI_Service.StringEnum.LVL_CAVOUR),
-            GUI_Service.getString (GUI_Service.StringEnum.LVL_CAIROLI),
-            GUI_Service.getString (GUI_Service.StringEnum.LVL_CADORNA),
-            this.bonusLevelUnlocked ? GUI_Service.getString (GUI_Service.StringEnum.LVL_MEMORIE) : GUI_Service.getString (GUI_Service.StringEnum.LVL_FALLBACK),
-            GUI_Service.getString (GUI_Service.StringEnum.LVL_ENDLESS),
+            GUI_Service.getString (GUI_Service.StringEnum.COSENZ),
+            GUI_Service.getString (GUI_Service.StringEnum.CAVOUR),
+            GUI_Service.getString (GUI_Service.StringEnum.CAIROLI),
+            GUI_Service.getString (GUI_Service.StringEnum.CADORNA),
+            this.bonusLevelUnlocked ? GUI_Service.getString (GUI_Service.StringEnum.MEMORIE) : GUI_Service.getString (GUI_Service.StringEnum.QUESTION_MARKS),
+            GUI_Service.getString (GUI_Service.StringEnum.ENDLESS),
             this.difficultyLabel
         };
         // Marks the coming session as single player.
@@ -316,7 +316,7 @@ public class GUI_MenuPlay : GUI_MenuBase
         }
         GUILayout.BeginArea (GUI_Service.getMenuRect ());
         GUILayout.BeginHorizontal (new GUILayoutOption[0]);
-        GUILayout.Label (GUI_Service.getString (GUI_Service.StringEnum.MENU_PLAY), "newscore", new GUILayoutOption[0]);
+        GUILayout.Label (GUI_Service.getString (GUI_Service.StringEnum.PLAY), "newscore", new GUILayoutOption[0]);
         GUILayout.EndHorizontal ();
         if (this.currentPage == 0)
         {

@@ -48,9 +48,9 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
 
     private static string[] difficultyNames = new string[]
     {
-        GUI_Service.getString (GUI_Service.StringEnum.DIFFICULTY_EASY_SHORT),
-        GUI_Service.getString (GUI_Service.StringEnum.DIFFICULTY_MEDIUM_SHORT),
-        GUI_Service.getString (GUI_Service.StringEnum.DIFFICULTY_HARD_SHORT)
+        GUI_Service.getString (GUI_Service.StringEnum.DIFF_ADAGIO),
+        GUI_Service.getString (GUI_Service.StringEnum.DIFF_ENERGICO),
+        GUI_Service.getString (GUI_Service.StringEnum.DIFF_FURIOSO)
     };
 
     private void Start ()
@@ -100,16 +100,16 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
         {
             Application.LoadLevel ("MAIN_MENU");
         };
-        this.difficultyLabel = GUI_Service.getString (GUI_Service.StringEnum.MENU_DIFFICULTY);
+        this.difficultyLabel = GUI_Service.getString (GUI_Service.StringEnum.DIFFICULTY_COLON);
         // Order must match the button indices, since focus is set by name from this array using
         // selectedButtonInt.
         this.buttonLabels = new string[]
         {
-            GUI_Service.getString (GUI_Service.StringEnum.LVL_SHOOT),
-            GUI_Service.getString (GUI_Service.StringEnum.LVL_RACE),
-            GUI_Service.getString (GUI_Service.StringEnum.LVL_SOCCER),
-            GUI_Service.getString (GUI_Service.StringEnum.LVL_TANK_DUEL),
-            GUI_Service.getString (GUI_Service.StringEnum.MENU_BACK),
+            GUI_Service.getString (GUI_Service.StringEnum.TWO_PLAYER1),
+            GUI_Service.getString (GUI_Service.StringEnum.TWO_PLAYER2),
+            GUI_Service.getString (GUI_Service.StringEnum.TWO_PLAYER3),
+            GUI_Service.getString (GUI_Service.StringEnum.TWO_PLAYER4),
+            GUI_Service.getString (GUI_Service.StringEnum.BACK),
             this.difficultyLabel
         };
         // Rows are difficulties 0..2 (suffixes -1..-3), columns the four modes.
@@ -178,7 +178,7 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
         this.menuButtonWidth = GUI_Service.getMenuButtonWidth ();
         GUILayout.BeginArea (GUI_Service.getMenuRect ());
         GUILayout.BeginHorizontal (new GUILayoutOption[0]);
-        GUILayout.Label (GUI_Service.getString (GUI_Service.StringEnum.MENU_2PLAYERS), "newscore", new GUILayoutOption[0]);
+        GUILayout.Label (GUI_Service.getString (GUI_Service.StringEnum.TWO_PLAYER), "newscore", new GUILayoutOption[0]);
         GUILayout.EndHorizontal ();
         if (this.currentPage == 0)
         {
@@ -218,7 +218,7 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
             GUILayout.BeginHorizontal (new GUILayoutOption[0]);
         }
         GUI.SetNextControlName (this.buttonLabels[4]);
-        if (GUILayout.Button (new GUIContent (GUI_Service.getString (GUI_Service.StringEnum.MENU_BACK)), "button_back", new GUILayoutOption[]
+        if (GUILayout.Button (new GUIContent (GUI_Service.getString (GUI_Service.StringEnum.BACK)), "button_back", new GUILayoutOption[]
 		{
 			backButtonOption
 		}))

@@ -19,7 +19,7 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 	/// Static initializer, so these strings are fetched once per type load, not each time the scene
 	/// opens.
 	/// </summary>
-	private static string[] difficultyNames = {GUI_Service.getString(GUI_Service.StringEnum.EASY),GUI_Service.getString(GUI_Service.StringEnum.NORMAL),GUI_Service.getString(GUI_Service.StringEnum.HARD)};
+	private static string[] difficultyNames = {GUI_Service.getString(GUI_Service.StringEnum.DIFF_ADAGIO),GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO),GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO)};
 
 	/// <summary>
 	/// Static, but Start resets it to 1 every time, so the choice does not survive a scene reload.
@@ -63,7 +63,7 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 		difficultyLabel = GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY);
 		
 		buttonLabels = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.ENDLESS_1), //0
+			GUI_Service.getString(GUI_Service.StringEnum.ENDLESS1), //0
 			GUI_Service.getString(GUI_Service.StringEnum.BACK), 	//1
 			difficultyLabel												//2		
 		};
@@ -72,17 +72,17 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 		// keys read as 0.
 		scoreMatrix = new int[][]{
 			new int[4]{
-				PlayerPrefs.GetInt("score-endless1-1"),
+				PlayerPrefs.GetInt("random-1"),
 				PlayerPrefs.GetInt("score-endless2-1"),
 				PlayerPrefs.GetInt("score-endless3-1"),
 				PlayerPrefs.GetInt("score-endless4-1")
 			},new int[4]{
-				PlayerPrefs.GetInt("score-endless1-2"),
+				PlayerPrefs.GetInt("random-2"),
 				PlayerPrefs.GetInt("score-endless2-2"),
 				PlayerPrefs.GetInt("score-endless3-2"),
 				PlayerPrefs.GetInt("score-endless4-2")
 			},new int[4]{
-				PlayerPrefs.GetInt("score-endless1-3"),
+				PlayerPrefs.GetInt("random-3"),
 				PlayerPrefs.GetInt("score-endless2-3"),
 				PlayerPrefs.GetInt("score-endless3-3"),
 				PlayerPrefs.GetInt("score-endless4-3")
@@ -90,17 +90,17 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 		
 		completeMatrix = new int[][]{
 			new int[4]{
-				PlayerPrefs.GetInt("complete-endless1-1"),
+				PlayerPrefs.GetInt("completeRandom-1"),
 				PlayerPrefs.GetInt("complete-endless2-1"),
 				PlayerPrefs.GetInt("complete-endless3-1"),
 				PlayerPrefs.GetInt("complete-endless4-1")
 			},new int[4]{
-				PlayerPrefs.GetInt("complete-endless1-2"),
+				PlayerPrefs.GetInt("completeRandom-2"),
 				PlayerPrefs.GetInt("complete-endless2-2"),
 				PlayerPrefs.GetInt("complete-endless3-2"),
 				PlayerPrefs.GetInt("complete-endless4-2")
 			},new int[4]{
-				PlayerPrefs.GetInt("complete-endless1-3"),
+				PlayerPrefs.GetInt("completeRandom-3"),
 				PlayerPrefs.GetInt("complete-endless2-3"),
 				PlayerPrefs.GetInt("complete-endless3-3"),
 				PlayerPrefs.GetInt("complete-endless4-3")
@@ -139,7 +139,7 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 		
 		GUILayout.BeginHorizontal();
 
-		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.PLAY_ENDLESS),"newscore");
+		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.ENDLESS),"newscore");
 
 		GUILayout.EndHorizontal();
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using JalreRix.Runner;
 
 /// <summary>
 /// Online leaderboard browser; each button cycles level, difficulty or time span and refetches.
@@ -43,38 +42,38 @@ public class GUI_MenuRankings : GUI_MenuBase {
 		bool bonusLevelUnlocked = GUI_Service.isBonusLevelUnlocked();
 		
 		timeFrameNames = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.YEAR),
-			GUI_Service.getString(GUI_Service.StringEnum.MONTH),
+			GUI_Service.getString(GUI_Service.StringEnum.TODAY),
 			GUI_Service.getString(GUI_Service.StringEnum.WEEK),
-			GUI_Service.getString(GUI_Service.StringEnum.DAY)
+			GUI_Service.getString(GUI_Service.StringEnum.MONTH),
+			GUI_Service.getString(GUI_Service.StringEnum.ALL_TIME)
 		};
 		
 		// The level list has 6 entries with the bonus level unlocked and 5 without; the wrap in
 		// BTN_LEVEL follows its length.
 		if(bonusLevelUnlocked) {
 			levelNames = new string[] {
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_1),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_2),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_3),
+				GUI_Service.getString(GUI_Service.StringEnum.COSENZ),
+				GUI_Service.getString(GUI_Service.StringEnum.CAVOUR),
+				GUI_Service.getString(GUI_Service.StringEnum.CAIROLI),
+				GUI_Service.getString(GUI_Service.StringEnum.CADORNA),
 				GUI_Service.getString(GUI_Service.StringEnum.ENDLESS),
-				GUI_Service.getString(GUI_Service.StringEnum.PLAY_ENDLESS),
-				GUI_Service.getString(GUI_Service.StringEnum.BONUS)
+				GUI_Service.getString(GUI_Service.StringEnum.MODE_BONUS)
 			};
 		} else {
 			levelNames = new string[] {
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_1),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_2),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_3),
+				GUI_Service.getString(GUI_Service.StringEnum.COSENZ),
+				GUI_Service.getString(GUI_Service.StringEnum.CAVOUR),
+				GUI_Service.getString(GUI_Service.StringEnum.CAIROLI),
+				GUI_Service.getString(GUI_Service.StringEnum.CADORNA),
 				GUI_Service.getString(GUI_Service.StringEnum.ENDLESS),
-				GUI_Service.getString(GUI_Service.StringEnum.PLAY_ENDLESS),
 			};
 		}
 		
 		
 		difficultyNames = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.EASY),
-			GUI_Service.getString(GUI_Service.StringEnum.NORMAL),
-			GUI_Service.getString(GUI_Service.StringEnum.HARD)
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_ADAGIO),
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO),
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO)
 		};
 		
 		
@@ -148,7 +147,7 @@ public class GUI_MenuRankings : GUI_MenuBase {
 		
 		GUILayout.BeginArea(GUI_Service.getMenuRect()); 
 		
-		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.MENU_TITLE_RANKINGS),"newscore");
+		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.RANKINGS),"newscore");
 		
 		
 		

@@ -1,5 +1,4 @@
 using UnityEngine;
-using JalreRix.Runner;
 
 /// <summary>
 /// Records menu: lifetime statistics text plus buttons to the leaderboards and achievements.
@@ -34,7 +33,7 @@ public class GUI_MenuRecords : GUI_MenuBase {
 			Application.LoadLevel("ACHIEVEMENTS");
 		};
 
-		buttonLabels = new string[]{GUI_Service.getString(GUI_Service.StringEnum.LEADERBOARDS),GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENTS)};
+		buttonLabels = new string[]{GUI_Service.getString(GUI_Service.StringEnum.ONLINE),GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENTS)};
 		
 	}
 	
@@ -50,7 +49,7 @@ public class GUI_MenuRecords : GUI_MenuBase {
 		
 		GUILayout.BeginArea(GUI_Service.getMenuRect()); 
 		
-		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.MENU_TITLE_RECORDS),"newscore");
+		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.RECORDS),"newscore");
 
 		if (GUI_Service.isLandscape()){
 			GUILayout.BeginHorizontal();
@@ -60,16 +59,16 @@ public class GUI_MenuRecords : GUI_MenuBase {
 		// 7.5 -> "007.5".
 		string stats = GUI_Service.getString(GUI_Service.StringEnum.TOTAL_DISTANCE)
 		+" "+PlayerPrefs.GetInt("totalDistance").ToString("0000000")+" "+GUI_Service.getString(GUI_Service.StringEnum.METERS)+"\n\n"
-		+GUI_Service.getString(GUI_Service.StringEnum.TOP_SPEED )
-		+" "+PlayerPrefs.GetFloat("topSpeed").ToString("000.0")+" "+GUI_Service.getString(GUI_Service.StringEnum.KM_H)+"\n\n"
+		+GUI_Service.getString(GUI_Service.StringEnum.MAX_SPEED )
+		+" "+PlayerPrefs.GetFloat("topSpeed").ToString("000.0")+" "+GUI_Service.getString(GUI_Service.StringEnum.METERS_PER_SECOND)+"\n\n"
 		+GUI_Service.getString(GUI_Service.StringEnum.FALLEN)
 		+" "+PlayerPrefs.GetInt("fallen").ToString("0")+" "+GUI_Service.getString(GUI_Service.StringEnum.TIMES)+"\n\n"
 		+GUI_Service.getString(GUI_Service.StringEnum.TOTAL_DOTS)
-		+" "+PlayerPrefs.GetInt("totalDots").ToString("0000")+" "+GUI_Service.getString(GUI_Service.StringEnum.PIECES)+"\n\n"
-		+GUI_Service.getString(GUI_Service.StringEnum.BEST_GOLD)
-		+" "+PlayerPrefs.GetInt("bestGold").ToString("0000")+" "+GUI_Service.getString(GUI_Service.StringEnum.COINS)+"\n\n"
+		+" "+PlayerPrefs.GetInt("totalDots").ToString("0000")+" "+GUI_Service.getString(GUI_Service.StringEnum.COLLECTED)+"\n\n"
+		+GUI_Service.getString(GUI_Service.StringEnum.MAX_GOLD)
+		+" "+PlayerPrefs.GetInt("bestGold").ToString("0000")+" "+GUI_Service.getString(GUI_Service.StringEnum.FOILS)+"\n\n"
 		+GUI_Service.getString(GUI_Service.StringEnum.TOTAL_GOLD)
-		+" "+PlayerPrefs.GetInt("totalGold").ToString("0000")+" "+GUI_Service.getString(GUI_Service.StringEnum.COINS);
+		+" "+PlayerPrefs.GetInt("totalGold").ToString("0000")+" "+GUI_Service.getString(GUI_Service.StringEnum.FOILS);
 		int horizontalMargin = menuWidth - menuButtonWidth - GUI.skin.button.margin.top;
 		// Six button heights plus five margins, matching the button column.
 		float score_height = GUI.skin.button.fixedHeight*6+GUI.skin.button.margin.top*5;

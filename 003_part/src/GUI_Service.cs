@@ -170,7 +170,9 @@ public class GUI_Service : MonoBehaviour{
     FEATURES,
     TO_CONFIRM,
     TO_GO_BACK,
-    TO_RESTART_ANY_MOMENT
+    TO_RESTART_ANY_MOMENT,
+    PAGE,
+    CAMERA_DISTANCE
   }
 
   /// <summary>
@@ -340,7 +342,9 @@ public class GUI_Service : MonoBehaviour{
 	{ StringEnum.FEATURES,                  "The full version of FOTONICA includes:\n\n- 4 more levels in single and multiplayer\n\n- Full online rankings and achievements\n\n- An extra difficulty level!\n\n\n\nOnly " },
     { StringEnum.TO_CONFIRM,                "TO CONFIRM" },
     { StringEnum.TO_GO_BACK,                "TO GO BACK" },
-    { StringEnum.TO_RESTART_ANY_MOMENT,     "TO RESTART ANY TIME" }
+    { StringEnum.TO_RESTART_ANY_MOMENT,     "TO RESTART ANY TIME" },
+    { StringEnum.PAGE,                      "PAGE" },
+    { StringEnum.CAMERA_DISTANCE,           "CAMERA DISTANCE" }
 
   };
 
@@ -380,6 +384,7 @@ public class GUI_Service : MonoBehaviour{
                                         newLanguage = SystemLanguage.English;
                                         break;
     }
+    parseTranslation(oldlanguage);
     return newLanguage;
   }    
 

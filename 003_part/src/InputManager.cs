@@ -204,7 +204,7 @@ public class InputManager : MonoBehaviour, OuyaSDK.IMenuButtonUpListener
             OuyaInput.GetButton(OuyaButton.RT, OuyaPlayer.P01);
     }
 
-    public static bool IsUp(int player)
+    public static bool IsUp(int player = 0)
     {
         OuyaPlayer p = (OuyaPlayer)(player + 1);
 
@@ -212,7 +212,7 @@ public class InputManager : MonoBehaviour, OuyaSDK.IMenuButtonUpListener
             OuyaInput.GetJoystick(OuyaJoystick.DPad, p).y > 0;
     }
 
-    public static bool IsDown(int player)
+    public static bool IsDown(int player = 0)
     {
         OuyaPlayer p = (OuyaPlayer)(player + 1);
 
@@ -220,7 +220,7 @@ public class InputManager : MonoBehaviour, OuyaSDK.IMenuButtonUpListener
             OuyaInput.GetJoystick(OuyaJoystick.DPad, p).y < 0;
     }
 
-    public static bool IsRight(int player)
+    public static bool IsRight(int player = 0)
     {
         OuyaPlayer p = (OuyaPlayer)(player + 1);
 
@@ -228,7 +228,7 @@ public class InputManager : MonoBehaviour, OuyaSDK.IMenuButtonUpListener
             OuyaInput.GetJoystick(OuyaJoystick.DPad, p).x > 0;
     }
 
-    public static bool IsLeft(int player)
+    public static bool IsLeft(int player = 0)
     {
         OuyaPlayer p = (OuyaPlayer)(player + 1);
 
@@ -372,7 +372,7 @@ public class InputManager : MonoBehaviour, OuyaSDK.IMenuButtonUpListener
             OuyaInput.GetButtonDown(OuyaButton.DR, p);
     }
 
-    public static bool anyKeyUp(int player)
+    public static bool anyKeyUp(int player = 0)
     {
         OuyaPlayer p = (OuyaPlayer)(player + 1);
 

@@ -1,0 +1,238 @@
+// Stand-in for UnityEngine's automatic GUI layout: GUILayout, GUILayoutOption, GUILayoutUtility.
+// A plain one-pass layout: controls stack in the current group (vertical top-down, horizontal
+// left-right) as they come; FlexibleSpace takes nothing.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class GUILayoutOption
+	{
+		internal enum Kind { Width, Height, MinWidth, MaxWidth, MinHeight, MaxHeight, ExpandWidth, ExpandHeight }
+		internal Kind kind;
+		internal float value;
+		internal GUILayoutOption(Kind kind, float value) { this.kind = kind; this.value = value; }
+	}
+
+	public class GUILayout
+	{
+		public static GUILayoutOption Width(float width) { return new GUILayoutOption(GUILayoutOption.Kind.Width, width); }
+		public static GUILayoutOption Height(float height) { return new GUILayoutOption(GUILayoutOption.Kind.Height, height); }
+		public static GUILayoutOption MinWidth(float minWidth) { return new GUILayoutOption(GUILayoutOption.Kind.MinWidth, minWidth); }
+		public static GUILayoutOption MaxWidth(float maxWidth) { return new GUILayoutOption(GUILayoutOption.Kind.MaxWidth, maxWidth); }
+		public static GUILayoutOption MinHeight(float minHeight) { return new GUILayoutOption(GUILayoutOption.Kind.MinHeight, minHeight); }
+		public static GUILayoutOption MaxHeight(float maxHeight) { return new GUILayoutOption(GUILayoutOption.Kind.MaxHeight, maxHeight); }
+		public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(GUILayoutOption.Kind.ExpandWidth, expand ? 1 : 0); }
+		public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption(GUILayoutOption.Kind.ExpandHeight, expand ? 1 : 0); }
+
+		public static void Label(string text, params GUILayoutOption[] options) { Label(new GUIContent(text), GUI.skin.label, options); }
+		public static void Label(Texture image, params GUILayoutOption[] options) { Label(new GUIContent(image), GUI.skin.label, options); }
+		public static void Label(GUIContent content, params GUILayoutOption[] options) { Label(content, GUI.skin.label, options); }
+		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { Label(new GUIContent(text), style, options); }
+		public static void Label(Texture image, GUIStyle style, params GUILayoutOption[] options) { Label(new GUIContent(image), style, options); }
+		public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
+		{
+			GUI.Label(GUILayoutUtility.DoGetRect(content, style, options), content, style);
+		}
+
+		public static void Box(string text, params GUILayoutOption[] options) { Box(new GUIContent(text), GUI.skin.box, options); }
+		public static void Box(Texture image, params GUILayoutOption[] options) { Box(new GUIContent(image), GUI.skin.box, options); }
+		public static void Box(GUIContent content, params GUILayoutOption[] options) { Box(content, GUI.skin.box, options); }
+		public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { Box(new GUIContent(text), style, options); }
+		public static void Box(Texture image, GUIStyle style, params GUILayoutOption[] options) { Box(new GUIContent(image), style, options); }
+		public static void Box(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
+		{
+			GUI.Box(GUILayoutUtility.DoGetRect(content, style, options), content, style);
+		}
+
+		public static bool Button(string text, params GUILayoutOption[] options) { return Button(new GUIContent(text), GUI.skin.button, options); }
+		public static bool Button(Texture image, params GUILayoutOption[] options) { return Button(new GUIContent(image), GUI.skin.button, options); }
+		public static bool Button(GUIContent content, params GUILayoutOption[] options) { return Button(content, GUI.skin.button, options); }
+		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return Button(new GUIContent(text), style, options); }
+		public static bool Button(Texture image, GUIStyle style, params GUILayoutOption[] options) { return Button(new GUIContent(image), style, options); }
+		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
+		{
+			return GUI.Button(GUILayoutUtility.DoGetRect(content, style, options), content, style);
+		}
+
+		public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options) { return Toolbar(selected, texts, GUI.skin.button, options); }
+		public static int Toolbar(int selected, string[] texts, GUIStyle style, params GUILayoutOption[] options)
+		{
+			GUIContent[] contents = new GUIContent[texts.Length];
+			for (int i = 0; i < texts.Length; i++) contents[i] = new GUIContent(texts[i]);
+			return Toolbar(selected, contents, style, options);
+		}
+		public static int Toolbar(int selected, GUIContent[] contents, GUIStyle style, params GUILayoutOption[] options)
+		{
+			// As wide as its widest cell times the cell count.
+			float w = 0, h = 0;
+			foreach (GUIContent c in contents) { Vector2 s = style.CalcSize(c); w = Math.Max(w, s.x); h = Math.Max(h, s.y); }
+			Rect r = GUILayoutUtility.DoGetRect(new Vector2(w * contents.Length, h), null, style, options);
+			return GUI.DoToolbar(r, selected, contents, style);
+		}
+
+		public static void Space(float pixels) { GUILayoutUtility.Space(pixels); }
+		public static void FlexibleSpace() { GUILayoutUtility.Space(0); }
+
+		public static void BeginHorizontal(params GUILayoutOption[] options) { GUILayoutUtility.BeginGroup(false, options); }
+		public static void EndHorizontal() { GUILayoutUtility.EndGroup(); }
+		public static void BeginVertical(params GUILayoutOption[] options) { GUILayoutUtility.BeginGroup(true, options); }
+		public static void EndVertical() { GUILayoutUtility.EndGroup(); }
+
+		public static void BeginArea(Rect screenRect) { GUILayoutUtility.BeginArea(screenRect); }
+		public static void EndArea() { GUILayoutUtility.EndArea(); }
+
+		// The view takes the room left in its group; what is inside is laid out from the scroll
+		// position on. The position comes back as given (nothing drags it here).
+		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
+		{
+			GUILayoutOption[] all = new GUILayoutOption[options.Length + 2];
+			all[0] = ExpandWidth(true); all[1] = ExpandHeight(true);
+			options.CopyTo(all, 2);
+			GUILayoutUtility.BeginScrollView(GUILayoutUtility.DoGetRect(Vector2.zero, null, GUIStyle.none, all), scrollPosition);
+			return scrollPosition;
+		}
+		public static void EndScrollView() { GUILayoutUtility.EndScrollView(); }
+	}
+
+	public class GUILayoutUtility
+	{
+		internal sealed class Group
+		{
+			public bool vertical, first = true;
+			public float x, y, width, height, cursor, extent, lastMargin;
+			public float fixedWidth = -1, fixedHeight = -1;
+			public Vector2 savedOrigin;
+			public Rect scrollRect;
+		}
+
+		static readonly List<Group> stack = new List<Group>();
+		static Rect lastRect = new Rect(0, 0, 1, 1);
+
+		public static Rect GetLastRect() { return lastRect; }
+
+		static Group Top { get { return stack[stack.Count - 1]; } }
+
+		// Called per behaviour: one vertical group over the whole screen, as Unity starts OnGUI.
+		internal static void Reset()
+		{
+			stack.Clear();
+			stack.Add(new Group { vertical = true, width = Screen.width, height = Screen.height });
+			lastRect = new Rect(0, 0, 1, 1);
+		}
+
+		static float Clamp(float v, float min, float max) { return Math.Max(min, Math.Min(max, v)); }
+
+		internal static Rect DoGetRect(GUIContent content, GUIStyle style, GUILayoutOption[] options)
+		{
+			return DoGetRect(style.CalcSize(content), content, style, options);
+		}
+
+		// Width: a fixed one (option or style), else stretched over the group's width (vertical) or the
+		// room left (horizontal, only when capped by MaxWidth or asked by ExpandWidth), else the content's.
+		// Height: fixed, else the content's (word-wrapped at the width), or the room left on ExpandHeight.
+		internal static Rect DoGetRect(Vector2 size, GUIContent content, GUIStyle style, GUILayoutOption[] options)
+		{
+			Group g = Top;
+			float fw = style.fixedWidth, fh = style.fixedHeight;
+			float minW = 0, maxW = float.MaxValue, minH = 0, maxH = float.MaxValue;
+			int expandW = -1, expandH = -1;
+			foreach (GUILayoutOption o in options)
+			{
+				switch (o.kind)
+				{
+					case GUILayoutOption.Kind.Width: fw = o.value; break;
+					case GUILayoutOption.Kind.Height: fh = o.value; break;
+					case GUILayoutOption.Kind.MinWidth: minW = o.value; break;
+					case GUILayoutOption.Kind.MaxWidth: maxW = o.value; break;
+					case GUILayoutOption.Kind.MinHeight: minH = o.value; break;
+					case GUILayoutOption.Kind.MaxHeight: maxH = o.value; break;
+					case GUILayoutOption.Kind.ExpandWidth: expandW = (int)o.value; break;
+					case GUILayoutOption.Kind.ExpandHeight: expandH = (int)o.value; break;
+				}
+			}
+			RectOffset m = style.margin;
+			float along = g.cursor + (g.first ? 0 : Math.Max(g.lastMargin, g.vertical ? m.top : m.left));
+			float roomW = Math.Max(0, g.vertical ? g.width : g.width - along), roomH = Math.Max(0, g.vertical ? g.height - along : g.height);
+			bool stretchW = g.vertical ? expandW == 1 || (expandW == -1 && style.stretchWidth) : expandW == 1 || maxW < float.MaxValue;
+			float w = fw > 0 ? fw : Clamp(stretchW ? roomW : size.x, minW, maxW);
+			float h = fh > 0 ? fh : Clamp(expandH == 1 ? roomH : content != null && style.wordWrap ? style.CalcHeight(content, w) : size.y, minH, maxH);
+			Rect r;
+			if (g.vertical) { r = new Rect(g.x, g.y + along, w, h); g.cursor = along + h; g.extent = Math.Max(g.extent, w); g.lastMargin = m.bottom; }
+			else { r = new Rect(g.x + along, g.y, w, h); g.cursor = along + w; g.extent = Math.Max(g.extent, h); g.lastMargin = m.right; }
+			g.first = false;
+			lastRect = r;
+			return r;
+		}
+
+		internal static void Space(float pixels)
+		{
+			Group g = Top;
+			g.cursor += pixels;
+			g.lastMargin = 0;
+			g.first = false;
+		}
+
+		internal static void BeginGroup(bool vertical, GUILayoutOption[] options)
+		{
+			Group p = Top;
+			float along = p.cursor + (p.first ? 0 : p.lastMargin);
+			Group g = new Group { vertical = vertical };
+			if (p.vertical) { g.x = p.x; g.y = p.y + along; g.width = p.width; g.height = Math.Max(0, p.height - along); }
+			else { g.x = p.x + along; g.y = p.y; g.width = Math.Max(0, p.width - along); g.height = p.height; }
+			foreach (GUILayoutOption o in options)
+			{
+				if (o.kind == GUILayoutOption.Kind.Width) g.width = g.fixedWidth = o.value;
+				else if (o.kind == GUILayoutOption.Kind.Height) g.height = g.fixedHeight = o.value;
+				else if (o.kind == GUILayoutOption.Kind.MaxWidth) g.width = Math.Min(g.width, o.value);
+				else if (o.kind == GUILayoutOption.Kind.MaxHeight) g.height = Math.Min(g.height, o.value);
+			}
+			stack.Add(g);
+		}
+
+		// The group's rect is what its children took (or its fixed size); the parent moves past it.
+		internal static void EndGroup()
+		{
+			Group g = Top;
+			stack.RemoveAt(stack.Count - 1);
+			Group p = Top;
+			float w = g.fixedWidth >= 0 ? g.fixedWidth : g.vertical ? g.extent : g.cursor;
+			float h = g.fixedHeight >= 0 ? g.fixedHeight : g.vertical ? g.cursor : g.extent;
+			if (p.vertical) { p.cursor = g.y - p.y + h; p.extent = Math.Max(p.extent, w); }
+			else { p.cursor = g.x - p.x + w; p.extent = Math.Max(p.extent, h); }
+			p.first = false;
+			p.lastMargin = 0;
+			lastRect = new Rect(g.x, g.y, w, h);
+		}
+
+		// An area starts a fresh vertical group whose coordinates start at the area's corner.
+		internal static void BeginArea(Rect rect)
+		{
+			Group g = new Group { vertical = true, width = rect.width, height = rect.height, savedOrigin = GUIHost.origin };
+			stack.Add(g);
+			GUIHost.SetOrigin(GUIHost.origin + rect.position);
+		}
+
+		internal static void EndArea()
+		{
+			Group g = Top;
+			stack.RemoveAt(stack.Count - 1);
+			GUIHost.SetOrigin(g.savedOrigin);
+		}
+
+		internal static void BeginScrollView(Rect rect, Vector2 scroll)
+		{
+			Group g = new Group { vertical = true, width = rect.width, height = rect.height, savedOrigin = GUIHost.origin, scrollRect = rect };
+			stack.Add(g);
+			GUIHost.SetOrigin(GUIHost.origin + rect.position - scroll);
+		}
+
+		internal static void EndScrollView()
+		{
+			Group g = Top;
+			stack.RemoveAt(stack.Count - 1);
+			GUIHost.SetOrigin(g.savedOrigin);
+			lastRect = g.scrollRect;
+		}
+	}
+}

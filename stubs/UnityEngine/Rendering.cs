@@ -1,0 +1,310 @@
+// Stand-in for UnityEngine's rendering parts: Camera, Renderer, Material, Shader, textures, fonts, meshes,
+// TextMesh, GUIText, GUITexture, Light, RenderSettings, TrailRenderer, ParticleEmitter, Gizmos. They keep
+// their state and draw nothing.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public float orthographicSize = 5f;
+		public bool orthographic;
+		public float depth;
+		public int cullingMask = -1;
+		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+		public Rect rect = new Rect(0, 0, 1, 1);
+		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
+		public float pixelWidth { get { return pixelRect.width; } }
+		public float pixelHeight { get { return pixelRect.height; } }
+		public float aspect { get { Rect r = pixelRect; return r.height > 0 ? r.width / r.height : 1f; } }
+
+		// The first enabled camera tagged MainCamera on an active object.
+		public static Camera main
+		{
+			get
+			{
+				foreach (Camera c in allCameras) if (c.tag == "MainCamera") return c;
+				return null;
+			}
+		}
+		public static Camera[] allCameras
+		{
+			get
+			{
+				List<Camera> l = new List<Camera>();
+				foreach (GameObject go in Engine.objects.ToArray())
+				{
+					if (go.destroyed || !go.activeInHierarchy) continue;
+					Camera c = go.GetComponent<Camera>();
+					if (c != null && c.enabled) l.Add(c);
+				}
+				return l.ToArray();
+			}
+		}
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public bool castShadows = true, receiveShadows = true;
+		Material[] mats = new Material[0];
+		bool instanced;
+
+		// `material` gives this renderer its own copy of the shared material the first time, as Unity does.
+		public Material material
+		{
+			get
+			{
+				if (mats.Length == 0) mats = new[] { new Material(Shader.Find("Diffuse")) };
+				if (!instanced && mats[0] != null) { mats[0] = new Material(mats[0]) { name = mats[0].name + " (Instance)" }; instanced = true; }
+				return mats[0];
+			}
+			set { sharedMaterial = value; instanced = true; }
+		}
+		public Material sharedMaterial
+		{
+			get { return mats.Length > 0 ? mats[0] : null; }
+			set { if (mats.Length == 0) mats = new Material[1]; else mats = (Material[])mats.Clone(); mats[0] = value; instanced = false; }
+		}
+		public Material[] materials { get { return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); } }
+		public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); } }
+		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		internal override void Cloned() { mats = (Material[])mats.Clone(); instanced = false; }
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class Shader : Object
+	{
+		public Shader(string name) { this.name = name; }
+		// There are no shader files: Find returns a shader object carrying the name.
+		public static Shader Find(string name) { return new Shader(name); }
+	}
+
+	public class Material : Object
+	{
+		public Shader shader;
+		public Texture mainTexture;
+		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+		public int renderQueue = 2000;
+		Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		Dictionary<string, float> floats = new Dictionary<string, float>();
+		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+
+		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; colors["_Color"] = Color.white; }
+		public Material(Material source)
+		{
+			name = source.name; shader = source.shader; mainTexture = source.mainTexture;
+			mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; renderQueue = source.renderQueue;
+			colors = new Dictionary<string, Color>(source.colors);
+			floats = new Dictionary<string, float>(source.floats);
+			textures = new Dictionary<string, Texture>(source.textures);
+		}
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public void SetColor(string propertyName, Color c) { colors[propertyName] = c; }
+		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : new Color(0, 0, 0, 0); }
+		public void SetFloat(string propertyName, float v) { floats[propertyName] = v; }
+		public float GetFloat(string propertyName) { float v; return floats.TryGetValue(propertyName, out v) ? v : 0f; }
+		public void SetTexture(string propertyName, Texture t) { if (propertyName == "_MainTex") mainTexture = t; else textures[propertyName] = t; }
+		public Texture GetTexture(string propertyName) { Texture t; return propertyName == "_MainTex" ? mainTexture : textures.TryGetValue(propertyName, out t) ? t : null; }
+		public bool HasProperty(string propertyName) { return colors.ContainsKey(propertyName) || floats.ContainsKey(propertyName) || textures.ContainsKey(propertyName) || propertyName == "_MainTex"; }
+		internal override void ClonedAsset()
+		{
+			colors = new Dictionary<string, Color>(colors); floats = new Dictionary<string, float>(floats); textures = new Dictionary<string, Texture>(textures);
+		}
+	}
+
+	public class Texture : Object
+	{
+		internal int w, h;
+		public virtual int width { get { return w; } set { w = value; } }
+		public virtual int height { get { return h; } set { h = value; } }
+	}
+
+	// Placeholder pictures: a size, a name and (if set) pixels; nothing is drawn.
+	public class Texture2D : Texture
+	{
+		Color[] pixels;
+		public Texture2D(int width, int height) { w = width; h = height; }
+		Color[] Pixels() { if (pixels == null) pixels = new Color[w * h]; return pixels; }
+		public Color GetPixel(int x, int y) { Color[] p = Pixels(); return p.Length == 0 ? Color.clear : p[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)]; }
+		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) Pixels()[y * w + x] = c; }
+		public Color[] GetPixels() { return (Color[])Pixels().Clone(); }
+		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
+		public void Apply() { }
+		public void Apply(bool updateMipmaps) { }
+		public bool Resize(int width, int height) { w = width; h = height; pixels = null; return true; }
+		public byte[] EncodeToPNG() { return new byte[0]; }
+		public bool LoadImage(byte[] data) { return false; }
+		internal override void ClonedAsset() { if (pixels != null) pixels = (Color[])pixels.Clone(); }
+	}
+
+	public class Font : Object
+	{
+		public Material material;
+		public Font() { }
+		public Font(string name) { this.name = name; }
+	}
+
+	// Text assets: the start program makes them with their text.
+	public class TextAsset : Object
+	{
+		readonly string content;
+		public TextAsset() { content = ""; }
+		public TextAsset(string text) { content = text ?? ""; }
+		public TextAsset(string name, string text) { this.name = name; content = text ?? ""; }
+		public string text { get { return content; } }
+		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
+		public override string ToString() { return content; }
+	}
+
+	public class Mesh : Object
+	{
+		public Vector3[] vertices = new Vector3[0];
+		public Vector3[] normals = new Vector3[0];
+		public Vector2[] uv = new Vector2[0];
+		public Vector2[] uv2 = new Vector2[0];
+		public Color[] colors = new Color[0];
+		public int[] triangles = new int[0];
+		public Bounds bounds;
+		public int vertexCount { get { return vertices.Length; } }
+		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; uv2 = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
+		public void RecalculateNormals()
+		{
+			Vector3[] n = new Vector3[vertices.Length];
+			for (int i = 0; i + 2 < triangles.Length; i += 3)
+			{
+				int a = triangles[i], b = triangles[i + 1], c = triangles[i + 2];
+				Vector3 f = Vector3.Cross(vertices[b] - vertices[a], vertices[c] - vertices[a]);
+				n[a] += f; n[b] += f; n[c] += f;
+			}
+			for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
+			normals = n;
+		}
+		public void RecalculateBounds()
+		{
+			if (vertices.Length == 0) { bounds = new Bounds(Vector3.zero, Vector3.zero); return; }
+			Bounds b = new Bounds(vertices[0], Vector3.zero);
+			foreach (Vector3 v in vertices) b.Encapsulate(v);
+			bounds = b;
+		}
+		public int[] GetTriangles(int submesh) { return (int[])triangles.Clone(); }
+		public void SetTriangles(int[] tris, int submesh) { triangles = (int[])tris.Clone(); }
+		public void Optimize() { }
+		internal override void ClonedAsset()
+		{
+			vertices = (Vector3[])vertices.Clone(); normals = (Vector3[])normals.Clone(); uv = (Vector2[])uv.Clone();
+			uv2 = (Vector2[])uv2.Clone(); colors = (Color[])colors.Clone(); triangles = (int[])triangles.Clone();
+		}
+	}
+
+	public class MeshFilter : Component
+	{
+		Mesh shared;
+		bool instanced;
+		// `mesh` gives this filter its own copy of the shared mesh the first time, as Unity does.
+		public Mesh mesh
+		{
+			get
+			{
+				if (shared == null) { shared = new Mesh(); instanced = true; }
+				if (!instanced) { shared = (Mesh)Object.Instantiate(shared); instanced = true; }
+				return shared;
+			}
+			set { shared = value; instanced = true; }
+		}
+		public Mesh sharedMesh { get { return shared; } set { shared = value; instanced = false; } }
+		internal override void Cloned() { instanced = false; }
+	}
+
+	public class TextMesh : Component
+	{
+		public string text = "";
+		public Color color = Color.white;
+		public Font font;
+		public int fontSize;
+		public FontStyle fontStyle;
+		public float characterSize = 1f, lineSpacing = 1f, offsetZ;
+		public TextAnchor anchor;
+	}
+
+	public class GUIText : Behaviour
+	{
+		public string text = "";
+		public Material material;
+		public Font font;
+		public int fontSize;
+		public FontStyle fontStyle;
+		public Color color = Color.white;
+		public Vector2 pixelOffset;
+		public TextAnchor anchor;
+		public float lineSpacing = 1f;
+	}
+
+	public class GUITexture : Behaviour
+	{
+		public Texture texture;
+		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+		public Rect pixelInset;
+		public RectOffset border;
+	}
+
+	public class Light : Behaviour
+	{
+		public Color color = Color.white;
+		public float intensity = 1f, range = 10f, spotAngle = 30f;
+		public int cullingMask = -1;
+	}
+
+	public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
+
+	public static class RenderSettings
+	{
+		public static bool fog;
+		public static FogMode fogMode = FogMode.ExponentialSquared;
+		public static Color fogColor = Color.gray;
+		public static float fogDensity = 0.01f, fogStartDistance, fogEndDistance = 300f;
+		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
+		public static Material skybox;
+		internal static void Reset()
+		{
+			fog = false; fogMode = FogMode.ExponentialSquared; fogColor = Color.gray; fogDensity = 0.01f;
+			fogStartDistance = 0; fogEndDistance = 300f; ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f); skybox = null;
+		}
+	}
+
+	public class TrailRenderer : Renderer
+	{
+		public float time = 5f, startWidth = 1f, endWidth = 1f;
+		public bool autodestruct;
+	}
+
+	// Keeps its settings; Emit counts the particles asked for (none are simulated or drawn).
+	public class ParticleEmitter : Component
+	{
+		public bool emit = true;
+		public bool enabled = true;
+		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3f, maxEnergy = 3f, minEmission = 50f, maxEmission = 50f;
+		public float emitterVelocityScale = 0.05f, angularVelocity, rndAngularVelocity;
+		public Vector3 worldVelocity, localVelocity, rndVelocity;
+		public bool useWorldSpace = true, rndRotation;
+		public int emitted;
+		public void Emit() { emitted += (int)Random.Range(minEmission, maxEmission); }
+		public void Emit(int count) { emitted += count; }
+	}
+
+	public static class Gizmos
+	{
+		public static Color color = Color.white;
+		public static void DrawCube(Vector3 center, Vector3 size) { }
+		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+		public static void DrawSphere(Vector3 center, float radius) { }
+		public static void DrawWireSphere(Vector3 center, float radius) { }
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static void DrawIcon(Vector3 center, string name) { }
+	}
+}
