@@ -23,7 +23,7 @@ namespace Launcher
         public const string DefaultPrefsFile = "prefs.txt";
 
         /// <summary>
-        /// Fresh world: scenes registered (a scene without a builder yet gets one that only logs
+        /// Fresh world: scenes registered (a scene without a builder yet is registered empty: loading it logs
         /// "Scene 'X' is not built yet"; the build indexes hold), prefs applied (a value that parses as an
         /// int is set as an int, else as a float, else as a string), the persistent InputManager and
         /// Music_Script objects created, then the named scene (or index 0) loaded.
@@ -36,15 +36,11 @@ namespace Launcher
             foreach (string name in BuildOrder)
             {
                 Action build;
-                string missing = name;
-                if (!builders.TryGetValue(name, out build)) build = () => Debug.Log("Scene '" + missing + "' is not built yet");
+                builders.TryGetValue(name, out build);
                 Engine.RegisterScene(name, build);
             }
             if (prefs != null)
-            {
                 foreach (KeyValuePair<string, string> p in prefs) SetPref(p.Key, p.Value);
-                PlayerPrefs.Save();
-            }
             bool splash = string.IsNullOrEmpty(scene) || scene == BuildOrder[0];
             Scenes.Persistent(splash);
             if (string.IsNullOrEmpty(scene)) Engine.LoadScene(0);
@@ -88,9 +84,9 @@ namespace Launcher
                         Engine.SetAxis(a[1] + "." + a[2] + ".x", float.Parse(a[3], CultureInfo.InvariantCulture));
                         Engine.SetAxis(a[1] + "." + a[2] + ".y", float.Parse(a[4], CultureInfo.InvariantCulture));
                         return "";
-                    case "keydown": Engine.Press(a[1]); return "";
-                    case "keyup": Engine.Release(a[1]); return "";
-                    case "key": Tap(a[1]); return "";
+                    case "keydown": Engine.Press(Input.KeyOf(a[1])); return "";
+                    case "keyup": Engine.Release(Input.KeyOf(a[1])); return "";
+                    case "key": Tap(Input.KeyOf(a[1])); return "";
                     case "click":
                         Engine.Click(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture));
                         Engine.Step(1);

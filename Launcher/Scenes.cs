@@ -29,6 +29,8 @@ namespace Launcher
         public static GameObject Music;
 
         static partial void AddLevels(Dictionary<string, Action> builders);
+        static partial void AddOnline(Dictionary<string, Action> builders);
+        static partial void AddVersus(Dictionary<string, Action> builders);
 
         public static Dictionary<string, Action> Builders()
         {
@@ -51,6 +53,8 @@ namespace Launcher
                 { "LOADING", Loading },
             };
             AddLevels(d);
+            AddOnline(d);
+            AddVersus(d);
             return d;
         }
 
@@ -103,7 +107,7 @@ namespace Launcher
         /// A menu object: its click sound source, a GUI_Service (the menus' styles and strings; the
         /// options menu sends it changeLanguage) and the menu component with its fields filled.
         /// </summary>
-        static T Menu<T>() where T : MonoBehaviour
+        public static T Menu<T>() where T : MonoBehaviour
         {
             GameObject go = new GameObject(typeof(T).Name);
             go.AddComponent<AudioSource>().clip = new AudioClip { name = "click" };

@@ -472,7 +472,7 @@ public class GUI_MenuOptions : GUI_MenuBase
 			GUILayout.EndHorizontal();
 			
 			float buttonHeight = GUI.skin.button.fixedHeight+GUI.skin.button.margin.top;
-			// Page 1 draws six rows plus one row of space, and page 2 draws two rows plus five.
+			// Page 1 draws six rows plus one row of space, and page 2 draws three rows plus four.
 			// Both pages take seven row heights, so the layout below stays in place.
 			GUILayout.Space(buttonHeight*1);
 		} else if (currentPage == 1) {
@@ -508,8 +508,21 @@ public class GUI_MenuOptions : GUI_MenuBase
 			getButtonPos(BTN_CAMERA_DIST);
 			GUILayout.EndHorizontal();
 			
+			// LANGUAGE: always the cycling button, so every change goes through its action.
+			GUILayout.BeginHorizontal();
+			if (GUILayout.Button(languageNames[currLanguage],"optionsToggle")) {
+				onClick(BTN_LANGUAGE);
+			}
+			
+			GUI.SetNextControlName(buttonLabels[currentPage][BTN_LANGUAGE]);
+			if (GUILayout.Button(buttonLabels[currentPage][BTN_LANGUAGE], GUILayout.MaxWidth(menuButtonWidth))) {
+				onClick(BTN_LANGUAGE);
+			}
+			getButtonPos(BTN_LANGUAGE);
+			GUILayout.EndHorizontal();
+			
 			float buttonHeight = GUI.skin.button.fixedHeight+GUI.skin.button.margin.top;
-			GUILayout.Space(buttonHeight*5);
+			GUILayout.Space(buttonHeight*4);
 		}
 		
 		if ((GUI_Service.isLandscape()) && (!GUI_Service.isTablet())) {

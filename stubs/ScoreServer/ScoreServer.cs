@@ -69,6 +69,12 @@ public class ScoreServer : IDisposable
 		Stop();
 	}
 
+	// The fields stored for a session id (null when there is none); read it once its request is answered.
+	public Dictionary<string, string> Stored(int id)
+	{
+		return id >= 1 && id <= sessions.Count ? new Dictionary<string, string>(sessions[id - 1].fields) : null;
+	}
+
 	// One request at a time, so the store needs no lock.
 	private void Serve()
 	{

@@ -30,6 +30,7 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool done;
+		internal int frame;
 		public bool isDone { get { return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
 		public bool allowSceneActivation = true;
@@ -107,6 +108,7 @@ namespace UnityEngine
 		public static void LoadScene(int index)
 		{
 			if (index < 0 || index >= sceneNames.Count) { NotBuilt("#" + index); return; }
+			if (sceneBuilders[index] == null) { NotBuilt(sceneNames[index]); return; }
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.transform.parent == null && !go.persistent) DestroyNow(go);
 			destroyQueue.RemoveAll(d => d.Key.destroyed);
@@ -163,7 +165,7 @@ namespace UnityEngine
 				quitSent = true;
 				foreach (MonoBehaviour b in behaviours.ToArray()) if (!b.destroyed) CallMessage(b, "OnApplicationQuit");
 			}
-			if (pendingLoad >= 0)
+			if (pendingLoad >= 0 && (pendingAsync == null || Time.frameCount > pendingAsync.frame))
 			{
 				int i = pendingLoad;
 				AsyncOperation op = pendingAsync;

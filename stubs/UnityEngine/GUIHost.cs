@@ -31,6 +31,7 @@ namespace UnityEngine
 			passType = type;
 			passMouse = mouseGuiPosition;
 			Event.current = new Event { type = type, mousePosition = mouseGuiPosition };
+			GUILayoutUtility.BeginPass();
 			if (type == EventType.Repaint) { drawing = new List<string>(); drawingRects = new List<Rect>(); }
 		}
 
@@ -39,7 +40,7 @@ namespace UnityEngine
 			GUI.skin = null;
 			nextName = null;
 			SetOrigin(Vector2.zero);
-			GUILayoutUtility.Reset();
+			GUILayoutUtility.BeginBehaviour();
 		}
 
 		public static void EndPass()
@@ -58,7 +59,7 @@ namespace UnityEngine
 			origin = Vector2.zero;
 			Event.current = new Event();
 			GUI.skin = null;
-			GUILayoutUtility.Reset();
+			GUILayoutUtility.Forget();
 		}
 
 		// Areas, groups and scroll views move the origin; the mouse is given relative to it, as in Unity.

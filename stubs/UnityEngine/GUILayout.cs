@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's automatic GUI layout: GUILayout, GUILayoutOption, GUILayoutUtility.
-// A plain one-pass layout: controls stack in the current group (vertical top-down, horizontal
-// left-right) as they come; FlexibleSpace takes nothing.
+// A plain layout: controls stack in the current group (vertical top-down, horizontal left-right)
+// as they come; stretching entries share the room that the group's fixed entries left last pass.
 using System;
 using System.Collections.Generic;
 
@@ -72,7 +72,7 @@ namespace UnityEngine
 		}
 
 		public static void Space(float pixels) { GUILayoutUtility.Space(pixels); }
-		public static void FlexibleSpace() { GUILayoutUtility.Space(0); }
+		public static void FlexibleSpace() { GUILayoutUtility.FlexibleSpace(); }
 
 		public static void BeginHorizontal(params GUILayoutOption[] options) { GUILayoutUtility.BeginGroup(false, options); }
 		public static void EndHorizontal() { GUILayoutUtility.EndGroup(); }
@@ -104,21 +104,58 @@ namespace UnityEngine
 			public float fixedWidth = -1, fixedHeight = -1;
 			public Vector2 savedOrigin;
 			public Rect scrollRect;
+			// Along the group's direction: what the stretching entries took this pass and their caps;
+			// and, from the same group's previous pass, the length each stretching entry gets.
+			public float stretchUsed, share = -1;
+			public List<float> caps = new List<float>();
 		}
 
 		static readonly List<Group> stack = new List<Group>();
+		static Dictionary<int, Group> previous = new Dictionary<int, Group>(), current = new Dictionary<int, Group>();
+		static int behaviourIndex, groupCount;
 		static Rect lastRect = new Rect(0, 0, 1, 1);
 
 		public static Rect GetLastRect() { return lastRect; }
 
 		static Group Top { get { return stack[stack.Count - 1]; } }
 
-		// Called per behaviour: one vertical group over the whole screen, as Unity starts OnGUI.
-		internal static void Reset()
+		internal static void BeginPass()
 		{
+			previous = current;
+			current = new Dictionary<int, Group>();
+			behaviourIndex = 0;
+		}
+
+		internal static void Forget() { previous.Clear(); current.Clear(); }
+
+		// Called per behaviour: one vertical group over the whole screen, as Unity starts OnGUI.
+		internal static void BeginBehaviour()
+		{
+			behaviourIndex++;
+			groupCount = 0;
 			stack.Clear();
-			stack.Add(new Group { vertical = true, width = Screen.width, height = Screen.height });
+			Push(new Group { vertical = true, width = Screen.width, height = Screen.height });
 			lastRect = new Rect(0, 0, 1, 1);
+		}
+
+		// Groups are known by their order in the behaviour's OnGUI. The room left over by the
+		// fixed-size entries the last time the group was laid out is shared by its stretching
+		// entries (FlexibleSpace, stretching styles, Expand options), none taking more than its cap.
+		static void Push(Group g)
+		{
+			int key = behaviourIndex * 100000 + groupCount++;
+			Group last;
+			if (previous.TryGetValue(key, out last) && last.vertical == g.vertical && last.caps.Count > 0)
+			{
+				float pool = (g.vertical ? g.height : g.width) - (last.cursor - last.stretchUsed);
+				List<float> caps = new List<float>(last.caps);
+				caps.Sort();
+				int n = caps.Count, i = 0;
+				while (i < n && caps[i] < pool / (n - i)) pool -= caps[i++];
+				g.share = Math.Max(0, i < n ? pool / (n - i) : float.MaxValue);
+			}
+			current[key] = g;
+			stack.Add(g);
 		}
 
 		static float Clamp(float v, float min, float max) { return Math.Max(min, Math.Min(max, v)); }
@@ -128,9 +165,10 @@ namespace UnityEngine
 			return DoGetRect(style.CalcSize(content), content, style, options);
 		}
 
-		// Width: a fixed one (option or style), else stretched over the group's width (vertical) or the
-		// room left (horizontal, only when capped by MaxWidth or asked by ExpandWidth), else the content's.
-		// Height: fixed, else the content's (word-wrapped at the width), or the room left on ExpandHeight.
+		// Across the group: a fixed size (option or style), else the group's width for a stretching
+		// entry of a vertical group, else the content's size (word-wrapped at the width). Along it: the
+		// same, except that a stretching entry gets its share of the room left (see Push); the first
+		// time, when the share is not known, the room left if capped by a Max option, else its content.
 		internal static Rect DoGetRect(Vector2 size, GUIContent content, GUIStyle style, GUILayoutOption[] options)
 		{
 			Group g = Top;
@@ -151,12 +189,23 @@ namespace UnityEngine
 					case GUILayoutOption.Kind.ExpandHeight: expandH = (int)o.value; break;
 				}
 			}
+			bool stretchW = fw <= 0 && (expandW == 1 || (expandW == -1 && style.stretchWidth));
+			bool stretchH = fh <= 0 && (expandH == 1 || (expandH == -1 && style.stretchHeight));
 			RectOffset m = style.margin;
 			float along = g.cursor + (g.first ? 0 : Math.Max(g.lastMargin, g.vertical ? m.top : m.left));
-			float roomW = Math.Max(0, g.vertical ? g.width : g.width - along), roomH = Math.Max(0, g.vertical ? g.height - along : g.height);
-			bool stretchW = g.vertical ? expandW == 1 || (expandW == -1 && style.stretchWidth) : expandW == 1 || maxW < float.MaxValue;
-			float w = fw > 0 ? fw : Clamp(stretchW ? roomW : size.x, minW, maxW);
-			float h = fh > 0 ? fh : Clamp(expandH == 1 ? roomH : content != null && style.wordWrap ? style.CalcHeight(content, w) : size.y, minH, maxH);
+			float w, h;
+			if (g.vertical)
+			{
+				w = fw > 0 ? fw : Clamp(stretchW ? g.width : size.x, minW, maxW);
+				h = fh > 0 ? fh : !stretchH ? Clamp(content != null && style.wordWrap ? style.CalcHeight(content, w) : size.y, minH, maxH)
+					: Stretch(g, maxH < float.MaxValue || expandH == 1 ? Clamp(g.height - along, minH, maxH) : Clamp(size.y, minH, maxH), minH, maxH);
+			}
+			else
+			{
+				w = fw > 0 ? fw : !stretchW ? Clamp(size.x, minW, maxW)
+					: Stretch(g, maxW < float.MaxValue || expandW == 1 ? Clamp(g.width - along, minW, maxW) : Clamp(size.x, minW, maxW), minW, maxW);
+				h = fh > 0 ? fh : Clamp(expandH == 1 ? g.height : content != null && style.wordWrap ? style.CalcHeight(content, w) : size.y, minH, maxH);
+			}
 			Rect r;
 			if (g.vertical) { r = new Rect(g.x, g.y + along, w, h); g.cursor = along + h; g.extent = Math.Max(g.extent, w); g.lastMargin = m.bottom; }
 			else { r = new Rect(g.x + along, g.y, w, h); g.cursor = along + w; g.extent = Math.Max(g.extent, h); g.lastMargin = m.right; }
@@ -165,10 +214,27 @@ namespace UnityEngine
 			return r;
 		}
 
+		// A stretching entry's length along the group: its share when known, else the fallback.
+		static float Stretch(Group g, float fallback, float min, float max)
+		{
+			float len = g.share >= 0 ? Clamp(g.share, min, max) : Math.Max(0, fallback);
+			g.stretchUsed += len;
+			g.caps.Add(max);
+			return len;
+		}
+
 		internal static void Space(float pixels)
 		{
 			Group g = Top;
 			g.cursor += pixels;
+			g.lastMargin = 0;
+			g.first = false;
+		}
+
+		internal static void FlexibleSpace()
+		{
+			Group g = Top;
+			g.cursor += Stretch(g, 0, 0, float.MaxValue);
 			g.lastMargin = 0;
 			g.first = false;
 		}
@@ -187,7 +253,7 @@ namespace UnityEngine
 				else if (o.kind == GUILayoutOption.Kind.MaxWidth) g.width = Math.Min(g.width, o.value);
 				else if (o.kind == GUILayoutOption.Kind.MaxHeight) g.height = Math.Min(g.height, o.value);
 			}
-			stack.Add(g);
+			Push(g);
 		}
 
 		// The group's rect is what its children took (or its fixed size); the parent moves past it.
@@ -208,8 +274,7 @@ namespace UnityEngine
 		// An area starts a fresh vertical group whose coordinates start at the area's corner.
 		internal static void BeginArea(Rect rect)
 		{
-			Group g = new Group { vertical = true, width = rect.width, height = rect.height, savedOrigin = GUIHost.origin };
-			stack.Add(g);
+			Push(new Group { vertical = true, width = rect.width, height = rect.height, savedOrigin = GUIHost.origin });
 			GUIHost.SetOrigin(GUIHost.origin + rect.position);
 		}
 
@@ -222,8 +287,7 @@ namespace UnityEngine
 
 		internal static void BeginScrollView(Rect rect, Vector2 scroll)
 		{
-			Group g = new Group { vertical = true, width = rect.width, height = rect.height, savedOrigin = GUIHost.origin, scrollRect = rect };
-			stack.Add(g);
+			Push(new Group { vertical = true, width = rect.width, height = rect.height, savedOrigin = GUIHost.origin, scrollRect = rect });
 			GUIHost.SetOrigin(GUIHost.origin + rect.position - scroll);
 		}
 
