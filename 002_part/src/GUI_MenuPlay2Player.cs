@@ -62,6 +62,7 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
         this.selectTextureWidht = new float[6];
         this.clickAction = new Action[6];
         GUI_MenuPlay2Player.currentDifficulty = 1;
+        PlayerPrefs.SetInt ("Multiplayer", 1);
         // Each mode stops the music, stores its level key and loads the loading scene.
         this.clickAction[0] = delegate
         {

@@ -50,6 +50,8 @@ public static class OuyaInput
 
 	private static bool IsReset()
 	{
+		// A frame count below the reset's belongs to a fresh engine (Engine.Reset): that reset is gone.
+		if (Time.frameCount < resetFrame) resetFrame = -1;
 		return Time.frameCount == resetFrame;
 	}
 

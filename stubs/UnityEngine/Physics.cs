@@ -22,7 +22,7 @@ namespace UnityEngine
 			return Raycast(origin, direction, out hit, distance);
 		}
 
-		// The nearest enabled solid box along the ray; a ray that starts inside a box hits it at distance 0.
+		// The nearest enabled solid box along the ray; as in Unity, a box the ray starts inside is not hit.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity)
 		{
 			hitInfo = new RaycastHit();
@@ -33,6 +33,7 @@ namespace UnityEngine
 				Vector3 min, max;
 				c.Box(out min, out max);
 				float[] lo = F(min), hi = F(max);
+				if (o[0] > lo[0] && o[0] < hi[0] && o[1] > lo[1] && o[1] < hi[1] && o[2] > lo[2] && o[2] < hi[2]) continue;
 				float near = 0, far = float.PositiveInfinity;
 				int axis = -1;
 				for (int a = 0; a < 3 && near <= far; a++) {
