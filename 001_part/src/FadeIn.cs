@@ -34,6 +34,7 @@ public class FadeIn : MonoBehaviour
 	{
 		if (alpha > 0f)
 		{
+			GUI.color = new Color(1f, 1f, 1f, alpha);
 			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), picture);
 		}
 	}

@@ -24,6 +24,9 @@ namespace UnityEngine
 		// Unset (or set to null) means the default skin.
 		public static GUISkin skin { get { return currentSkin != null ? currentSkin : GUIHost.DefaultSkin; } set { currentSkin = value; } }
 
+		// The tint of what is drawn; its alpha shows on the printed screen.
+		public static Color color = Color.white;
+
 		public static void SetNextControlName(string name) { GUIHost.nextName = name; }
 		public static void FocusControl(string name) { GUIHost.focusedName = name; }
 

@@ -38,6 +38,7 @@ namespace UnityEngine
 		public static void BeginBehaviour()
 		{
 			GUI.skin = null;
+			GUI.color = Color.white;
 			nextName = null;
 			SetOrigin(Vector2.zero);
 			GUILayoutUtility.BeginBehaviour();
@@ -83,7 +84,7 @@ namespace UnityEngine
 		}
 
 		// `<kind> "<text>" [<style name>]`, then ` image "<texture>"` when the content has both,
-		// then extra, then ` *focus*` on the focused named control. Textures: `texture "<name>"`.
+		// then extra, then ` alpha=<a>` under a translucent GUI.color, then ` *focus*` on the focused named control. Textures: `texture "<name>"`.
 		internal static void Record(string kind, GUIContent content, GUIStyle style, Rect position, string controlName, string extra = null)
 		{
 			if (passType != EventType.Repaint) return;
@@ -92,6 +93,7 @@ namespace UnityEngine
 			if (style != null) line += " [" + style.name + "]";
 			if (text.Length > 0 && content.image != null) line += " image \"" + Escape(content.image.name) + "\"";
 			if (extra != null) line += extra;
+			if (GUI.color.a < 1f) line += " alpha=" + GUI.color.a.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
 			if (controlName != null && controlName == focusedName) line += " *focus*";
 			drawing.Add(line);
 			drawingRects.Add(new Rect(position.x + origin.x, position.y + origin.y, position.width, position.height));

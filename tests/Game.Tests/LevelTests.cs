@@ -125,10 +125,11 @@ public class LevelTests
         Assert.Equal(LoadAndScore_mysql.bonus, PlayerPrefs.GetInt("totalDots"));
         Assert.True(PlayerPrefs.GetFloat("topSpeed") > 60);
         // The session goes out and, with no server, its failure is logged.
-        for (int i = 0; i < 100 && !Engine.LogLines.Exists(l => l.Contains("refused")); i++) { Play.Do("frames 1"); Thread.Sleep(10); }
+        int waited = 0;
+        for (; waited < 100 && !Engine.LogLines.Exists(l => l.Contains("refused")); waited++) { Play.Do("frames 1"); Thread.Sleep(10); }
         Assert.Contains(Engine.LogLines, l => l.Contains("refused"));
 
-        Play.Do("seconds 3.5");
+        Play.Do("frames " + (210 - waited));
         Assert.Equal(0, PlayerPrefs.GetInt("fallen"));
         Play.Do("seconds 2");
         Assert.Equal(1, PlayerPrefs.GetInt("fallen"));

@@ -51,7 +51,9 @@ public class MenuTests : IDisposable
         Play.Do("seconds 2", "tap P1 O", "frames 2");
         Assert.Equal("SPLASH", Play.Scene);
         Assert.Equal("texture \"picture\"", Play.Screen());
-        Play.Do("seconds 4");
+        Play.Do("seconds 2.5");
+        Assert.StartsWith("texture \"picture\" alpha=0.4", Play.Screen());
+        Play.Do("seconds 1.5");
         Assert.Equal("box \"\" [box]\nbox \"face2\" [box]", Play.Screen());
         Play.Do("tap P1 O", "frames 2");
         Assert.Equal("MAIN_MENU", Play.Scene);
