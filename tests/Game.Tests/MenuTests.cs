@@ -13,7 +13,8 @@ public class MenuTests : IDisposable
 
     void StartIn(string scene, params string[] prefs)
     {
-        Play.Start(scene, prefs);
+        // The online screens reach no server but this machine's.
+        Play.Start(scene, prefs.Append("GlobalUrl=http://127.0.0.1:1/").ToArray());
         Play.Do("frames 3");
         loaded.Clear();
     }
