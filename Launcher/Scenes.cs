@@ -111,12 +111,19 @@ namespace Launcher
         {
             GameObject go = new GameObject(typeof(T).Name);
             go.AddComponent<AudioSource>().clip = new AudioClip { name = "click" };
-            GUI_Service service = go.AddComponent<GUI_Service>();
-            service.guiSkin = Skin;
-            service.translations = Translations;
+            Service(go);
             T menu = go.AddComponent<T>();
             Fill(menu);
             return menu;
+        }
+
+        /// <summary>The GUI_Service of a scene: the shared skin and the translations sheet.</summary>
+        public static GUI_Service Service(GameObject go)
+        {
+            GUI_Service service = go.AddComponent<GUI_Service>();
+            service.guiSkin = Skin;
+            service.translations = Translations;
+            return service;
         }
 
         /// <summary>Sets the public skin and texture fields left empty: the shared skin, blank textures named after the field.</summary>
