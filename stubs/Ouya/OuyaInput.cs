@@ -9,7 +9,6 @@ public static class OuyaInput
 	private static float triggerThreshold;
 	private static bool continuousScanning;
 	private static bool singlePlayerSecure;
-	private static int resetFrame = -1;
 
 	public static void SetContinuousScanning(bool scan)
 	{
@@ -40,7 +39,7 @@ public static class OuyaInput
 	// Like Input.ResetInputAxes: every button and stick reads as released for the rest of this frame.
 	public static void ResetInput()
 	{
-		resetFrame = Time.frameCount;
+		Engine.ResetInputThisFrame();
 	}
 
 	private static string Id(OuyaPlayer player, string control)
@@ -50,9 +49,7 @@ public static class OuyaInput
 
 	private static bool IsReset()
 	{
-		// A frame count below the reset's belongs to a fresh engine (Engine.Reset): that reset is gone.
-		if (Time.frameCount < resetFrame) resetFrame = -1;
-		return Time.frameCount == resetFrame;
+		return Engine.InputResetThisFrame;
 	}
 
 	public static bool GetButton(OuyaButton button, OuyaPlayer player)

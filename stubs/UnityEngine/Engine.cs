@@ -78,7 +78,7 @@ namespace UnityEngine
 			pendingLoad = -1; pendingAsync = null;
 			Application.loadedLevel = -1; Application.loadedLevelName = "";
 			Time.Reset();
-			held.Clear(); down.Clear(); up.Clear(); axes.Clear(); typed.Clear();
+			held.Clear(); down.Clear(); up.Clear(); axes.Clear(); typed.Clear(); inputResetFrame = -1;
 			MousePosition = Vector3.zero; clickPending = false;
 			UnityEngine.Screen.Reset();
 			Application.targetFrameRate = -1; Application.systemLanguage = SystemLanguage.English;
@@ -595,6 +595,10 @@ namespace UnityEngine
 		public static bool Down(string id) { return down.Contains(id); }
 		public static bool Up(string id) { return up.Contains(id); }
 		public static float Axis(string id) { float v; return axes.TryGetValue(id, out v) ? v : 0f; }
+		// A controller reset (OuyaInput.ResetInput) lasts for the rest of the frame it was asked in.
+		static int inputResetFrame = -1;
+		public static void ResetInputThisFrame() { inputResetFrame = Time.frameCount; }
+		public static bool InputResetThisFrame { get { return Time.frameCount == inputResetFrame; } }
 		internal static bool AnyHeld { get { return held.Count > 0; } }
 		internal static bool AnyDown { get { return down.Count > 0; } }
 
