@@ -11,10 +11,8 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
-		public float frameRate = 60f;
 		public WrapMode wrapMode;
 		public AnimationClip() { }
-		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
 	public class AnimationState
@@ -22,8 +20,7 @@ namespace UnityEngine
 		public string name;
 		public AnimationClip clip;
 		public bool enabled;
-		public float time, speed = 1f, weight = 1f;
-		public int layer;
+		public float time, speed = 1f;
 		public WrapMode wrapMode;
 		public float length { get { return clip != null ? clip.length : 0f; } }
 		public float normalizedTime
@@ -36,7 +33,7 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true, animatePhysics;
+		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		List<AnimationState> states = new List<AnimationState>();
 		float lastAdvance = -1f;
@@ -52,11 +49,8 @@ namespace UnityEngine
 			states.RemoveAll(s => s.name == newName);
 			states.Add(new AnimationState { name = newName, clip = c, wrapMode = c != null ? c.wrapMode : WrapMode.Default });
 		}
-		public void RemoveClip(string name) { states.RemoveAll(s => s.name == name); }
-		public int GetClipCount() { return states.Count; }
 		public IEnumerator GetEnumerator() { Advance(); return states.ToArray().GetEnumerator(); }
 
-		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string animation)
 		{
 			Advance();
@@ -66,14 +60,10 @@ namespace UnityEngine
 			st.enabled = true;
 			return true;
 		}
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { AnimationState st = Find(name); if (st != null) { st.enabled = false; st.time = 0; } }
 		public void Rewind() { foreach (AnimationState s in states) s.time = 0; }
-		public void Rewind(string name) { AnimationState st = Find(name); if (st != null) st.time = 0; }
 		public void Sample() { }
-		public bool IsPlaying(string name) { Advance(); AnimationState st = Find(name); return st != null && st.enabled; }
 		public bool isPlaying { get { Advance(); return states.Exists(s => s.enabled); } }
 
 		// Moves the playing states' time on by the game time passed since last asked; a Once clip ends at its length.
@@ -96,29 +86,17 @@ namespace UnityEngine
 	{
 		public float time, value, inTangent, outTangent;
 		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}
 
 	[Serializable]
 	public class AnimationCurve
 	{
 		Keyframe[] k = new Keyframe[0];
-		public WrapMode preWrapMode, postWrapMode;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 		public Keyframe[] keys
 		{
 			get { return (Keyframe[])k.Clone(); }
 			set { k = (Keyframe[])value.Clone(); Array.Sort(k, (a, b) => a.time.CompareTo(b.time)); }
-		}
-		public int length { get { return k.Length; } }
-		public Keyframe this[int index] { get { return k[index]; } }
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-		public int AddKey(Keyframe key)
-		{
-			List<Keyframe> l = new List<Keyframe>(k);
-			l.Add(key);
-			keys = l.ToArray();
-			return Array.FindIndex(k, x => x.time == key.time);
 		}
 		// Straight lines between the keys; the end values hold outside them.
 		public float Evaluate(float time)
@@ -134,10 +112,6 @@ namespace UnityEngine
 				return k[i - 1].value + (k[i].value - k[i - 1].value) * t;
 			}
 			return k[k.Length - 1].value;
-		}
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 		}
 	}
 }

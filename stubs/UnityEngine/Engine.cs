@@ -31,10 +31,7 @@ namespace UnityEngine
 	{
 		internal bool done;
 		internal int frame;
-		public bool isDone { get { return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
-		public int priority;
 	}
 
 	public static class Engine
@@ -486,24 +483,6 @@ namespace UnityEngine
 			return (Component[])arr;
 		}
 
-		static Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
-		internal static Type FindType(string name)
-		{
-			Type found;
-			if (typeCache.TryGetValue(name, out found)) return found;
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] types;
-				try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
-				foreach (Type t in types)
-					if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t)) { found = t; break; }
-				if (found != null) break;
-			}
-			if (found == null) throw new ArgumentException("AddComponent: no component class named '" + name + "'");
-			typeCache[name] = found;
-			return found;
-		}
-
 		// ---- coroutines ----
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
@@ -517,11 +496,6 @@ namespace UnityEngine
 			coroutines.Add(c);
 			Advance(c);
 			return c;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
-		{
-			foreach (Coroutine c in coroutines) if (c.owner == owner && which(c)) c.done = true;
 		}
 
 		static void Advance(Coroutine c)

@@ -30,9 +30,6 @@ namespace UnityEngine
 		public static void SetNextControlName(string name) { GUIHost.nextName = name; }
 		public static void FocusControl(string name) { GUIHost.focusedName = name; }
 
-		public static void Label(Rect position, string text) { Label(position, new GUIContent(text), skin.label); }
-		public static void Label(Rect position, Texture image) { Label(position, new GUIContent(image), skin.label); }
-		public static void Label(Rect position, GUIContent content) { Label(position, content, skin.label); }
 		public static void Label(Rect position, string text, GUIStyle style) { Label(position, new GUIContent(text), style); }
 		public static void Label(Rect position, Texture image, GUIStyle style) { Label(position, new GUIContent(image), style); }
 		public static void Label(Rect position, GUIContent content, GUIStyle style)
@@ -43,14 +40,10 @@ namespace UnityEngine
 
 		public static void Box(Rect position, string text) { Box(position, new GUIContent(text), skin.box); }
 		public static void Box(Rect position, Texture image) { Box(position, new GUIContent(image), skin.box); }
-		public static void Box(Rect position, GUIContent content) { Box(position, content, skin.box); }
-		public static void Box(Rect position, string text, GUIStyle style) { Box(position, new GUIContent(text), style); }
 		public static void Box(Rect position, Texture image, GUIStyle style) { Box(position, new GUIContent(image), style); }
 		public static void Box(Rect position, GUIContent content, GUIStyle style) { GUIHost.Record("box", content, style, position, null); }
 
 		public static bool Button(Rect position, string text) { return Button(position, new GUIContent(text), skin.button); }
-		public static bool Button(Rect position, Texture image) { return Button(position, new GUIContent(image), skin.button); }
-		public static bool Button(Rect position, GUIContent content) { return Button(position, content, skin.button); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, new GUIContent(text), style); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, new GUIContent(image), style); }
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)

@@ -1,12 +1,10 @@
-// Stand-in for UnityEngine's GUI styling: GUIStyle, GUIStyleState, RectOffset, GUIContent, GUISkin, TextAnchor, FontStyle.
+// Stand-in for UnityEngine's GUI styling: GUIStyle, GUIStyleState, RectOffset, GUIContent, GUISkin, TextAnchor.
 using System;
 using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public class RectOffset
 	{
@@ -22,56 +20,35 @@ namespace UnityEngine
 	{
 		public Texture2D background;
 		public Color textColor = Color.black;
-		internal GUIStyleState Copy() { return new GUIStyleState { background = background, textColor = textColor }; }
 	}
 
 	public class GUIContent
 	{
 		public string text = "";
 		public Texture image;
-		public string tooltip = "";
-		public static GUIContent none { get { return new GUIContent(""); } }
 		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
 		public GUIContent(Texture image) { this.image = image; }
 		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
-		public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
-		public GUIContent(GUIContent src) { text = src.text; image = src.image; tooltip = src.tooltip; }
 	}
 
 	public class GUIStyle
 	{
 		public string name = "";
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
-		public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState(), onFocused = new GUIStyleState();
-		public RectOffset padding = new RectOffset(), margin = new RectOffset(), border = new RectOffset(), overflow = new RectOffset();
+		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
+		public RectOffset padding = new RectOffset(), margin = new RectOffset();
 		public Font font;
 		public int fontSize;
-		public FontStyle fontStyle;
 		public TextAnchor alignment;
 		public bool wordWrap;
 		// On by default here, so the recorded screen shows the text as drawn, without colour tags.
 		public bool richText = true;
 		public float fixedWidth, fixedHeight;
 		public bool stretchWidth = true, stretchHeight;
-		public Vector2 contentOffset;
 
 		public static GUIStyle none { get { return new GUIStyle(); } }
 
 		public GUIStyle() { }
-		public GUIStyle(GUIStyle other)
-		{
-			name = other.name;
-			normal = other.normal.Copy(); hover = other.hover.Copy(); active = other.active.Copy(); focused = other.focused.Copy();
-			onNormal = other.onNormal.Copy(); onHover = other.onHover.Copy(); onActive = other.onActive.Copy(); onFocused = other.onFocused.Copy();
-			padding = new RectOffset(other.padding.left, other.padding.right, other.padding.top, other.padding.bottom);
-			margin = new RectOffset(other.margin.left, other.margin.right, other.margin.top, other.margin.bottom);
-			border = new RectOffset(other.border.left, other.border.right, other.border.top, other.border.bottom);
-			overflow = new RectOffset(other.overflow.left, other.overflow.right, other.overflow.top, other.overflow.bottom);
-			font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
-			wordWrap = other.wordWrap; richText = other.richText; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
-			stretchWidth = other.stretchWidth; stretchHeight = other.stretchHeight; contentOffset = other.contentOffset;
-		}
 
 		// A style named in a GUI call: looked up in the current skin.
 		public static implicit operator GUIStyle(string str) { return GUI.skin.GetStyle(str); }
@@ -110,7 +87,6 @@ namespace UnityEngine
 
 	public class GUISkin : ScriptableObject
 	{
-		public Font font;
 		public GUIStyle box = Style("box", 4, 6, TextAnchor.UpperCenter);
 		public GUIStyle button = Style("button", 4, 4, TextAnchor.MiddleCenter);
 		public GUIStyle label = Style("label", 4, 2, TextAnchor.UpperLeft);

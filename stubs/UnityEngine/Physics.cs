@@ -9,7 +9,6 @@ namespace UnityEngine
 		public Vector3 point, normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics
@@ -126,7 +125,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity = Vector3.zero, angularVelocity = Vector3.zero;
+		public Vector3 velocity = Vector3.zero;
 		public float mass = 1f, drag = 0f;
 		public bool useGravity = true, isKinematic;
 		private Vector3 acceleration = Vector3.zero;
@@ -140,8 +139,6 @@ namespace UnityEngine
 			if (mode == ForceMode.Impulse) velocity += force / mass;
 			if (mode == ForceMode.VelocityChange) velocity += force;
 		}
-
-		public void MovePosition(Vector3 position) { transform.position = position; }
 
 		// One fixed step: forces and gravity change the velocity, which moves the body, stopping at solid boxes.
 		internal void Step(float dt)

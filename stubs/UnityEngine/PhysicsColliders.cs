@@ -6,10 +6,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 
-		public Bounds bounds { get { Vector3 min, max; Box(out min, out max); return new Bounds((min + max) * 0.5f, max - min); } }
-
-		public Rigidbody attachedRigidbody { get { return rigidbody; } }
-
 		// The world box; a plain Collider is a point at its position.
 		internal virtual void Box(out Vector3 min, out Vector3 max) { min = max = transform.position; }
 
@@ -48,7 +44,6 @@ namespace UnityEngine
 
 		public bool isGrounded { get { return grounded; } }
 		public Vector3 velocity { get { return moved; } }
-		public CollisionFlags collisionFlags { get { return flags; } }
 
 		internal override void Box(out Vector3 min, out Vector3 max)
 		{

@@ -9,16 +9,10 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-		public float orthographicSize = 5f;
-		public bool orthographic;
 		public float depth;
 		public int cullingMask = -1;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
 		public float aspect { get { Rect r = pixelRect; return r.height > 0 ? r.width / r.height : 1f; } }
 
 		// The first enabled camera tagged MainCamera on an active object.
@@ -49,7 +43,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool castShadows = true, receiveShadows = true;
 		Material[] mats = new Material[0];
 		bool instanced;
 
@@ -69,10 +62,6 @@ namespace UnityEngine
 			get { return mats.Length > 0 ? mats[0] : null; }
 			set { if (mats.Length == 0) mats = new Material[1]; else mats = (Material[])mats.Clone(); mats[0] = value; instanced = false; }
 		}
-		public Material[] materials { get { return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); } }
-		public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); } }
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		internal override void Cloned() { mats = (Material[])mats.Clone(); instanced = false; }
 	}
 
@@ -107,11 +96,6 @@ namespace UnityEngine
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string propertyName, Color c) { colors[propertyName] = c; }
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : new Color(0, 0, 0, 0); }
-		public void SetFloat(string propertyName, float v) { floats[propertyName] = v; }
-		public float GetFloat(string propertyName) { float v; return floats.TryGetValue(propertyName, out v) ? v : 0f; }
-		public void SetTexture(string propertyName, Texture t) { if (propertyName == "_MainTex") mainTexture = t; else textures[propertyName] = t; }
-		public Texture GetTexture(string propertyName) { Texture t; return propertyName == "_MainTex" ? mainTexture : textures.TryGetValue(propertyName, out t) ? t : null; }
-		public bool HasProperty(string propertyName) { return colors.ContainsKey(propertyName) || floats.ContainsKey(propertyName) || textures.ContainsKey(propertyName) || propertyName == "_MainTex"; }
 		internal override void ClonedAsset()
 		{
 			colors = new Dictionary<string, Color>(colors); floats = new Dictionary<string, float>(floats); textures = new Dictionary<string, Texture>(textures);
@@ -130,24 +114,12 @@ namespace UnityEngine
 	{
 		Color[] pixels;
 		public Texture2D(int width, int height) { w = width; h = height; }
-		Color[] Pixels() { if (pixels == null) pixels = new Color[w * h]; return pixels; }
-		public Color GetPixel(int x, int y) { Color[] p = Pixels(); return p.Length == 0 ? Color.clear : p[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)]; }
-		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) Pixels()[y * w + x] = c; }
-		public Color[] GetPixels() { return (Color[])Pixels().Clone(); }
-		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
-		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public bool Resize(int width, int height) { w = width; h = height; pixels = null; return true; }
-		public byte[] EncodeToPNG() { return new byte[0]; }
-		public bool LoadImage(byte[] data) { return false; }
 		internal override void ClonedAsset() { if (pixels != null) pixels = (Color[])pixels.Clone(); }
 	}
 
 	public class Font : Object
 	{
-		public Material material;
 		public Font() { }
-		public Font(string name) { this.name = name; }
 	}
 
 	// Text assets: the start program makes them with their text.
@@ -156,9 +128,7 @@ namespace UnityEngine
 		readonly string content;
 		public TextAsset() { content = ""; }
 		public TextAsset(string text) { content = text ?? ""; }
-		public TextAsset(string name, string text) { this.name = name; content = text ?? ""; }
 		public string text { get { return content; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
 		public override string ToString() { return content; }
 	}
 
@@ -170,30 +140,6 @@ namespace UnityEngine
 		public Vector2[] uv2 = new Vector2[0];
 		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
-		public Bounds bounds;
-		public int vertexCount { get { return vertices.Length; } }
-		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; uv2 = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
-		public void RecalculateNormals()
-		{
-			Vector3[] n = new Vector3[vertices.Length];
-			for (int i = 0; i + 2 < triangles.Length; i += 3)
-			{
-				int a = triangles[i], b = triangles[i + 1], c = triangles[i + 2];
-				Vector3 f = Vector3.Cross(vertices[b] - vertices[a], vertices[c] - vertices[a]);
-				n[a] += f; n[b] += f; n[c] += f;
-			}
-			for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-			normals = n;
-		}
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { bounds = new Bounds(Vector3.zero, Vector3.zero); return; }
-			Bounds b = new Bounds(vertices[0], Vector3.zero);
-			foreach (Vector3 v in vertices) b.Encapsulate(v);
-			bounds = b;
-		}
-		public int[] GetTriangles(int submesh) { return (int[])triangles.Clone(); }
-		public void SetTriangles(int[] tris, int submesh) { triangles = (int[])tris.Clone(); }
 		public void Optimize() { }
 		internal override void ClonedAsset()
 		{
@@ -217,47 +163,27 @@ namespace UnityEngine
 			}
 			set { shared = value; instanced = true; }
 		}
-		public Mesh sharedMesh { get { return shared; } set { shared = value; instanced = false; } }
 		internal override void Cloned() { instanced = false; }
 	}
 
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
-		public Font font;
-		public int fontSize;
-		public FontStyle fontStyle;
-		public float characterSize = 1f, lineSpacing = 1f, offsetZ;
-		public TextAnchor anchor;
+		public float characterSize = 1f;
 	}
 
 	public class GUIText : Behaviour
 	{
 		public string text = "";
-		public Material material;
-		public Font font;
-		public int fontSize;
-		public FontStyle fontStyle;
-		public Color color = Color.white;
-		public Vector2 pixelOffset;
-		public TextAnchor anchor;
-		public float lineSpacing = 1f;
 	}
 
 	public class GUITexture : Behaviour
 	{
-		public Texture texture;
-		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Rect pixelInset;
-		public RectOffset border;
 	}
 
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
-		public float intensity = 1f, range = 10f, spotAngle = 30f;
-		public int cullingMask = -1;
 	}
 
 	public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
@@ -279,32 +205,19 @@ namespace UnityEngine
 
 	public class TrailRenderer : Renderer
 	{
-		public float time = 5f, startWidth = 1f, endWidth = 1f;
-		public bool autodestruct;
+		public float time = 5f;
 	}
 
-	// Keeps its settings; Emit counts the particles asked for (none are simulated or drawn).
+	// Keeps its emit switch (no particles are simulated or drawn).
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public bool enabled = true;
-		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3f, maxEnergy = 3f, minEmission = 50f, maxEmission = 50f;
-		public float emitterVelocityScale = 0.05f, angularVelocity, rndAngularVelocity;
-		public Vector3 worldVelocity, localVelocity, rndVelocity;
-		public bool useWorldSpace = true, rndRotation;
-		public int emitted;
-		public void Emit() { emitted += (int)Random.Range(minEmission, maxEmission); }
-		public void Emit(int count) { emitted += count; }
 	}
 
 	public static class Gizmos
 	{
 		public static Color color = Color.white;
 		public static void DrawCube(Vector3 center, Vector3 size) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawIcon(Vector3 center, string name) { }
 	}
 }

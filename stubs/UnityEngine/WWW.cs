@@ -51,10 +51,8 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
 		// null while loading and when the request succeeded
 		public string error { get { return done ? failure : null; } }
-		public byte[] bytes { get { return done ? body : new byte[0]; } }
 		public string text { get { return done ? Encoding.UTF8.GetString(body) : ""; } }
 
 		public void Dispose() { cancel.Cancel(); }
@@ -68,7 +66,6 @@ namespace UnityEngine
 		private readonly List<string> fields = new List<string>();
 
 		public void AddField(string fieldName, string value) { fields.Add(WWW.EscapeURL(fieldName) + "=" + WWW.EscapeURL(value)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
 		public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
 		public Dictionary<string, string> headers
