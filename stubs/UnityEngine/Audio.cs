@@ -15,7 +15,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
 		public bool loop, playOnAwake = true;
-		bool playing, paused;
+		bool playing;
 		float startedAt;
 
 		// Playing until stopped, or until the clip's length has passed (pitch-scaled) when not looping.
@@ -23,14 +23,14 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!playing || paused) return false;
+				if (!playing) return false;
 				if (!loop && clip != null && clip.length > 0 && (Time.realtimeSinceStartup - startedAt) * Math.Abs(pitch) >= clip.length) playing = false;
 				return playing;
 			}
 		}
 		internal override void WentLive() { if (playOnAwake && clip != null) Play(); }
-		public void Play() { playing = true; paused = false; startedAt = Time.realtimeSinceStartup; }
-		public void Stop() { playing = false; paused = false; }
+		public void Play() { playing = true; startedAt = Time.realtimeSinceStartup; }
+		public void Stop() { playing = false; }
 	}
 
 	public class AudioListener : Behaviour

@@ -81,8 +81,6 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
 		public int renderQueue = 2000;
 		Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		Dictionary<string, float> floats = new Dictionary<string, float>();
-		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; colors["_Color"] = Color.white; }
 		public Material(Material source)
@@ -90,16 +88,11 @@ namespace UnityEngine
 			name = source.name; shader = source.shader; mainTexture = source.mainTexture;
 			mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; renderQueue = source.renderQueue;
 			colors = new Dictionary<string, Color>(source.colors);
-			floats = new Dictionary<string, float>(source.floats);
-			textures = new Dictionary<string, Texture>(source.textures);
 		}
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string propertyName, Color c) { colors[propertyName] = c; }
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : new Color(0, 0, 0, 0); }
-		internal override void ClonedAsset()
-		{
-			colors = new Dictionary<string, Color>(colors); floats = new Dictionary<string, float>(floats); textures = new Dictionary<string, Texture>(textures);
-		}
+		internal override void ClonedAsset() { colors = new Dictionary<string, Color>(colors); }
 	}
 
 	public class Texture : Object
@@ -109,12 +102,10 @@ namespace UnityEngine
 		public virtual int height { get { return h; } set { h = value; } }
 	}
 
-	// Placeholder pictures: a size, a name and (if set) pixels; nothing is drawn.
+	// Placeholder pictures: a size and a name; nothing is drawn.
 	public class Texture2D : Texture
 	{
-		Color[] pixels;
 		public Texture2D(int width, int height) { w = width; h = height; }
-		internal override void ClonedAsset() { if (pixels != null) pixels = (Color[])pixels.Clone(); }
 	}
 
 	public class Font : Object
