@@ -64,8 +64,10 @@ public class Begin : MonoBehaviour
 	public virtual IEnumerator login()
 	{
 		string hash = Md5.Md5Sum(PlayerPrefs.GetString("name") + PlayerPrefs.GetString("password") + secretKey);
-		string my_url = PlayerPrefs.GetString("GlobalUrl") + loginIdUrl + "name=" + WWW.EscapeURL(PlayerPrefs.GetString("name")) + "&password=" + WWW.EscapeURL(PlayerPrefs.GetString("password")) + "&email=" + WWW.EscapeURL(PlayerPrefs.GetString("email")) + "&hash=" + hash;
-		WWW hs_get = new WWW(my_url);
+		string my_url = PlayerPrefs.GetString("GlobalUrl") + loginIdUrl + "name=" + WWW.EscapeURL(PlayerPrefs.GetString("name")) + "&email=" + WWW.EscapeURL(PlayerPrefs.GetString("email")) + "&hash=" + hash;
+		WWWForm form = new WWWForm();
+		form.AddField("password", PlayerPrefs.GetString("password"));
+		WWW hs_get = new WWW(my_url, form);
 		yield return hs_get;
 		if (!string.IsNullOrEmpty(hs_get.error))
 		{

@@ -32,7 +32,7 @@ public class Boost : MonoBehaviour {
 		if(perno!=null)
 		{
 			var camdist=40;
-			camdist=PlayerPrefs.GetInt("CameraDist");
+			camdist=PlayerPrefs.GetInt("CameraDist", camdist);
 			var temp2=camdist;
 			Vector3 pernoPosition = perno.transform.localPosition;
 			pernoPosition.z=temp2;

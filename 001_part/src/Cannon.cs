@@ -29,6 +29,7 @@ public class Cannon : MonoBehaviour {
 		if(other.GetType()==typeof(BoxCollider)){
 			var i = 0;
 			for (; i < PLAYER_NUM && players[i] != null; i++);
+			if (i == PLAYER_NUM) return;
 			players[i] = other.gameObject.GetComponent(typeof(CharacterController)) as CharacterController;
 			
 			StartCoroutine(scatto(i));

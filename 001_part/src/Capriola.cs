@@ -26,7 +26,7 @@ public class Capriola : MonoBehaviour {
 				
 			}
 			if (animation.isPlaying == false) {
-				transform.rotation = new Quaternion(0, 0, 0, 0);
+				transform.rotation = Quaternion.identity;
 				
 				Vector3 groundPosition = transform.position;
 				groundPosition.x=000;
@@ -37,7 +37,7 @@ public class Capriola : MonoBehaviour {
 		
 		if (giocatore.isGrounded == false) {
 			involo = true;
- 			transform.rotation = new Quaternion(0, 0, 0, 0);
+ 			transform.rotation = Quaternion.identity;
 			 
  			Vector3 airPosition = transform.position;
  			airPosition.x=000;

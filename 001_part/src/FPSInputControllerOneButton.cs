@@ -27,9 +27,6 @@ public class FPSInputControllerOneButton : MonoBehaviour {
 	// Update is called once per frame
 	public void Update () {
 		bool NextAction = true;
-		// Build the movement vector from the current brake value
-		
-		var directionVector = new Vector3(0, 0, brake);
 		// Scheme 0 runs while action is held; other schemes brake while held.
 		if(controlType == 0){
 			if(NewCon.action == NextAction){
@@ -44,6 +41,9 @@ public class FPSInputControllerOneButton : MonoBehaviour {
 			brake = 1;
 			}
 		}
+		// Build the movement vector from the current brake value
+		
+		var directionVector = new Vector3(0, 0, brake);
 		// With z only 0 or 1, this leaves the vector unchanged: 1 squared is 1.
 		if (directionVector != Vector3.zero) {
 			// Get the length of the directon vector and then normalize it

@@ -91,7 +91,7 @@ public class GUIscoreOnline : MonoBehaviour
 			Debug.Log(results_name);
 			Debug.Log(results_score);
 			Debug.Log(results);
-			if (results == string.Empty)
+			if (results == string.Empty && page > 0)
 			{
 				page = 0;
 				results = "loading scores...";

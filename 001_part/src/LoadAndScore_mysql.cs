@@ -361,10 +361,10 @@ public class LoadAndScore_mysql : MonoBehaviour
 
 			testogold.renderer.material.color = colorgold;
 			testobonus.renderer.material.color = colorbonus;
-			// The results stay on screen for 5 seconds. After that, an uncompleted run restarts
+			// The results stay on screen for 5 seconds. After that, an uncompleted run outside the tutorial restarts
 			// automatically unless the player already reset it.
 			yield return new WaitForSeconds(5);
-		 	if(!isEnded && isLevelComplete==0 && !Application.loadedLevel.Equals("TUTORIAL")) {
+		 	if(!isEnded && isLevelComplete==0 && Application.loadedLevelName != "TUTORIAL") {
 				PlayerPrefs.SetInt("fallen",PlayerPrefs.GetInt("fallen")+1);
 				resetLevel();
 			}

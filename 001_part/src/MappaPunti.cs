@@ -67,7 +67,7 @@ public class MappaPunti : UnityEngine.MonoBehaviour
                 }
                 
                 // Once this holds, the bar freezes for the rest of the level.
-                if ((num > this.unita))
+                if ((num >= this.numTacche))
                 {
                     this.stopcharging = true;
                 }

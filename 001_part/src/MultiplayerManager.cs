@@ -618,21 +618,21 @@ public class MultiplayerManager : BaseMenu {
 					Color txtColor = style.normal.textColor;
                     style.normal.textColor = Color.black;
                     
-                    style.normal.background = colorsTexture[playerOrder[0]];
+                    style.normal.background = colorsTexture[playerColors[playerOrder[0]]];
 					GUI.Button(new Rect(posX,posY, btnWidth, btnHeight), pnString[playerOrder[0]] + " " + GUI_Service.getString(GUI_Service.StringEnum.WINNER), "newscore");
 					
-					style.normal.background = colorsTexture[playerOrder[1]];
+					style.normal.background = colorsTexture[playerColors[playerOrder[1]]];
                     GUI.Button(new Rect(posX,posY + btnHeight + margin,btnWidth,btnHeight),pnString[playerOrder[1]] + " " + posString[1] + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore");
                     
                     l = 2;
                     if (playerNum > 2) {
-                    	style.normal.background = colorsTexture[playerOrder[2]];
+                    	style.normal.background = colorsTexture[playerColors[playerOrder[2]]];
                     	GUI.Button(new Rect(posX,posY + l * btnHeight + l * margin, btnWidth, btnHeight), pnString[playerOrder[2]] + " " + posString[2] + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore");
                     	l ++;
                     }
                     
                     if (playerNum > 3) {
-                    	style.normal.background = colorsTexture[playerOrder[3]];
+                    	style.normal.background = colorsTexture[playerColors[playerOrder[3]]];
                     	GUI.Button(new Rect(posX,posY + l * btnHeight + l * margin, btnWidth, btnHeight), pnString[playerOrder[3]] + " " + posString[3] + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore");
                     	l ++;
                     }

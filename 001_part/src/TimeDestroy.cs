@@ -7,10 +7,11 @@ public class TimeDestroy : MonoBehaviour
 	public virtual void Start()
 	{
 		camera.enabled = true;
+		Main();
 	}
 	
 	/// <summary>
-	/// Main is not a Unity message, so it only runs if something calls it directly.
+	/// Main is not a Unity message, so Start calls it.
 	/// </summary>
 	public virtual void Main()
 	{

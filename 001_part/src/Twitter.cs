@@ -17,7 +17,7 @@ public class Twitter : MonoBehaviour {
 	//USAGE: StartCoroutine(TwitterSend ("test", "test123", "testmessage"));
 	IEnumerator TwitterSend (string username, string password, string message){
 		
-		string twitterURL = "http://" + username + ":" + password + "@twitter.com/statuses/update.json";
+		string twitterURL = "https://" + username + ":" + password + "@twitter.com/statuses/update.json";
 		
 		WWWForm twitterForm = new WWWForm ();
 		

@@ -18,7 +18,7 @@ public class TutorialEndlessTests
 
     static bool sawGap;
 
-    // One frame of a plain player: runs while the ground ahead is level, jumps what is not, and
+    // One frame of a plain player: runs while the ground ahead is level (at 20 and 60 on), jumps what is not, and
     // once past a gap lands on the first platform below.
     static void Drive()
     {
@@ -28,7 +28,7 @@ public class TutorialEndlessTests
         if (Player.GetComponent<CharacterController>().isGrounded)
         {
             sawGap = false;
-            hold = Platform(p.z + 60, feet - 1, feet + 1);
+            hold = Platform(p.z + 20, feet - 1, feet + 1) && Platform(p.z + 60, feet - 1, feet + 1);
         }
         else
         {
