@@ -70,6 +70,7 @@ public class GUIScoreOnline : MonoBehaviour
 				// check for errors
 				if (www.error != null) {
 						print ("There was an error getting the high score: " + www.error);
+						results = www.error;
 				} else {
 						//Split the string into values
 						string stringvalues = www.text;
@@ -98,7 +99,7 @@ public class GUIScoreOnline : MonoBehaviour
 						Debug.Log (results_name);
 						Debug.Log (results_score);
 						Debug.Log (results);
-						if (results == string.Empty) {
+						if (results == string.Empty && page > 0) {
 								page = 0;
 								results = "loading scores...";
 								Re_Get_Leaderboard ();

@@ -253,7 +253,8 @@ public class GUI_MainMenu : GUI_MenuBase
 			buttonAnimationUpdate(buttonDownTexture, BTN_NUM);
 		}
 
-		GUI.FocusControl(buttonLabels[selectedButtonInt]);
+		if (selectedButtonInt != -1)
+			GUI.FocusControl(buttonLabels[selectedButtonInt]);
 	}
 	
 	private void getButtonPos(int btn)

@@ -104,7 +104,7 @@ public class GUI_MenuCredits : GUI_MenuBase
                         velocity += grav;
                     }
                 } else if (position > lowerBound) {
-                    if (velocity >= 0) {
+                    if (velocity < 0) {
                         velocity = -1.5f * Math.Abs((position - lowerBound));
                     } else {
                         float grav = 100f * 15f * Time.deltaTime;

@@ -553,7 +553,8 @@ public class GUI_MenuOptions : GUI_MenuBase
 		// Focus is found by the control name given through SetNextControlName, which is the row's
 		// label. selectedButtonInt must therefore index an entry of buttonLabels for the current
 		// page.
-		GUI.FocusControl(buttonLabels[currentPage][selectedButtonInt]);
+		if (selectedButtonInt != -1)
+			GUI.FocusControl(buttonLabels[currentPage][selectedButtonInt]);
 	}
 	
 	private void getButtonPos(int btn) {

@@ -371,6 +371,7 @@ public class GUI_MenuPlay : GUI_MenuBase
         {
             base.onClick (6);
         }
+        this.getButtonPos (6);
         GUI_Service.debugText = string.Empty + GUI_MenuPlay.currentDifficulty;
         base.addHint (true, true);
         if (InputManager.IsMouseActive ())
@@ -384,7 +385,8 @@ public class GUI_MenuPlay : GUI_MenuBase
         GUILayout.EndArea ();
         // Focus is found by control name, which is the button label, so labels must be unique or
         // focus lands on the wrong control.
-        GUI.FocusControl (this.buttonLabels[this.currentPage][this.selectedButtonInt]);
+        if (this.selectedButtonInt != -1)
+            GUI.FocusControl (this.buttonLabels[this.currentPage][this.selectedButtonInt]);
     }
 
     /// <summary>

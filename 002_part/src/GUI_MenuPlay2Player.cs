@@ -205,6 +205,7 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
         {
             base.onClick (5);
         }
+        this.getButtonPos (5);
         GUI_Service.debugText = string.Empty + GUI_MenuPlay2Player.currentDifficulty;
         GUILayoutOption backButtonOption = GUILayout.ExpandWidth (true);
         // In landscape the back button gets a margin and the menu button width; in portrait it
@@ -238,7 +239,8 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
             base.buttonAnimationUpdate (this.buttonDownTexture, 6);
         }
         GUILayout.EndArea ();
-        GUI.FocusControl (this.buttonLabels[this.selectedButtonInt]);
+        if (this.selectedButtonInt != -1)
+            GUI.FocusControl (this.buttonLabels[this.selectedButtonInt]);
     }
 
     /// <summary>

@@ -168,6 +168,7 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 		if(GUILayout.Button(theText,"button_transp")) {
 			onClick(BTN_DIFFICULTY);
 		}
+		getButtonPos(BTN_DIFFICULTY);
 		
 		
 		GUI_Service.debugText = ""+currentDifficulty;
@@ -206,7 +207,8 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 		
 		// Focus is by control name, so the names passed to SetNextControlName must equal the
 		// buttonLabels entries.
-		GUI.FocusControl(buttonLabels[selectedButtonInt]);
+		if (selectedButtonInt != -1)
+			GUI.FocusControl(buttonLabels[selectedButtonInt]);
 	} // OnGUI ()
 	
 	

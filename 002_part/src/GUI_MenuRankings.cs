@@ -252,7 +252,8 @@ public class GUI_MenuRankings : GUI_MenuBase {
 		
 		GUILayout.EndArea();
 		
-		GUI.FocusControl(buttonLabels[selectedButtonInt]);
+		if (selectedButtonInt != -1)
+			GUI.FocusControl(buttonLabels[selectedButtonInt]);
 	}
 	
 	void getButtonPos (int btn) {

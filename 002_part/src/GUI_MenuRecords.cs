@@ -129,7 +129,8 @@ public class GUI_MenuRecords : GUI_MenuBase {
 		
 		// The control names are the localized labels, so the two labels must differ for focus to
 		// work.
-		GUI.FocusControl(buttonLabels[selectedButtonInt]);
+		if (selectedButtonInt != -1)
+			GUI.FocusControl(buttonLabels[selectedButtonInt]);
 	}
 	
 	/// <summary>

@@ -11,7 +11,7 @@ public class GUI_Service : MonoBehaviour{
   public GUISkin guiSkin;
   public TextAsset translations;
   private static int translationLoaded = 0;
-  private Color pink = new Color(255, 51, 153, 255);
+  private Color pink = new Color(1f, 0.2f, 0.6f, 1f);
 
   public static int margin;
   private static bool landscape = true;

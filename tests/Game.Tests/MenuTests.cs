@@ -192,6 +192,11 @@ public class MenuTests : IDisposable
         float top = textTop();
         Play.Do("stick P1 RightStick 0 -1", "seconds 1", "stick P1 RightStick 0 0", "frames 1");
         Assert.InRange(top - textTop(), 150f, 190f);
+        // Scrolled past the end, the text springs back to the bound and no further.
+        Play.Do("stick P1 RightStick 0 -1", "seconds 15", "stick P1 RightStick 0 0", "frames 1");
+        top = textTop();
+        Play.Do("seconds 3");
+        Assert.InRange(textTop() - top, 0f, 3f);
         Play.Do("tap P1 U", "frames 2");
         Assert.Equal("MAIN_MENU", Play.Scene);
     }

@@ -31,6 +31,13 @@ public class OnlineTests : IDisposable
         return int.Parse(id);
     }
 
+    // No more is logged, so no more is asked, while the requests have time to come back.
+    static void Asked(int logged)
+    {
+        for (int i = 0; i < 50; i++) { Engine.Step(1); Thread.Sleep(10); }
+        Assert.Equal(logged, Engine.LogLines.Count);
+    }
+
     string Board(int level, int difficulty)
     {
         return http.GetStringAsync(server.Url + "get_sumero.php?user_id=0&level=" + level + "&difficulty=" + difficulty + "&timewindow=0&page=0&hash=" + Md5.Md5Sum("0SECRET_KEY_PLACEHOLDER")).Result;
@@ -72,6 +79,10 @@ public class OnlineTests : IDisposable
         Play.Do("tap P1 O");
         Until(() => Play.Screen().Contains("label \"zed\\n\" [rankings]"));
         Assert.Contains("button \"CAVOUR\" [button] *focus*", Play.Screen());
+        // A board with no scores shows empty, with one request.
+        Play.Do("tap P1 O");
+        Until(() => Play.Screen().Contains("button \"CAIROLI\" [button] *focus*") && !Play.Screen().Contains("zed"));
+        Asked(Engine.LogLines.Count);
         Play.Do("tap P1 A", "frames 1");
         Assert.Equal("MENU_RECORDS", Play.Scene);
     }
@@ -88,6 +99,10 @@ public class OnlineTests : IDisposable
         board.timewindow = GUIScoreOnline.TimeFrame.t0_Total;
         Until(() => Engine.LogLines.Contains("1 ben 900\n2 ann 300\n"));
         Assert.Equal("ben\nann\n", board.results_name);
+        // A board with no scores logs its four empty lines once.
+        new GameObject("none").AddComponent<GUIscoreOnline>().level = GUIScoreOnline.Level.l5_Cadorna;
+        Until(() => Engine.LogLines.FindAll(l => l == "").Count == 4);
+        Asked(Engine.LogLines.Count);
     }
 
     [Fact]
