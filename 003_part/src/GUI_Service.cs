@@ -374,17 +374,17 @@ public class GUI_Service : MonoBehaviour{
   public SystemLanguage changeLanguage(SystemLanguage newLanguage)
   {
 
-    int oldlanguage=1;
+    int languageIndex=1;
 
     switch (newLanguage){
-        case SystemLanguage.English:    oldlanguage=1; break;
-        case SystemLanguage.Italian:    oldlanguage=2; break;
-        case SystemLanguage.Japanese:   oldlanguage=3; break;
-        default:                        oldlanguage=1; 
+        case SystemLanguage.English:    languageIndex=1; break;
+        case SystemLanguage.Italian:    languageIndex=2; break;
+        case SystemLanguage.Japanese:   languageIndex=3; break;
+        default:                        languageIndex=1; 
                                         newLanguage = SystemLanguage.English;
                                         break;
     }
-    parseTranslation(oldlanguage);
+    parseTranslation(languageIndex);
     return newLanguage;
   }    
 
@@ -556,7 +556,7 @@ public class GUI_Service : MonoBehaviour{
   /// </summary>
   private void updateGUIStyle(){
     
-    int fontSize=0,fontSizeSmall=0, buttonHeightTmp;
+    int fontSize=0,fontSizeSmall=0, newscoreHeight;
     Font btnFont=null,offFont=null;
     
     if (isMobilePlatform()){
@@ -564,20 +564,20 @@ public class GUI_Service : MonoBehaviour{
             // Example for a tablet at 1920x1080: buttonHeight = 1080/20 = 54 and margin = 1080/90
             // = 12. The floors of 15 and 5 apply below 300 and 450 pixels of height.
             buttonHeight = Math.Max(Screen.height / 20, 15);
-            buttonHeightTmp = Math.Max(Screen.height / 20, 15);
+            newscoreHeight = Math.Max(Screen.height / 20, 15);
             margin = Math.Max(Screen.height / 90, 5);
             
         }else if (landscape){
             buttonHeight = Math.Max(Screen.height / 9, 32);
             margin = Math.Max(Screen.height / 64, 7);
             // What is left after seven button rows. Example at 1136x640: buttonHeight = 71, margin
-            // = 10, and buttonHeightTmp = 640 - 81*7 = 73.
-            buttonHeightTmp = (Screen.height - ((buttonHeight+margin) * 7));            
+            // = 10, and newscoreHeight = 640 - 81*7 = 73.
+            newscoreHeight = (Screen.height - ((buttonHeight+margin) * 7));            
         }else{
             // In portrait the width, the shorter side, drives sizing. Example at 640 wide:
             // buttonHeight 71, margin 14.
             buttonHeight = Math.Max(Screen.width / 9, 32);
-            buttonHeightTmp = Math.Max(Screen.width / 9, 32);
+            newscoreHeight = Math.Max(Screen.width / 9, 32);
             margin = Math.Max(Screen.width / 45, 7);
         }
         btnFont = getNormalFont();
@@ -592,7 +592,7 @@ public class GUI_Service : MonoBehaviour{
         // Example at 1080 height: 1080/38 = 28.
         fontSizeSmall = Math.Max(Screen.height / 38, 7);
         buttonHeight = Math.Max(Screen.height / 20, 15);
-        buttonHeightTmp = Math.Max(Screen.height / 20, 15);
+        newscoreHeight = Math.Max(Screen.height / 20, 15);
         margin = Math.Max(Screen.height / 90, 5);
         guiSkin.button.hover.textColor = pink;
     }
@@ -670,7 +670,7 @@ public class GUI_Service : MonoBehaviour{
     if (fontSize>0) lblStyle.fontSize = fontSize;
     // Uses the leftover height instead of buttonHeight, so in landscape on phones the new-score
     // label fills the space below seven rows.
-    lblStyle.fixedHeight = buttonHeightTmp;
+    lblStyle.fixedHeight = newscoreHeight;
     if (btnFont != null) lblStyle.font = btnFont;
 
     lblStyle = guiSkin.GetStyle("buyNow");
@@ -756,26 +756,26 @@ public class GUI_Service : MonoBehaviour{
   }
 
   /// <summary>
-  /// The menu is centred horizontally. Example at 1920x1080 in landscape: frontmargin 270, height
+  /// The menu is centred horizontally. Example at 1920x1080 in landscape: topMargin 270, height
   /// 1080 - 405 = 675. In portrait at 1080x1920: top 192, height 1536.
   /// </summary>
   public static Rect getMenuRect(){
     
-    int backtotal,frontmargin;
+    int menuHeight,topMargin;
     if (isMobilePlatform() && !isTablet() && isLandscape()){
-        frontmargin = 0;
-        backtotal = (Screen.height - frontmargin);
+        topMargin = 0;
+        menuHeight = (Screen.height - topMargin);
     }else if (isLandscape()){
-        frontmargin = Screen.height / 4;
-        backtotal = Screen.height - (int)((float)frontmargin*1.5f);
+        topMargin = Screen.height / 4;
+        menuHeight = Screen.height - (int)(topMargin*1.5f);
     }else{
-        frontmargin = Screen.height / 10;
-        backtotal = Screen.height - frontmargin*2;
+        topMargin = Screen.height / 10;
+        menuHeight = Screen.height - topMargin*2;
     }
     return new Rect(Screen.width/2 - getMenuWidth()/2,
-                                                  frontmargin,
+                                                  topMargin,
                                                   getMenuWidth(),
-                                                  backtotal);
+                                                  menuHeight);
      
   }
 
@@ -788,16 +788,9 @@ public class GUI_Service : MonoBehaviour{
     
     if (Input.GetMouseButton(0)){
         if (Event.current.type == EventType.repaint){
-            Rect btnRect = new Rect(0,0,1,1);
             for (int i=0;i<btnNum;i++){
-                Rect tr = menuBtnRect[i];
-                btnRect.x = tr.x;
-                btnRect.y = tr.y;
-                btnRect.width = tr.width;
-                btnRect.height = tr.height;
-
                 // The first matching rect wins when rects overlap.
-                if (btnRect.Contains(Event.current.mousePosition)){
+                if (menuBtnRect[i].Contains(Event.current.mousePosition)){
                     lastBtn = i;
                     return i;
                 }
