@@ -152,7 +152,7 @@ public class GUI_MenuCredits : GUI_MenuBase
 
         GUILayout.BeginArea(menuRect);
         GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.CREDITS), "newscore");
-        GUILayout.Space((int)UnityEngine.GUI.skin.button.margin.top);
+        GUILayout.Space(UnityEngine.GUI.skin.button.margin.top);
         scrollViewVector = GUILayout.BeginScrollView(scrollViewVector);
         GUILayout.BeginVertical();
         // Spacer of twice SCROLL_RANGE, reduced by the bottom gap in portrait, so the text starts

@@ -424,15 +424,15 @@ public class GUI_MenuPlay : GUI_MenuBase
         lastRect.x = lastRect.xMax - lastRect.height;
         lastRect.width = lastRect.height;
         int padding = 4;
-        lastRect.x += (float)padding;
-        lastRect.width -= (float)(padding * 2);
-        lastRect.y += (float)padding;
-        lastRect.height -= (float)(padding * 2);
+        lastRect.x += padding;
+        lastRect.width -= padding * 2;
+        lastRect.y += padding;
+        lastRect.height -= padding * 2;
         GUI.DrawTexture (lastRect, image);
         GUI.SetNextControlName (levelName);
         if (GUILayout.Button (levelName, new GUILayoutOption[]
 		{
-			GUILayout.MaxWidth ((float)this.menuButtonWidth)
+			GUILayout.MaxWidth (this.menuButtonWidth)
 		}))
         {
             base.onClick (lvlNum);
