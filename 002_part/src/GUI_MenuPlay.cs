@@ -73,7 +73,7 @@ public class GUI_MenuPlay : GUI_MenuBase
     /// Button to return to when moving right off the difficulty toggle; starts at the endless row
     /// so the first move back has a target.
     /// </summary>
-    private int lastButton = 5;
+    private int lastButton = BTN_ENDLESS;
 
     private static string[] difficultyNames = new string[]
     {
@@ -101,20 +101,20 @@ public class GUI_MenuPlay : GUI_MenuBase
         }
         // Sized for seven buttons: six stage rows plus the difficulty toggle, matching BTN_NUM.
         InputManager.updateControllerList = true;
-        this.buttonRect = new Rect[7];
-        this.selectTextureWidht = new float[7];
-        this.clickAction1 = new Action[7];
-        this.clickAction2 = new Action[7];
+        this.buttonRect = new Rect[BTN_NUM];
+        this.selectTextureWidht = new float[BTN_NUM];
+        this.clickAction1 = new Action[BTN_NUM];
+        this.clickAction2 = new Action[BTN_NUM];
         this.bonusLevelUnlocked = GUI_Service.isBonusLevelUnlocked ();
         // Each action stops the menu music, records the stage key in "CurrentLevel" and loads the
         // loading scene; stage 0 and the endless mode never check the unlock state.
-        this.clickAction1[0] = delegate
+        this.clickAction1[BTN_COSENZ] = delegate
         {
             Music_Script.Instance.audio.Stop ();
             PlayerPrefs.SetString ("CurrentLevel", "COSENZ");
             Application.LoadLevel ("LOADING");
         };
-        this.clickAction1[1] = delegate
+        this.clickAction1[BTN_CAVOUR] = delegate
         {
             if (base.unlocked)
             {
@@ -127,7 +127,7 @@ public class GUI_MenuPlay : GUI_MenuBase
                 this.unlockGUI = true;
             }
         };
-        this.clickAction1[2] = delegate
+        this.clickAction1[BTN_CAIROLI] = delegate
         {
             if (base.unlocked)
             {
@@ -140,7 +140,7 @@ public class GUI_MenuPlay : GUI_MenuBase
                 this.unlockGUI = true;
             }
         };
-        this.clickAction1[3] = delegate
+        this.clickAction1[BTN_CADORNA] = delegate
         {
             if (base.unlocked)
             {
@@ -155,7 +155,7 @@ public class GUI_MenuPlay : GUI_MenuBase
         };
         // The bonus stage needs both the full unlock and its own bonus unlock, except in the
         // editor. When the game is unlocked but the bonus is not, the click does nothing.
-        this.clickAction1[4] = delegate
+        this.clickAction1[BTN_MEMORIE] = delegate
         {
             if (base.unlocked)
             {
@@ -171,7 +171,7 @@ public class GUI_MenuPlay : GUI_MenuBase
                 this.unlockGUI = true;
             }
         };
-        this.clickAction1[5] = delegate
+        this.clickAction1[BTN_ENDLESS] = delegate
         {
             Music_Script.Instance.audio.Stop ();
             PlayerPrefs.SetString ("CurrentLevel", "RANDOM");
@@ -179,7 +179,7 @@ public class GUI_MenuPlay : GUI_MenuBase
         };
         // Cycles 0 -> 1 -> 2 -> 0. Without the full unlock, reaching 2 opens the unlock screen and
         // drops back to 0, so locked players only see 0 and 1.
-        this.clickAction1[6] = delegate
+        this.clickAction1[BTN_DIFFICULTY] = delegate
         {
             GUI_MenuPlay.currentDifficulty++;
             if (!base.unlocked && GUI_MenuPlay.currentDifficulty == 2)
@@ -196,18 +196,18 @@ public class GUI_MenuPlay : GUI_MenuBase
             PlayerPrefs.SetInt ("SingleDifficulty", GUI_MenuPlay.currentDifficulty);
             PlayerPrefs.SetInt ("Difficulty", GUI_MenuPlay.currentDifficulty);
         };
-        this.clickAction2[0] = delegate
+        this.clickAction2[BTN_LVL6] = delegate
         {
         };
-        this.clickAction2[1] = delegate
+        this.clickAction2[BTN_LVL7] = delegate
         {
         };
-        this.clickAction2[2] = delegate
+        this.clickAction2[BTN_LVL8] = delegate
         {
         };
-        // Unlike clickAction1[6], this cycles through all three values without the lock check and
+        // Unlike clickAction1[BTN_DIFFICULTY], this cycles through all three values without the lock check and
         // saves nothing.
-        this.clickAction2[6] = delegate
+        this.clickAction2[BTN_DIFFICULTY] = delegate
         {
             GUI_MenuPlay.currentDifficulty++;
             if (GUI_MenuPlay.currentDifficulty > 2)
@@ -293,12 +293,12 @@ public class GUI_MenuPlay : GUI_MenuBase
     {
         // Left from the endless row jumps to the toggle and remembers where it came from; right
         // from the toggle returns there. Other moves are left to the base class.
-        if (left && this.selectedButtonInt == 5)
+        if (left && this.selectedButtonInt == BTN_ENDLESS)
         {
             this.lastButton = this.selectedButtonInt;
-            this.selectedButtonInt = 6;
+            this.selectedButtonInt = BTN_DIFFICULTY;
         }
-        else if (right && this.selectedButtonInt == 6)
+        else if (right && this.selectedButtonInt == BTN_DIFFICULTY)
         {
             this.selectedButtonInt = this.lastButton;
         }
@@ -321,7 +321,7 @@ public class GUI_MenuPlay : GUI_MenuBase
         if (this.currentPage == 0)
         {
             this.clickAction = this.clickAction1;
-            this.addLevel (0, this.buttonLabels[this.currentPage][0], false);
+            this.addLevel (BTN_COSENZ, this.buttonLabels[this.currentPage][BTN_COSENZ], false);
             // The skin's button style is changed in place, so the original background and text
             // colour are saved to restore before the endless row; otherwise the locked look would
             // stick to every later button.
@@ -333,9 +333,9 @@ public class GUI_MenuPlay : GUI_MenuBase
                 buttonStyle.normal.background = this.lockedBackground;
                 buttonStyle.normal.textColor = this.lockedText;
             }
-            this.addLevel (1, this.buttonLabels[this.currentPage][1], !base.unlocked);
-            this.addLevel (2, this.buttonLabels[this.currentPage][2], !base.unlocked);
-            this.addLevel (3, this.buttonLabels[this.currentPage][3], !base.unlocked);
+            this.addLevel (BTN_CAVOUR, this.buttonLabels[this.currentPage][BTN_CAVOUR], !base.unlocked);
+            this.addLevel (BTN_CAIROLI, this.buttonLabels[this.currentPage][BTN_CAIROLI], !base.unlocked);
+            this.addLevel (BTN_CADORNA, this.buttonLabels[this.currentPage][BTN_CADORNA], !base.unlocked);
             // Greys out the bonus row when its own unlock is missing, even if the full game is
             // unlocked.
             if (!this.bonusLevelUnlocked)
@@ -343,7 +343,7 @@ public class GUI_MenuPlay : GUI_MenuBase
                 buttonStyle.normal.background = this.lockedBackground;
                 buttonStyle.normal.textColor = this.lockedText;
             }
-            this.addLevel (4, this.buttonLabels[this.currentPage][4], !base.unlocked);
+            this.addLevel (BTN_MEMORIE, this.buttonLabels[this.currentPage][BTN_MEMORIE], !base.unlocked);
             // Restores the style whenever either lock was applied above, so only rows 1..4 get the
             // locked look.
             if (!base.unlocked || !this.bonusLevelUnlocked)
@@ -351,7 +351,7 @@ public class GUI_MenuPlay : GUI_MenuBase
                 buttonStyle.normal.background = background;
                 buttonStyle.normal.textColor = textColor;
             }
-            this.addLevel (5, this.buttonLabels[this.currentPage][5], false);
+            this.addLevel (BTN_ENDLESS, this.buttonLabels[this.currentPage][BTN_ENDLESS], false);
         }
         if (GUI_Service.isLandscape () && !GUI_Service.isTablet ())
         {
@@ -360,7 +360,7 @@ public class GUI_MenuPlay : GUI_MenuBase
         string colorOpen = string.Empty;
         string colorClose = string.Empty;
         // The difficulty name is tinted only when the toggle is not selected.
-        if (this.selectedButtonInt != 6)
+        if (this.selectedButtonInt != BTN_DIFFICULTY)
         {
             colorOpen = "<color=#FF3399ff>";
             colorClose = "</color>";
@@ -369,18 +369,18 @@ public class GUI_MenuPlay : GUI_MenuBase
         GUI.SetNextControlName (this.difficultyLabel);
         if (GUILayout.Button (difficultyText, "button_transp", new GUILayoutOption[0]))
         {
-            base.onClick (6);
+            base.onClick (BTN_DIFFICULTY);
         }
-        this.getButtonPos (6);
+        this.getButtonPos (BTN_DIFFICULTY);
         GUI_Service.debugText = string.Empty + GUI_MenuPlay.currentDifficulty;
         base.addHint (true, true);
         if (InputManager.IsMouseActive ())
         {
-            base.buttonAnimationUpdate (this.mouseOverTexture, 7);
+            base.buttonAnimationUpdate (this.mouseOverTexture, BTN_NUM);
         }
         else
         {
-            base.buttonAnimationUpdate (this.buttonDownTexture, 7);
+            base.buttonAnimationUpdate (this.buttonDownTexture, BTN_NUM);
         }
         GUILayout.EndArea ();
         // Focus is found by control name, which is the button label, so labels must be unique or
@@ -414,7 +414,7 @@ public class GUI_MenuPlay : GUI_MenuBase
             {
                 image = this.bestTexture;
             }
-            if (lvlNum == 5 && score < 20000)
+            if (lvlNum == BTN_ENDLESS && score < 20000)
             {
                 image = this.completeTexture;
             }

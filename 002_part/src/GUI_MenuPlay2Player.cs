@@ -58,38 +58,38 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
         this.currentPage = 0;
         base.PAGE_NUM = 1;
         // Six entries: four modes, back and the difficulty toggle, matching BTN_NUM.
-        this.buttonRect = new Rect[6];
-        this.selectTextureWidht = new float[6];
-        this.clickAction = new Action[6];
+        this.buttonRect = new Rect[BTN_NUM];
+        this.selectTextureWidht = new float[BTN_NUM];
+        this.clickAction = new Action[BTN_NUM];
         GUI_MenuPlay2Player.currentDifficulty = 1;
         PlayerPrefs.SetInt ("Multiplayer", 1);
         // Each mode stops the music, stores its level key and loads the loading scene.
-        this.clickAction[0] = delegate
+        this.clickAction[BTN_2PLAYER_1] = delegate
         {
             Music_Script.Instance.audio.Stop ();
             PlayerPrefs.SetString ("CurrentLevel", "2PLAYER");
             Application.LoadLevel ("LOADING");
         };
-        this.clickAction[1] = delegate
+        this.clickAction[BTN_2PLAYER_2] = delegate
         {
             Music_Script.Instance.audio.Stop ();
             PlayerPrefs.SetString ("CurrentLevel", "2PLAYER2");
             Application.LoadLevel ("LOADING");
         };
-        this.clickAction[2] = delegate
+        this.clickAction[BTN_2PLAYER_3] = delegate
         {
             Music_Script.Instance.audio.Stop ();
             PlayerPrefs.SetString ("CurrentLevel", "2PLAYER3");
             Application.LoadLevel ("LOADING");
         };
-        this.clickAction[3] = delegate
+        this.clickAction[BTN_2PLAYER_4] = delegate
         {
             Music_Script.Instance.audio.Stop ();
             PlayerPrefs.SetString ("CurrentLevel", "2PLAYER4");
             Application.LoadLevel ("LOADING");
         };
         // Cycles 0 -> 1 -> 2 -> 0 with no unlock check and no save to PlayerPrefs.
-        this.clickAction[5] = delegate
+        this.clickAction[BTN_DIFFICULTY] = delegate
         {
             GUI_MenuPlay2Player.currentDifficulty++;
             if (GUI_MenuPlay2Player.currentDifficulty > 2)
@@ -97,7 +97,7 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
                 GUI_MenuPlay2Player.currentDifficulty = 0;
             }
         };
-        this.clickAction[4] = delegate
+        this.clickAction[BTN_BACK] = delegate
         {
             Application.LoadLevel ("MAIN_MENU");
         };
@@ -163,11 +163,11 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
     {
         // Back (4) and the difficulty toggle (5) sit side by side, so left from back and right
         // from the toggle step between them.
-        if (left && this.selectedButtonInt == 4)
+        if (left && this.selectedButtonInt == BTN_BACK)
         {
             this.selectedButtonInt++;
         }
-        else if (right && this.selectedButtonInt == 5)
+        else if (right && this.selectedButtonInt == BTN_DIFFICULTY)
         {
             this.selectedButtonInt--;
         }
@@ -183,10 +183,10 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
         GUILayout.EndHorizontal ();
         if (this.currentPage == 0)
         {
-            this.addLevel (0, this.buttonLabels[0]);
-            this.addLevel (1, this.buttonLabels[1]);
-            this.addLevel (2, this.buttonLabels[2]);
-            this.addLevel (3, this.buttonLabels[3]);
+            this.addLevel (BTN_2PLAYER_1, this.buttonLabels[BTN_2PLAYER_1]);
+            this.addLevel (BTN_2PLAYER_2, this.buttonLabels[BTN_2PLAYER_2]);
+            this.addLevel (BTN_2PLAYER_3, this.buttonLabels[BTN_2PLAYER_3]);
+            this.addLevel (BTN_2PLAYER_4, this.buttonLabels[BTN_2PLAYER_4]);
         }
         // In landscape one horizontal group holds the toggle and back button; in portrait it opens
         // just before back, so toggle and back land on separate rows. Either way the single
@@ -203,9 +203,9 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
         GUI.SetNextControlName (this.difficultyLabel);
         if (GUILayout.Button (difficultyText, "button_transp", new GUILayoutOption[0]))
         {
-            base.onClick (5);
+            base.onClick (BTN_DIFFICULTY);
         }
-        this.getButtonPos (5);
+        this.getButtonPos (BTN_DIFFICULTY);
         GUI_Service.debugText = string.Empty + GUI_MenuPlay2Player.currentDifficulty;
         GUILayoutOption backButtonOption = GUILayout.ExpandWidth (true);
         // In landscape the back button gets a margin and the menu button width; in portrait it
@@ -219,24 +219,24 @@ public class GUI_MenuPlay2Player : GUI_MenuBase
         {
             GUILayout.BeginHorizontal (new GUILayoutOption[0]);
         }
-        GUI.SetNextControlName (this.buttonLabels[4]);
+        GUI.SetNextControlName (this.buttonLabels[BTN_BACK]);
         if (GUILayout.Button (new GUIContent (GUI_Service.getString (GUI_Service.StringEnum.BACK)), "button_back", new GUILayoutOption[]
 		{
 			backButtonOption
 		}))
         {
-            base.onClick (4);
+            base.onClick (BTN_BACK);
         }
         // Stores the back button's rect for the selection animation.
-        this.getButtonPos (4);
+        this.getButtonPos (BTN_BACK);
         GUILayout.EndHorizontal ();
         if (InputManager.IsMouseActive ())
         {
-            base.buttonAnimationUpdate (this.mouseOverTexture, 6);
+            base.buttonAnimationUpdate (this.mouseOverTexture, BTN_NUM);
         }
         else
         {
-            base.buttonAnimationUpdate (this.buttonDownTexture, 6);
+            base.buttonAnimationUpdate (this.buttonDownTexture, BTN_NUM);
         }
         GUILayout.EndArea ();
         if (this.selectedButtonInt != -1)
