@@ -64,10 +64,10 @@ public class GUI_Achievements : GUI_MenuBase
 				currentPage = 0;
 				PAGE_NUM = 2;
 				
-				buttonRect = new Rect[0];
-				selectTextureWidht = new float[0];
+				buttonRect = new Rect[BTN_NUM];
+				selectTextureWidht = new float[BTN_NUM];
 						
-				clickAction = new System.Action[0];
+				clickAction = new System.Action[BTN_NUM];
 				menuButtonWidth = GUI_Service.getMenuButtonWidth();
 				for(int i=0; i < BTN_NUM; i++)
 				{

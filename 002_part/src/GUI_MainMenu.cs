@@ -43,7 +43,7 @@ public class GUI_MainMenu : GUI_MenuBase
 	{
 		selectTextureWidht = new float[(BTN_NUM)];
 		buttonRect = new Rect[(BTN_NUM)];
-		for(int i=0; i < 7; i++)
+		for(int i=0; i < BTN_NUM; i++)
 		{
 			selectTextureWidht[i] = 0;
 		}

@@ -116,12 +116,12 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 	public void CustomMoveSelection(bool up, bool down, bool left, bool right){
 		 	
 		if (left){
-			if (selectedButtonInt == 1){
+			if (selectedButtonInt == BTN_BACK){
 				selectedButtonInt++;
 			}
 		} else 
 		if (right){
-			if (selectedButtonInt == 2){
+			if (selectedButtonInt == BTN_DIFFICULTY){
 				selectedButtonInt --;
 			}
 		}
@@ -146,7 +146,7 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 
 		if (currentPage == 0)
 		{
-			addLevel( 0, buttonLabels[BTN_ENDLESS_1]);
+			addLevel( BTN_ENDLESS_1, buttonLabels[BTN_ENDLESS_1]);
 			float buttonheigth = GUI.skin.button.fixedHeight
 							+ GUI.skin.button.margin.top;
 			// Reserves five button heights so the controls below keep the same position.
