@@ -42,7 +42,7 @@ public class GUIScoreOnline : MonoBehaviour
 		public FindMe find_me;
 		public int page;
 		private string secretKey = "SECRET_KEY_PLACEHOLDER";
-		private string loginIdUrl = "get_sumero.php?";
+		private string leaderboardScript = "get_sumero.php?";
 		private string timename = string.Empty;
 		private string difficultyname = string.Empty;
 		private string levelname = string.Empty;
@@ -56,7 +56,7 @@ public class GUIScoreOnline : MonoBehaviour
 				//Call this when you need to start loading the leaderboards from within c#
 				string hash = Md5.Md5Sum (LoginManager.user_id_volatile.ToString () + secretKey);
 				string globalurl = PlayerPrefs.GetString ("GlobalUrl", "http://scores.example/scoresouya/");
-				string highscoreUrl = globalurl + loginIdUrl + "user_id=" + LoginManager.user_id_volatile.ToString () + "&difficulty=" + difficulty.ToString () [1] + "&level=" + level.ToString () [1] + "&find_me=" + find_me.ToString () [1] + "&timewindow=" + timewindow.ToString () [1] + "&page=" + (page * 10).ToString () + "&hash=" + hash;			
+				string highscoreUrl = globalurl + leaderboardScript + "user_id=" + LoginManager.user_id_volatile.ToString () + "&difficulty=" + difficulty.ToString () [1] + "&level=" + level.ToString () [1] + "&find_me=" + find_me.ToString () [1] + "&timewindow=" + timewindow.ToString () [1] + "&page=" + (page * 10).ToString () + "&hash=" + hash;			
 				results = "loading scores...";
 				WWW geturl = new WWW (highscoreUrl);
 

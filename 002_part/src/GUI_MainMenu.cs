@@ -125,20 +125,20 @@ public class GUI_MainMenu : GUI_MenuBase
 		
 		GUILayout.BeginVertical();
 		//Spazio con il testo
-		string RCText = string.Empty;
+		string instructionsText = string.Empty;
 		if(GUI_Service.isOuya())
 		{
-			RCText = GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS_OUYA);
+			instructionsText = GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS_OUYA);
 		}
 		else if(GUI_Service.isMobilePlatform())
 		{
-			RCText = GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS_MOBILE);
+			instructionsText = GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS_MOBILE);
 		}
 		else
 		{
-			RCText = GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS);
+			instructionsText = GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS);
 		}
-		GUILayout.Box(RCText , "box3", GUILayout.MaxWidth(boxWidth), GUILayout.MaxHeight(boxHeight));
+		GUILayout.Box(instructionsText , "box3", GUILayout.MaxWidth(boxWidth), GUILayout.MaxHeight(boxHeight));
 
 				GUI.DrawTexture(new Rect(103, 92, 32, 32), jumpButton);
 				GUI.DrawTexture(new Rect(116, 220, 32, 32), restartButton);

@@ -133,20 +133,20 @@ public class GUI_MenuOptions : GUI_MenuBase
 		currDifficulty = PlayerPrefs.GetInt("Difficulty");
 		currControl = PlayerPrefs.GetInt("Controls");
 		
-		float volumeTmp;
-		volumeTmp = PlayerPrefs.GetFloat("MusicVolume",1f);
+		float savedVolume;
+		savedVolume = PlayerPrefs.GetFloat("MusicVolume",1f);
 		for (int i=0; i<volumeValues.Length; ++i) {
 			// Exact float comparison works because the menu only ever saves values taken from
 			// volumeFloatValues. With no key, the default 1f matches index 4 ("100"). With no
 			// match, the index keeps its field default of 0.
-			if (volumeFloatValues[i]==volumeTmp) {
+			if (volumeFloatValues[i]==savedVolume) {
 				currMusic = i;
 				break;
 			}
 		}
-		volumeTmp	= PlayerPrefs.GetFloat("SfxVolume",1f);
+		savedVolume	= PlayerPrefs.GetFloat("SfxVolume",1f);
 		for (int i=0; i<volumeValues.Length; ++i) {
-			if (volumeFloatValues[i]==volumeTmp) {
+			if (volumeFloatValues[i]==savedVolume) {
 				currSfx = i;
 				break;
 			}
@@ -160,9 +160,9 @@ public class GUI_MenuOptions : GUI_MenuBase
 		// Fallback row for a stored distance that is not in the table. A missing key reads as 0,
 		// which matches index 0, so the fallback only applies to other stored values.
 		currCameraDist = 2;
-		int intTmp = PlayerPrefs.GetInt("CameraDist");
+		int savedCameraDist = PlayerPrefs.GetInt("CameraDist");
 		for (int i=0; i<cameraDistIntValues.Length; ++i) {
-			if (cameraDistIntValues[i] == intTmp) {
+			if (cameraDistIntValues[i] == savedCameraDist) {
 				currCameraDist = i;
 				break;
 			}

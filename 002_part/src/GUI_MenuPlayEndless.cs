@@ -162,10 +162,10 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginHorizontal();
 		}
-		string theText = difficultyLabel+" "+difficultyNames[currentDifficulty];
+		string difficultyText = difficultyLabel+" "+difficultyNames[currentDifficulty];
 		
 		GUI.SetNextControlName(difficultyLabel);
-		if(GUILayout.Button(theText,"button_transp")) {
+		if(GUILayout.Button(difficultyText,"button_transp")) {
 			onClick(BTN_DIFFICULTY);
 		}
 		getButtonPos(BTN_DIFFICULTY);
