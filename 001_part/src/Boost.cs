@@ -33,9 +33,8 @@ public class Boost : MonoBehaviour {
 		{
 			var camdist=40;
 			camdist=PlayerPrefs.GetInt("CameraDist", camdist);
-			var temp2=camdist;
 			Vector3 pernoPosition = perno.transform.localPosition;
-			pernoPosition.z=temp2;
+			pernoPosition.z=camdist;
 			perno.transform.localPosition=pernoPosition;
 		}
 		
@@ -56,16 +55,15 @@ public class Boost : MonoBehaviour {
 		effect.aberrationWarp1      = 0; 
 		effect.aberrationWarp2      = 0; 
 		
-		flatMode = (PlayerPrefs.GetInt("Quality") == 1) ? true : false; 
+		flatMode = PlayerPrefs.GetInt("Quality") == 1; 
 	}
 	
 	void FixedUpdate ()
 	{
 			
  
-			var left = true;
 			if(controlType==0)//easy simple touchscreen mode
-			if (player1.velocity.z < lento && player1.isGrounded && (this.NewCon.action==left)){
+			if (player1.velocity.z < lento && player1.isGrounded && this.NewCon.action){
 
 				characterMotor.acceleration1 = boost;
 
@@ -92,7 +90,6 @@ public class Boost : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
 	{
-		var right =true;
 	
 		if(player1.velocity.z==0)
 		{
@@ -104,7 +101,7 @@ public class Boost : MonoBehaviour {
 			else
 				effect.mode= FotonicaEffect.enMode.Aberration;
 		}
-		else if (player1.velocity.z < lento && player1.isGrounded && (((controlType==0)&&(this.NewCon.action==right))||((controlType==1)&& !this.NewCon.action))){
+		else if (player1.velocity.z < lento && player1.isGrounded && (((controlType==0)&&this.NewCon.action)||((controlType==1)&& !this.NewCon.action))){
 			if(flatMode)
 			{
 				effect.mode=FotonicaEffect.enMode.FlatColor;

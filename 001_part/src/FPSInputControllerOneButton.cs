@@ -26,16 +26,15 @@ public class FPSInputControllerOneButton : MonoBehaviour {
 
 	// Update is called once per frame
 	public void Update () {
-		bool NextAction = true;
 		// Scheme 0 runs while action is held; other schemes brake while held.
 		if(controlType == 0){
-			if(NewCon.action == NextAction){
+			if(NewCon.action){
 				brake = 1;
 			}else{
 				brake = 0;
 			}
 		}else {
-			if(NewCon.action == NextAction){
+			if(NewCon.action){
 			brake = 0;
 			}else{
 			brake = 1;
@@ -64,17 +63,17 @@ public class FPSInputControllerOneButton : MonoBehaviour {
 		// Scheme 0 latches jump: actionup sets it, actiondown clears it and wins within one frame.
 		// Otherwise jump follows action.
 		if(controlType == 0){
-			if(NewCon.actionup == NextAction){
+			if(NewCon.actionup){
 				jump = true;
 			}
-			if(NewCon.actiondown == NextAction){
+			if(NewCon.actiondown){
 				jump = false;
 			}
 		}else{
-			if(NewCon.action == NextAction){
+			if(NewCon.action){
 				jump = true;
 			}
-			if(NewCon.action == !NextAction){
+			if(!NewCon.action){
 				jump = false;
 			}
 		}

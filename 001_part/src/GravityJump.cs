@@ -28,7 +28,6 @@ public class GravityJump : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		var num = 1 != 0;
 		// Landing restores normal gravity. The branches below raise it to 30000 only while
 		// airborne, so a held dive never keeps heavy gravity on the ground.
 		if (check.isGrounded)
@@ -57,7 +56,7 @@ public class GravityJump : MonoBehaviour
 		}
 		else
 		{
-			if (NewCon.action == num)
+			if (NewCon.action)
 			{
 				characterMotor.gravity1 = 150;
 				effect.emit = false;

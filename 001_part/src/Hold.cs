@@ -32,7 +32,6 @@ public class Hold : MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
-		bool isHeld = true;
 		if (CurrentMenu.fa == 1)
 		{
 			if (Input.GetButton("Action"))
@@ -58,7 +57,7 @@ public class Hold : MonoBehaviour
 				position2.y = releasedY;
 				transform.position = position2;
 			}
-			if (held != isHeld)
+			if (!held)
 			{
 				return;
 			}

@@ -47,7 +47,6 @@ public class LoadAndScore_legacy : MonoBehaviour
 
 	public virtual void Update()
 	{
-		var flag = 1 != 0;
 		// Restart is ignored while the game is paused.
 		if (Input.GetButton("Restart") && !PauseTime.paused)
 		{
@@ -56,7 +55,7 @@ public class LoadAndScore_legacy : MonoBehaviour
 
 		// This condition stays true after death, so a new coroutine starts every frame. Only the
 		// first one does any work, because of the livellofinito guard.
-		if (giocatore.position.y < altezzamorte || Death.dead == flag)
+		if (giocatore.position.y < altezzamorte || Death.dead)
 		{
 			StartCoroutine(finelivello());
 		}

@@ -77,11 +77,10 @@ public class allPrefs : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool a = true;
 		// Resetting takes two clicks. The first click only swaps this button for CANCEL and
 		// CONFIRM.
 		if (!sure && GUI.Button(new Rect((float)0, (float)0, (float)100, (float)50), "RESET STATS")) sure = true;
-		if (sure == a) {
+		if (sure) {
 			if (GUI.Button(new Rect((float)0, (float)0, (float)100, (float)50), "CANCEL")) sure = false;
 			// DeleteAll erases every stored preference, including keys not listed above, such as
 			// settings and login data.

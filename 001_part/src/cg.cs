@@ -45,9 +45,8 @@ public class cg : MonoBehaviour {
 	}
 	
 	void FixedUpdate () {
-		var left = true;
 		transform.rotation.ToAngleAxis (out angle, out axis);
-		if (cannon==left)
+		if (cannon)
 		{	//difference from cannon script
 			//sin 10 0.17
 
