@@ -20,8 +20,8 @@ public class GUIratio : MonoBehaviour
 		var f = 1 / Camera.main.aspect;
 		var f2 = transform.localScale.y * f;
 		var vector = transform.localScale;
-		var num = vector.x = f2;
-		var position = transform.localScale = vector;
+		vector.x = f2;
+		transform.localScale = vector;
 	}
 
 	public virtual void Main()

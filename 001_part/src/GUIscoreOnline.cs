@@ -66,8 +66,7 @@ public class GUIscoreOnline : MonoBehaviour
 		else
 		{
 			string[] values = new string[] { string.Empty };
-			string stringvalues = hs_get.text;
-			values = stringvalues.Split("\n"[0]);
+			values = hs_get.text.Split("\n"[0]);
 			results_pos = string.Empty;
 			results_name = string.Empty;
 			results_score = string.Empty;
