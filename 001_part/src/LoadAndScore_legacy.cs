@@ -74,7 +74,7 @@ public class LoadAndScore_legacy : MonoBehaviour
 			scorecamera.enabled = true;
 			testovelocita.text = Valori.velocita.ToString("0.0");
 			testodistanza.text = Valori.distanza.ToString("0.0");
-			testobonus.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(bonus.ToString("0"), " = "), (object)Valori.puntiBonus);
+			testobonus.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(bonus.ToString("0"), " = "), Valori.puntiBonus);
 			testogold.text = SonicBoom.gold.ToString(string.Empty);
 			testopunti.text = punteggio.ToString(string.Empty);
 			// Lifetime totals add up across runs. A missing key reads as 0.

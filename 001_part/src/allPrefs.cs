@@ -79,12 +79,12 @@ public class allPrefs : MonoBehaviour
 	{
 		// Resetting takes two clicks. The first click only swaps this button for CANCEL and
 		// CONFIRM.
-		if (!sure && GUI.Button(new Rect((float)0, (float)0, (float)100, (float)50), "RESET STATS")) sure = true;
+		if (!sure && GUI.Button(new Rect(0, 0, 100, 50), "RESET STATS")) sure = true;
 		if (sure) {
-			if (GUI.Button(new Rect((float)0, (float)0, (float)100, (float)50), "CANCEL")) sure = false;
+			if (GUI.Button(new Rect(0, 0, 100, 50), "CANCEL")) sure = false;
 			// DeleteAll erases every stored preference, including keys not listed above, such as
 			// settings and login data.
-			if (GUI.Button(new Rect((float)0, (float)60, (float)100, (float)50), "CONFIRM")) PlayerPrefs.DeleteAll();
+			if (GUI.Button(new Rect(0, 60, 100, 50), "CONFIRM")) PlayerPrefs.DeleteAll();
 		}
 	}
 

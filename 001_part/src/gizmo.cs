@@ -12,7 +12,7 @@ public class gizmo : MonoBehaviour
 	{
 		// Editor-only marker: a red sphere with a radius of 30 units. It has no effect at runtime.
 		Gizmos.color = Color.red;
-		Gizmos.DrawSphere(transform.position, (float)30);
+		Gizmos.DrawSphere(transform.position, 30);
 	}
 
 	public virtual void Main()

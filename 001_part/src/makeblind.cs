@@ -14,7 +14,7 @@ public class makeblind : MonoBehaviour
 	{
 		// Keeps this object 417 units ahead of the player in z. It stops following once the player
 		// passes z 34000.
-		if (!(Player1.position.z >= (float)34000)) {
+		if (!(Player1.position.z >= 34000)) {
 			Vector3 position = transform.position;
 			position.z = Player1.position.z + 417;
 			transform.position = position;
