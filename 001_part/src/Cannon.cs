@@ -52,7 +52,7 @@ public class Cannon : MonoBehaviour {
 			
 			for(var i = 0; i<PLAYER_NUM;i++)
 				if(players[i]!=null)
-					players[i].Move (new Vector3(0, potenza*Mathf.Sin(3.1415927f*angle/180), potenza*Mathf.Cos(3.1415927f*angle/180))); 
+					players[i].Move (new Vector3(0, potenza*Mathf.Sin(Mathf.PI*angle/180), potenza*Mathf.Cos(Mathf.PI*angle/180))); 
 		 
 	}
 

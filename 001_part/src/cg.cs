@@ -52,7 +52,7 @@ public class cg : MonoBehaviour {
 
 			//0.17/cos(90-10)
 		
-			this.controller1.Move (new Vector3(0,potenza*Mathf.Sin(3.1415927f*angle/180),potenza*Mathf.Cos(3.1415927f*angle/180))); 
+			this.controller1.Move (new Vector3(0,potenza*Mathf.Sin(Mathf.PI*angle/180),potenza*Mathf.Cos(Mathf.PI*angle/180))); 
 			effect=Mathf.Lerp(effect,blur, timeEffect); 
 			 
 		}
