@@ -48,30 +48,30 @@ public class CameraMenu : MonoBehaviour
 		if (CurrentMenu.fa == 2)
 		{
 			float newY = Mathf.Lerp(transform.position.y, mainmenu, velocita);
-			Vector3 position2 = transform.position;
-			position2.y = newY;
-			transform.position = position2;
+			Vector3 position = transform.position;
+			position.y = newY;
+			transform.position = position;
 		}
 		if (CurrentMenu.fa == 3)
 		{
 			float newY = Mathf.Lerp(transform.position.y, credits, velocita);
-			Vector3 position3 = transform.position;
-			position3.y = newY;
-			transform.position = position3;
+			Vector3 position = transform.position;
+			position.y = newY;
+			transform.position = position;
 		}
 		if (CurrentMenu.fa == 4)
 		{
 			float newY = Mathf.Lerp(transform.position.y, levelmenu, velocita);
-			Vector3 position4 = transform.position;
-			position4.y = newY;
-			transform.position = position4;
+			Vector3 position = transform.position;
+			position.y = newY;
+			transform.position = position;
 		}
 		if (CurrentMenu.fa == 5)
 		{
 			float newY = Mathf.Lerp(transform.position.y, difficultymenu, velocita);
-			Vector3 position5 = transform.position;
-			position5.y = newY;
-			transform.position = position5;
+			Vector3 position = transform.position;
+			position.y = newY;
+			transform.position = position;
 		}
 	}
 

@@ -17,11 +17,11 @@ public class GUIratio : MonoBehaviour
 	/// </summary>
 	public virtual void RefreshAspect()
 	{
-		var f = 1 / Camera.main.aspect;
-		var f2 = transform.localScale.y * f;
-		var vector = transform.localScale;
-		vector.x = f2;
-		transform.localScale = vector;
+		var inverseAspect = 1 / Camera.main.aspect;
+		var scaleX = transform.localScale.y * inverseAspect;
+		var scale = transform.localScale;
+		scale.x = scaleX;
+		transform.localScale = scale;
 	}
 
 	public virtual void Main()

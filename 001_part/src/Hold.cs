@@ -53,27 +53,27 @@ public class Hold : MonoBehaviour
 			if (!held)
 			{
 				float releasedY = Mathf.Lerp(transform.position.y, position4, velocita);
-				Vector3 position2 = transform.position;
-				position2.y = releasedY;
-				transform.position = position2;
+				Vector3 releasedPosition = transform.position;
+				releasedPosition.y = releasedY;
+				transform.position = releasedPosition;
 			}
 			if (!held)
 			{
 				return;
 			}
 			float heldY = Mathf.Lerp(transform.position.y, position1, velocita);
-			Vector3 position3 = transform.position;
-			position3.y = heldY;
-			transform.position = position3;
+			Vector3 heldPosition = transform.position;
+			heldPosition.y = heldY;
+			transform.position = heldPosition;
 			StartCoroutine_Auto(nextmenu());
 		}
 		else
 		{
 			// On any other screen the object eases back to position1.
 			float restY = Mathf.Lerp(transform.position.y, position1, velocita);
-			Vector3 position4 = transform.position;
-			position4.y = restY;
-			transform.position = position4;
+			Vector3 restPosition = transform.position;
+			restPosition.y = restY;
+			transform.position = restPosition;
 		}
 	}
 
