@@ -123,11 +123,11 @@ public class LoadAndScore_mysql : MonoBehaviour
 
 			GameObject player = giocatore.gameObject;
 
-			CharacterMotor characterController = (CharacterMotor) player.GetComponent (typeof(CharacterMotor));
-			characterController.gravity1 = 150;
-			characterController.SetVelocity (Vector3.zero);
-			characterController.jumping.jumping = false;
-			characterController.jumping.holdingJumpButton = false;
+			CharacterMotor characterMotor = (CharacterMotor) player.GetComponent (typeof(CharacterMotor));
+			characterMotor.gravity1 = 150;
+			characterMotor.SetVelocity (Vector3.zero);
+			characterMotor.jumping.jumping = false;
+			characterMotor.jumping.holdingJumpButton = false;
 			player.transform.position = playerStartPos;
 
 			GameObject videocamera =  GameObject.Find ("CAMERABNP1");
@@ -142,8 +142,8 @@ public class LoadAndScore_mysql : MonoBehaviour
 			GameObject collezione = GameObject.Find ("BONUSES");
 			if (collezione != null) {
 				foreach (Transform dot  in collezione.transform) {
-					TriggerExplode dot1 = (TriggerExplode) dot.GetComponent (typeof(TriggerExplode));
-					dot1.Reset ();
+					TriggerExplode dotTrigger = (TriggerExplode) dot.GetComponent (typeof(TriggerExplode));
+					dotTrigger.Reset ();
 				}
 			}
 				
@@ -153,8 +153,8 @@ public class LoadAndScore_mysql : MonoBehaviour
 	
 			// This turns the in-game HUD text back on.
 			var children = hudIngame.GetComponentsInChildren (typeof(TextMesh));
-			foreach(TextMesh test in children) {
-				test.active = true;
+			foreach(TextMesh hudText in children) {
+				hudText.active = true;
 			}
 
 			if (endlessManager) StartCoroutine_Auto(endlessManager.reset());
@@ -222,9 +222,9 @@ public class LoadAndScore_mysql : MonoBehaviour
 				default : level_id= 1; break;
 			}
 			int difficulty_id = 1;
-			int difficulty2 = 0;
-			difficulty2 = PlayerPrefs.GetInt("Difficulty");
-			switch (difficulty2) {
+			int storedDifficulty = 0;
+			storedDifficulty = PlayerPrefs.GetInt("Difficulty");
+			switch (storedDifficulty) {
 			case 0 : difficulty_id = 2; break;
 			case 1 : difficulty_id = 3; break;
 			case 2 : difficulty_id = 4; break;

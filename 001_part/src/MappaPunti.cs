@@ -29,7 +29,7 @@ public class MappaPunti : UnityEngine.MonoBehaviour
             // only when player1 starts there.
             this.distanzainiziale = (UnityEngine.Vector3.Distance(UnityEngine.Vector3.zero, this.arrivo.position));
             // Splits the run into numTacche+1 steps. With arrivo 1100 from the origin, unita is
-            // 100, and with 550 left num is 5 marks.
+            // 100, and with 550 left filledMarks is 5.
             this.unita = this.distanzainiziale / (this.numTacche + 1);
         }
         
@@ -44,13 +44,13 @@ public class MappaPunti : UnityEngine.MonoBehaviour
             if (!this.stopcharging)
             {
                 this.distanza = (UnityEngine.Vector3.Distance(this.player1.position, this.arrivo.position));
-                // num is negative when the player is farther away than the starting distance; the
+                // filledMarks is negative when the player is farther away than the starting distance; the
                 // bar then shows all blanks.
-                int num = (int) ((this.distanzainiziale - this.distanza) / this.unita);
+                int filledMarks = (int) ((this.distanzainiziale - this.distanza) / this.unita);
                 string text = "[";
                 for (int i = 0; i < this.numTacche; i++)
                 {
-                    if (i < num)
+                    if (i < filledMarks)
                     {
                         text = text + "|";
                     }
@@ -67,7 +67,7 @@ public class MappaPunti : UnityEngine.MonoBehaviour
                 }
                 
                 // Once this holds, the bar freezes for the rest of the level.
-                if ((num >= this.numTacche))
+                if ((filledMarks >= this.numTacche))
                 {
                     this.stopcharging = true;
                 }
