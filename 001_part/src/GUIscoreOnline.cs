@@ -7,7 +7,7 @@ public class GUIscoreOnline : MonoBehaviour
 {
 	private string secretKey;
 
-	private string loginIdUrl;
+	private string leaderboardScript;
 
 	public GUISkin mySkin;
 
@@ -38,7 +38,7 @@ public class GUIscoreOnline : MonoBehaviour
 	public GUIscoreOnline()
 	{
 		secretKey = "YOUR_SECRET_KEY";
-		loginIdUrl = "get_sumero.php?";
+		leaderboardScript = "get_sumero.php?";
 		timename = string.Empty;
 		difficultyname = string.Empty;
 		levelname = string.Empty;
@@ -56,7 +56,7 @@ public class GUIscoreOnline : MonoBehaviour
 	public virtual IEnumerator Get_Leaderboard()
 	{
 		string hash = Md5.Md5Sum(LoginManager.user_id_volatile.ToString() + secretKey);
-		string my_url = PlayerPrefs.GetString("GlobalUrl") + loginIdUrl + "user_id=" + LoginManager.user_id_volatile.ToString() + "&difficulty=" + difficulty.ToString()[1] + "&level=" + level.ToString()[1] + "&find_me=" + find_me.ToString()[1] + "&timewindow=" + timewindow.ToString()[1] + "&page=" + (page * 10).ToString() + "&hash=" + hash;
+		string my_url = PlayerPrefs.GetString("GlobalUrl") + leaderboardScript + "user_id=" + LoginManager.user_id_volatile.ToString() + "&difficulty=" + difficulty.ToString()[1] + "&level=" + level.ToString()[1] + "&find_me=" + find_me.ToString()[1] + "&timewindow=" + timewindow.ToString()[1] + "&page=" + (page * 10).ToString() + "&hash=" + hash;
 		WWW hs_get = new WWW(my_url);
 		yield return hs_get;
 		if (!string.IsNullOrEmpty(hs_get.error))
