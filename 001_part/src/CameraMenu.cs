@@ -34,39 +34,39 @@ public class CameraMenu : MonoBehaviour
 
 	/// <summary>
 	/// Eases the camera 10% of the remaining distance per physics step toward the screen chosen by
-	/// CurrentMenu.fa; other ids leave it still.
+	/// CurrentMenu.screen; other ids leave it still.
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
-		if (CurrentMenu.fa == 1)
+		if (CurrentMenu.screen == 1)
 		{
 			float newY = Mathf.Lerp(transform.position.y, startmenu, velocita);
 			Vector3 position = transform.position;
 			position.y = newY;
 			transform.position = position;
 		}
-		if (CurrentMenu.fa == 2)
+		if (CurrentMenu.screen == 2)
 		{
 			float newY = Mathf.Lerp(transform.position.y, mainmenu, velocita);
 			Vector3 position = transform.position;
 			position.y = newY;
 			transform.position = position;
 		}
-		if (CurrentMenu.fa == 3)
+		if (CurrentMenu.screen == 3)
 		{
 			float newY = Mathf.Lerp(transform.position.y, credits, velocita);
 			Vector3 position = transform.position;
 			position.y = newY;
 			transform.position = position;
 		}
-		if (CurrentMenu.fa == 4)
+		if (CurrentMenu.screen == 4)
 		{
 			float newY = Mathf.Lerp(transform.position.y, levelmenu, velocita);
 			Vector3 position = transform.position;
 			position.y = newY;
 			transform.position = position;
 		}
-		if (CurrentMenu.fa == 5)
+		if (CurrentMenu.screen == 5)
 		{
 			float newY = Mathf.Lerp(transform.position.y, difficultymenu, velocita);
 			Vector3 position = transform.position;

@@ -7,7 +7,7 @@ public class Credits : MonoBehaviour
 	public virtual void Update()
 	{
 		// Only on the credits screen (id 3) does releasing Action reload the main menu.
-		if (CurrentMenu.fa == 3 && Input.GetButtonUp("Action"))
+		if (CurrentMenu.screen == 3 && Input.GetButtonUp("Action"))
 		{
 			Application.LoadLevel("MAIN_MENU");
 		}

@@ -11,7 +11,7 @@ public class CurrentMenu : MonoBehaviour
 	/// difficulty.
 	/// </summary>
 	[NonSerialized]
-	public static int fa = 1;
+	public static int screen = 1;
 
 	public CurrentMenu()
 	{
@@ -21,7 +21,7 @@ public class CurrentMenu : MonoBehaviour
 	public virtual void Start()
 	{
 		// The scene's serialized value chooses which screen opens first.
-		fa = SelectCurrent;
+		screen = SelectCurrent;
 	}
 
 	public virtual void Main()

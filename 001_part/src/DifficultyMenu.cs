@@ -47,7 +47,7 @@ public class DifficultyMenu : MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
-		if (thismenu == CurrentMenu.fa && Input.GetButton("Action"))
+		if (thismenu == CurrentMenu.screen && Input.GetButton("Action"))
 		{
 			float newY = Mathf.Lerp(nero.position.y, newposition, 0.1f);
 			Vector3 position = nero.position;
@@ -58,7 +58,7 @@ public class DifficultyMenu : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (thismenu == CurrentMenu.fa)
+		if (thismenu == CurrentMenu.screen)
 		{
 			// Started every frame, but switchingnow lets only one cycle run; repeat calls just
 			// check for a release.

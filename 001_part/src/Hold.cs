@@ -32,7 +32,7 @@ public class Hold : MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
-		if (CurrentMenu.fa == 1)
+		if (CurrentMenu.screen == 1)
 		{
 			if (Input.GetButton("Action"))
 			{
@@ -80,7 +80,7 @@ public class Hold : MonoBehaviour
 	public virtual IEnumerator nextmenu()
 	{
 		yield return new WaitForSeconds(1f);
-		CurrentMenu.fa = 2;
+		CurrentMenu.screen = 2;
 	}
 
 	public virtual void Main()

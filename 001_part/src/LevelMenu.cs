@@ -41,7 +41,7 @@ public class LevelMenu : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		if (thismenu == CurrentMenu.fa && Input.GetButton("Action"))
+		if (thismenu == CurrentMenu.screen && Input.GetButton("Action"))
 		{
 			float newY = Mathf.Lerp(nero.position.y, newposition, 0.1f);
 			Vector3 position = nero.position;
@@ -52,7 +52,7 @@ public class LevelMenu : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (thismenu == CurrentMenu.fa)
+		if (thismenu == CurrentMenu.screen)
 		{
 			StartCoroutine_Auto(switching());
 			if (CurrentSelection == 1)
@@ -76,14 +76,14 @@ public class LevelMenu : MonoBehaviour
 		if (Input.GetButtonUp("Action") && CurrentSelection == 1)
 		{
 			SelectedLevel.Level = 1;
-			CurrentMenu.fa = 5;
+			CurrentMenu.screen = 5;
 			// Reset so the difficulty screen does not act on a stale choice.
 			CurrentSelection = 0;
 		}
 		if (Input.GetButtonUp("Action") && CurrentSelection == 2)
 		{
 			SelectedLevel.Level = 2;
-			CurrentMenu.fa = 5;
+			CurrentMenu.screen = 5;
 			CurrentSelection = 0;
 		}
 		if (Input.GetButtonUp("Action") && CurrentSelection == 3)

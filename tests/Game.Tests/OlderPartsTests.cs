@@ -64,18 +64,18 @@ public class OlderPartsTests
         Assert.True(hold.held && hold.transform.position.y < 0);
         Engine.Release("Space");
         Engine.StepSeconds(0.9f);
-        Assert.Equal(1, CurrentMenu.fa);
+        Assert.Equal(1, CurrentMenu.screen);
         Engine.StepSeconds(2);
-        Assert.Equal(2, CurrentMenu.fa);
+        Assert.Equal(2, CurrentMenu.screen);
         Assert.Equal(-45f, camera.position.y, 0);
 
-        CurrentMenu.fa = 4;   // the main screen's entries are not in the code: the test picks the level screen
+        CurrentMenu.screen = 4;   // the main screen's entries are not in the code: the test picks the level screen
         Engine.Press("Space");
         Engine.StepSeconds(1.5f);
         Engine.Release("Space");
         Engine.Step(1);
         Assert.Equal(2, SelectedLevel.Level);
-        Assert.Equal(5, CurrentMenu.fa);
+        Assert.Equal(5, CurrentMenu.screen);
         Engine.Press("Space");
         Engine.StepSeconds(2.5f);
         Engine.Release("Space");
@@ -85,7 +85,7 @@ public class OlderPartsTests
 
         Engine.LoadScene(0);
         Engine.Step(1);
-        CurrentMenu.fa = 3;
+        CurrentMenu.screen = 3;
         Engine.Press("Space");
         Engine.Step(1);
         Engine.Release("Space");
