@@ -30,7 +30,6 @@ public class NewCon : UnityEngine.MonoBehaviour
 
     public virtual void Update()
     {
-        bool may = true;
         // While any of these system buttons is held, nothing here updates and the action flags
         // keep their previous values.
         if (!UnityEngine.Input.GetButton("Restart") && !UnityEngine.Input.GetButton("Pause") && !UnityEngine.Input.GetButton("Exit") && !UnityEngine.Input.GetButton("Mute"))
@@ -138,7 +137,7 @@ public class NewCon : UnityEngine.MonoBehaviour
                 this.action = false;
                 // checkdown records that the button was held last frame. The first frame without
                 // it raises actionup once and then clears it.
-                if (this.checkdown == may)
+                if (this.checkdown)
                 {
                     this.actionup = true;
                     this.checkdown = false;

@@ -49,13 +49,12 @@ public class PauseTime : UnityEngine.MonoBehaviour
 
     public virtual void Update()
     {
-        bool may = true;
         this.UpdatePause();
         if (UnityEngine.Input.GetButton("Exit"))
         {
             // Time and volume are restored before leaving, so the menu does not open frozen and
             // silent.
-            if (paused == may)
+            if (paused)
             {
                 UnityEngine.Time.timeScale = this.diffTime;
                 UnityEngine.PlayerPrefs.SetFloat("Volume", 1);
@@ -73,7 +72,6 @@ public class PauseTime : UnityEngine.MonoBehaviour
 
     public virtual void UpdatePause()
     {
-        bool ok = true;
         if (canPause)
         {
             // press input pause
@@ -101,7 +99,7 @@ public class PauseTime : UnityEngine.MonoBehaviour
         
         if (pausePressed)
         {
-            if (paused == ok)
+            if (paused)
             {
                 this.Unpause();
             }

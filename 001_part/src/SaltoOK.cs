@@ -15,17 +15,16 @@ public class SaltoOK : UnityEngine.MonoBehaviour
 
     public virtual void LateUpdate()
     {
-        bool isTrue = true;
         // Mode 0 plays the jump on actionup and any other value on actiondown, only while
         // grounded.
         if ((this.control == 0))
         {
-            if (this.NewCon.actionup == isTrue && this.player1.isGrounded)
+            if (this.NewCon.actionup && this.player1.isGrounded)
             {
                 Music_Script.Play(this.saltoAudio);
             }
         }
-        else if (this.NewCon.actiondown == isTrue && this.player1.isGrounded)
+        else if (this.NewCon.actiondown && this.player1.isGrounded)
         {
             Music_Script.Play(this.saltoAudio);
         }

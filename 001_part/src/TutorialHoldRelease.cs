@@ -20,17 +20,15 @@ public class TutorialHoldRelease : MonoBehaviour
 	{
 		// In the editor the box is red for hold zones and blue for release zones. Its depth
 		// follows the object's z scale.
-		bool s = true;
-		if (hold == s) Gizmos.color = Color.red;
+		if (hold) Gizmos.color = Color.red;
 		if (!hold) Gizmos.color = Color.blue;
 		Gizmos.DrawCube(transform.position, new Vector3(10, 60, 10 * transform.localScale.z));
 	}
 
 	public virtual void OnTriggerEnter()
 	{
-		bool a = true;
 		// Tints the TUTORIAL object to match this zone's type when the player enters.
-		if (hold == a) circle.renderer.material.SetColor("_Emission", Color.red);
+		if (hold) circle.renderer.material.SetColor("_Emission", Color.red);
 		if (!hold) circle.renderer.material.SetColor("_Emission", Color.blue);
 	}
 

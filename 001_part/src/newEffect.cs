@@ -14,7 +14,6 @@ public class NewEffect : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		var change = true;		
 
 		// Above bnspeed forward speed grayscale is switched off; at or below it, back on.
 		if (player1.velocity.z > bnspeed)
@@ -29,7 +28,7 @@ public class NewEffect : MonoBehaviour {
 		}
 		else
 		{
-			if (bnchanged == change)
+			if (bnchanged)
 			{
 				bnchanged = false;
 				bn.enabled = true;
