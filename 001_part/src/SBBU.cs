@@ -31,15 +31,14 @@ public class SBBU : UnityEngine.MonoBehaviour
 
     public virtual void Update()
     {
-        bool isTrue = true;
         // The boom plays once on rising past boomSpeed - 5 and re-arms only after falling below
         // it. With 600 both edges are 595, so holding exactly 595 changes nothing.
         if (!(this.player1.velocity.z <= (this.boomSpeed - 5)) && !this.boomPlayed)
         {
             Music_Script.Play(this.boomSound);
-            this.boomPlayed = isTrue;
+            this.boomPlayed = true;
         }
-        if (!(this.player1.velocity.z >= (this.boomSpeed - 5)) && this.boomPlayed == isTrue) this.boomPlayed = false;
+        if (!(this.player1.velocity.z >= (this.boomSpeed - 5)) && this.boomPlayed) this.boomPlayed = false;
         // There are three bands above boomSpeed: with 600 they are up to 625, up to 700, and
         // beyond.
         if (!(this.player1.velocity.z <= this.boomSpeed))
@@ -52,7 +51,7 @@ public class SBBU : UnityEngine.MonoBehaviour
                 this.vento.volume = 0f;
                 // noGlow sets the tint once per entry into this band; the slow branch clears it
                 // again.
-                if (this.noGlow == isTrue)
+                if (this.noGlow)
                 {
                     this.glow.glowTint.r = 1f;
                     this.glow.glowTint.g = 0.7f;
@@ -65,9 +64,9 @@ public class SBBU : UnityEngine.MonoBehaviour
                 if (!this.blurring) Cannon.effect = UnityEngine.Mathf.Lerp(Cannon.effect, this.blur, 0.5f);
                 if (!(Cannon.effect <= this.soglia))
                 {
-                    this.blurring = isTrue;
+                    this.blurring = true;
                 }
-                if (this.blurring == isTrue) Cannon.effect = UnityEngine.Mathf.Lerp(Cannon.effect, 0f, 0.1f);
+                if (this.blurring) Cannon.effect = UnityEngine.Mathf.Lerp(Cannon.effect, 0f, 0.1f);
             }
             else if (!(this.player1.velocity.z >= (this.boomSpeed + 100)))
             {

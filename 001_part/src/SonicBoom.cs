@@ -76,8 +76,6 @@ public class SonicBoom : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// Always true; comparing against it works as a plain truth test.
-		bool boomedNext = true;
 		int i;
 		for (i = 0; i < playerNum; i++)
 		{
@@ -94,7 +92,7 @@ public class SonicBoom : MonoBehaviour
 			}
 			if (players[i].velocity.z < boomSpeed - 5)
 			{
-				if (boomPlayed == boomedNext)
+				if (boomPlayed)
 				{
 					boomPlayed = false;
 				}
@@ -120,7 +118,7 @@ public class SonicBoom : MonoBehaviour
 				{
 					blurring = true;
 				}
-				if (blurring == boomedNext)
+				if (blurring)
 				{
 					Cannon.effect = Mathf.Lerp(Cannon.effect, 0, 0.1f);
 				}

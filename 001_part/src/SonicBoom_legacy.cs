@@ -39,7 +39,6 @@ public class SonicBoom_legacy : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool boomedNext = true;
 		if (player1.velocity.z > boomSpeed - 5)
 		{
 			if (!boomPlayed)
@@ -50,7 +49,7 @@ public class SonicBoom_legacy : MonoBehaviour
 		}
 		if (player1.velocity.z < boomSpeed - 5)
 		{
-			if (boomPlayed == boomedNext)
+			if (boomPlayed)
 			{
 				boomPlayed = false;
 			}
@@ -62,7 +61,7 @@ public class SonicBoom_legacy : MonoBehaviour
 			vento.volume = 0;
 			// The tint is set once when entering gold; noGlow stops it being rewritten every
 			// frame.
-			if (noGlow == boomedNext)
+			if (noGlow)
 			{
 				glow.glowTint.r = 1;
 				glow.glowTint.g = 0.7f;
@@ -77,7 +76,7 @@ public class SonicBoom_legacy : MonoBehaviour
 			{
 				blurring = true;
 			}
-			if (blurring == boomedNext)
+			if (blurring)
 			{
 				Cannon.effect = Mathf.Lerp(Cannon.effect, 0, 0.1f);
 			}

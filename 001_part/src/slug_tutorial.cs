@@ -141,7 +141,6 @@ public class slug_tutorial : MonoBehaviour
 	/// </summary>
 	private void tutorialProgram()
 	{
-		bool pressed = true;
 		switch (tutorialStage)
 		{
 		case 0:
@@ -150,7 +149,7 @@ public class slug_tutorial : MonoBehaviour
 			if (controlType == 0)
 			{
 				((TextMesh)text1.GetComponent(typeof(TextMesh))).text = "Hold any button to run";
-				if (newcon.action == pressed)
+				if (newcon.action)
 				{
 					slugSpent = timeStep - (float)slugTotal;
 					// Example: 35 platforms against a goal of 70 shows "50 %".
@@ -166,7 +165,7 @@ public class slug_tutorial : MonoBehaviour
 					textPositionZ = 120f;
 				}
 			}
-			else if (newcon.action == pressed)
+			else if (newcon.action)
 			{
 				slugSpent = 0;
 				slugTotal = (int)timeStep;
@@ -303,7 +302,7 @@ public class slug_tutorial : MonoBehaviour
 			slugSpent = timeStep - (float)slugTotal;
 			// Releasing always clears isHolding; control type 0 sets it while held, others while
 			// released.
-			if (newcon.actionup == pressed)
+			if (newcon.actionup)
 			{
 				isHolding = false;
 			}
@@ -314,7 +313,7 @@ public class slug_tutorial : MonoBehaviour
 			else if (controlType == 0)
 			{
 				((TextMesh)text1.GetComponent(typeof(TextMesh))).text = "hold to land";
-				if (newcon.action == pressed)
+				if (newcon.action)
 				{
 					isHolding = true;
 				}
@@ -390,7 +389,7 @@ public class slug_tutorial : MonoBehaviour
 				tutorialStage = 10;
 			}
 			// hasLanded makes each touchdown count once until the player is airborne again.
-			if (startLanding == pressed)
+			if (startLanding)
 			{
 				if (player1Controller.isGrounded && !hasLanded)
 				{
@@ -484,7 +483,7 @@ public class slug_tutorial : MonoBehaviour
 			else
 			{
 				((TextMesh)text1.GetComponent(typeof(TextMesh))).text = consecutiveLandings + " / " + consecutiveJumpsToWin;
-				if (startLanding == pressed)
+				if (startLanding)
 				{
 					if (player1Controller.isGrounded && !hasLanded)
 					{
