@@ -486,9 +486,8 @@ public class MultiplayerManager : BaseMenu {
 		// below. Only then is the respawn kept.
 		while ( !( Physics.Raycast (trans.position, Vector3.down, 1000) ) ) {
 		
-        	var respawn2 = trans.position.z +100;
             var pos2 = trans.position;
-            pos2.z = respawn2;
+            pos2.z = trans.position.z +100;
             trans.position = pos2;
             
         }

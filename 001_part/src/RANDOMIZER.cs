@@ -57,9 +57,8 @@ public class RANDOMIZER : UnityEngine.MonoBehaviour
     public virtual void Update()
     {
         // Follows the player along z only; x and y stay put.
-        float z = this.player1.transform.position.z + this.distance1;
         UnityEngine.Vector3 newTransform = this.transform.position;
-        newTransform.z = z;
+        newTransform.z = this.player1.transform.position.z + this.distance1;
         this.transform.position = newTransform;
     }
 

@@ -26,13 +26,11 @@ public class RunningAnimation : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         animazione = ((UnityEngine.Object) this.Corsa).name;
-        int yrot = 0;
         UnityEngine.Quaternion newRotation = this.transform.rotation;
-        newRotation.y = yrot;
+        newRotation.y = 0;
         this.transform.rotation = newRotation;
-        int zrot = 0;
         UnityEngine.Quaternion newerRotation = this.transform.rotation;
-        newerRotation.z = zrot;
+        newerRotation.z = 0;
         this.transform.rotation = newerRotation;
     }
     

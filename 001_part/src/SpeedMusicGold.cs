@@ -21,7 +21,7 @@ public class SpeedMusicGold : MonoBehaviour
 		if (player1.velocity.z < boost)
 		{
 			audio.pitch = player1.velocity.z / 600;
-			audio.volume = audio.volume = Mathf.Lerp(audio.volume, 1, 0.01f);
+			audio.volume = Mathf.Lerp(audio.volume, 1, 0.01f);
 		}
 		if (player1.velocity.z >= boost)
 		{
@@ -32,7 +32,7 @@ public class SpeedMusicGold : MonoBehaviour
 			}
 			if (player1.velocity.z < gold)
 			{
-				audio.volume = audio.volume = Mathf.Lerp(audio.volume, 0, 0.01f);
+				audio.volume = Mathf.Lerp(audio.volume, 0, 0.01f);
 			}
 		}
 	}

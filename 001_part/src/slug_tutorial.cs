@@ -527,9 +527,8 @@ public class slug_tutorial : MonoBehaviour
 			{
 				continue;
 			}
-			int platformY = (levelHeight + holeHeight) * slugSize;
 			Vector3 position = getSlugObject(i).transform.position;
-			position.y = (float)platformY;
+			position.y = (levelHeight + holeHeight) * slugSize;
 			getSlugObject(i).transform.position = position;
 			if (holeHeight < levelHeight)
 			{
@@ -537,9 +536,8 @@ public class slug_tutorial : MonoBehaviour
 			}
 			// Each recycled platform goes one slugSize beyond the last placed, keeping the row
 			// contiguous; lastSlug must be updated in the same step.
-			float platformZ = getSlugObject(lastSlug).transform.position.z + (float)slugSize;
 			Vector3 position2 = getSlugObject(i).transform.position;
-			position2.z = platformZ;
+			position2.z = getSlugObject(lastSlug).transform.position.z + slugSize;
 			getSlugObject(i).transform.position = position2;
 			getSlugObject(i).transform.position = getSlugObject(i).transform.position + slugAllocation;
 			getSlugObject(i).active = true;
@@ -557,13 +555,11 @@ public class slug_tutorial : MonoBehaviour
 				// In stage 9, height and presence come from the "tutorial" segment at the current
 				// count; a platform_land result of 0 leaves a gap.
 				holeHeight = (int)segments.platform_height("tutorial", slugSpent);
-				int platformY = (levelHeight + holeHeight) * slugSize;
 				Vector3 position = getSlugObject(i).transform.position;
-				position.y = (float)platformY;
+				position.y = (levelHeight + holeHeight) * slugSize;
 				getSlugObject(i).transform.position = position;
-				float platformZ = getSlugObject(lastSlug).transform.position.z + (float)slugSize;
 				Vector3 position2 = getSlugObject(i).transform.position;
-				position2.z = platformZ;
+				position2.z = getSlugObject(lastSlug).transform.position.z + slugSize;
 				getSlugObject(i).transform.position = position2;
 				if (segments.platform_land("tutorial", slugSpent) != 0)
 				{
@@ -588,13 +584,11 @@ public class slug_tutorial : MonoBehaviour
 	public virtual void Update()
 	{
 		// Text follows the player at fixed offsets on z and y.
-		float textZ = player1.position.z + textPositionZ;
 		Vector3 position = text1.transform.position;
-		position.z = textZ;
+		position.z = player1.position.z + textPositionZ;
 		text1.transform.position = position;
-		float textY = player1.position.y + textPositionY;
 		Vector3 position2 = text1.transform.position;
-		position2.y = textY;
+		position2.y = player1.position.y + textPositionY;
 		text1.transform.position = position2;
 		// Platforms move before the stage logic so slugSpent sees this frame's count.
 		if (tutorialStage == 9)
