@@ -93,7 +93,7 @@ public class PauseTime : UnityEngine.MonoBehaviour
                 UnityEngine.PlayerPrefs.SetFloat("Volume", 0);
                 UnityEngine.AudioListener.volume = 0;
                 UnityEngine.Time.timeScale = 0f;
-                ((UnityEngine.Behaviour) this.menuScript).enabled = true;
+                this.menuScript.enabled = true;
             }
         }
         
@@ -124,6 +124,6 @@ public class PauseTime : UnityEngine.MonoBehaviour
         UnityEngine.Time.timeScale = this.diffTime;
         UnityEngine.PlayerPrefs.SetFloat("Volume", 1);
         UnityEngine.AudioListener.volume = 1;
-        ((UnityEngine.Behaviour) this.menuScript).enabled = false;
+        this.menuScript.enabled = false;
     }
 }

@@ -29,8 +29,8 @@ public class RANDOMIZER : UnityEngine.MonoBehaviour
     {
         this.starttime = UnityEngine.Time.realtimeSinceStartup;
         this.cubeAvailable = new System.Collections.Stack(this.cubeNum);
-        UnityEngine.Shader standardShader = (UnityEngine.Shader) UnityEngine.Shader.Find("Diffuse");
-        int quality = (int) UnityEngine.PlayerPrefs.GetInt("Quality");
+        UnityEngine.Shader standardShader = UnityEngine.Shader.Find("Diffuse");
+        int quality = UnityEngine.PlayerPrefs.GetInt("Quality");
         for (int i = 0; i < this.cubeNum; i++)
         {
             // Cubes wait at z=-100 until used. Their colliders are removed, so they never block

@@ -25,7 +25,7 @@ public class RunningAnimation : UnityEngine.MonoBehaviour
 
     public virtual void Start()
     {
-        animazione = ((UnityEngine.Object) this.Corsa).name;
+        animazione = this.Corsa.name;
         UnityEngine.Quaternion newRotation = this.transform.rotation;
         newRotation.y = 0;
         this.transform.rotation = newRotation;
@@ -53,12 +53,12 @@ public class RunningAnimation : UnityEngine.MonoBehaviour
         
         if (!this.giocatore.isGrounded)
         {
-            this.animation.Stop(((UnityEngine.Object) this.Corsa).name);
+            this.animation.Stop(this.Corsa.name);
         }
         
         if (this.giocatore.velocity.z == 0)
         {
-            this.animation.Stop(((UnityEngine.Object) this.Corsa).name);
+            this.animation.Stop(this.Corsa.name);
             // Started every frame while standing. The stoguardando latch lets only the first one
             // play the idle clip after 5 seconds.
             this.StartCoroutine(this.guardando());
@@ -79,16 +79,16 @@ public class RunningAnimation : UnityEngine.MonoBehaviour
         {
             this.stoguardando = 1;
             yield return new UnityEngine.WaitForSeconds(5);
-            this.animation.Play(((UnityEngine.Object) this.Fermo).name);
+            this.animation.Play(this.Fermo.name);
         }
     }
 
     public virtual System.Collections.IEnumerator correndo()
     {
-        this.animation[((UnityEngine.Object) this.Fermo).name].normalizedTime = UnityEngine.Mathf.Lerp(this.animation[((UnityEngine.Object) this.Fermo).name].normalizedTime, 0, 0.1f);
+        this.animation[this.Fermo.name].normalizedTime = UnityEngine.Mathf.Lerp(this.animation[this.Fermo.name].normalizedTime, 0, 0.1f);
         yield return new UnityEngine.WaitForSeconds(2);
-        this.animation.Stop(((UnityEngine.Object) this.Fermo).name);
-        this.animation.Play(((UnityEngine.Object) this.Corsa).name);
+        this.animation.Stop(this.Fermo.name);
+        this.animation.Play(this.Corsa.name);
     }
 
     public virtual void Main()
