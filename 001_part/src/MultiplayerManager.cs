@@ -718,7 +718,7 @@ public class MultiplayerManager : BaseMenu {
 					                    
 					                    // The win squares wrap every squaresPerLine. With 4 per
 					                    // line, square j = 5 goes in row 6, column 1.
-					                    int line2 = 5 + (int)(j / squaresPerLine);
+					                    int line2 = 5 + j / squaresPerLine;
 					                    
 				    	    			GUI.DrawTexture(new Rect(posX + winWidth*index + (margin + squareWidth )*(j % squaresPerLine), posY + line2*btnHeight + line2 * margin, squareWidth, squareWidth), 
 						    	    		(playerVictories[i] <= j ? emptySquareTexture : fullSquareTexture));

@@ -110,7 +110,7 @@ public class ShowEndGameHUD : BaseMenu
 		// Integer division: on a 720 pixel screen the gap is 9, and below 80 pixels it is 0.
 		float MARGIN_TOP_BOTTOM = Screen.height / 80;
 		int imin = 0;
-		GUI.Button(new Rect(MARGIN_RIGHT, (float)MARGIN_TOP, w, h), speed + " " + METERS_PER_SECOND_ABBR, "newscore");
+		GUI.Button(new Rect(MARGIN_RIGHT, MARGIN_TOP, w, h), speed + " " + METERS_PER_SECOND_ABBR, "newscore");
 		imin++;
 		GUI.Button(new Rect(MARGIN_RIGHT, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM, w, h), dist + " " + METERS_ABBR, "newscore");
 		// Skipping this row also moves the gold and score rows up, since imin only grows for rows

@@ -84,8 +84,8 @@ public class TRAGUARDO : UnityEngine.MonoBehaviour
                 this.p1wins = true;
                 UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), buttonPadding, buttonWidth, (UnityEngine.Screen.height / 20)), "P1 WINS!", "menutitle");
                 UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), buttonPadding, buttonWidth, (UnityEngine.Screen.height / 20)), "P2 LOSES", "newscore");
-                UnityEngine.GUI.Button(new UnityEngine.Rect((System.Convert.ToInt32(UnityEngine.Screen.width / 4) - System.Convert.ToInt32(buttonWidth / 2)), (buttonPadding + System.Convert.ToInt32(UnityEngine.Screen.height / 20) + System.Convert.ToInt32(UnityEngine.Screen.height / 80)), buttonWidth, System.Convert.ToInt32(UnityEngine.Screen.height / 20)), "SCORE: [" + TRAGUARDO.p1nwins + "]", "menutitle");
-                UnityEngine.GUI.Button(new UnityEngine.Rect((3 * System.Convert.ToInt32(UnityEngine.Screen.width / 4) - System.Convert.ToInt32(buttonWidth / 2)), (buttonPadding + System.Convert.ToInt32(UnityEngine.Screen.height / 20) + System.Convert.ToInt32(UnityEngine.Screen.height / 80)), buttonWidth, System.Convert.ToInt32(UnityEngine.Screen.height / 20)), "SCORE: [" + TRAGUARDO.p2nwins + "]", "newscore");
+                UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), (buttonPadding + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p1nwins + "]", "menutitle");
+                UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), (buttonPadding + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p2nwins + "]", "newscore");
                 this.StartCoroutine(this.Reload());
             }
         }
@@ -105,10 +105,10 @@ public class TRAGUARDO : UnityEngine.MonoBehaviour
             }
             
             this.p2wins = true;
-            UnityEngine.GUI.Button(new UnityEngine.Rect((System.Convert.ToInt32(UnityEngine.Screen.width / 4) - System.Convert.ToInt32(buttonWidth / 2)), buttonPadding, buttonWidth, System.Convert.ToInt32(UnityEngine.Screen.height / 20)), "P1 LOSES", "menutitle");
-            UnityEngine.GUI.Button(new UnityEngine.Rect((3 * System.Convert.ToInt32(UnityEngine.Screen.width / 4) - System.Convert.ToInt32(buttonWidth / 2)), buttonPadding, buttonWidth, System.Convert.ToInt32(UnityEngine.Screen.height / 20)), "P2 WINS!", "newscore");
-            UnityEngine.GUI.Button(new UnityEngine.Rect((System.Convert.ToInt32(UnityEngine.Screen.width / 4) - System.Convert.ToInt32(buttonWidth / 2)), (buttonPadding + System.Convert.ToInt32(UnityEngine.Screen.height / 20) + System.Convert.ToInt32(UnityEngine.Screen.height / 80)), buttonWidth, System.Convert.ToInt32(UnityEngine.Screen.height / 20)), "SCORE: [" + TRAGUARDO.p1nwins + "]", "menutitle");
-            UnityEngine.GUI.Button(new UnityEngine.Rect((3 * System.Convert.ToInt32(UnityEngine.Screen.width / 4) - System.Convert.ToInt32(buttonWidth / 2)), (buttonPadding + System.Convert.ToInt32(UnityEngine.Screen.height / 20) + System.Convert.ToInt32(UnityEngine.Screen.height / 80)), buttonWidth, System.Convert.ToInt32(UnityEngine.Screen.height / 20)), "SCORE: [" + TRAGUARDO.p2nwins + "]", "newscore");
+            UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), buttonPadding, buttonWidth, UnityEngine.Screen.height / 20), "P1 LOSES", "menutitle");
+            UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), buttonPadding, buttonWidth, UnityEngine.Screen.height / 20), "P2 WINS!", "newscore");
+            UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), (buttonPadding + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p1nwins + "]", "menutitle");
+            UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), (buttonPadding + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p2nwins + "]", "newscore");
             this.StartCoroutine(this.Reload());
         }
     }

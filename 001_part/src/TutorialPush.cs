@@ -18,7 +18,7 @@ public class TutorialPush : MonoBehaviour
 	/// </summary>
 	public virtual System.Collections.IEnumerator go()
 	{
-		yield return new WaitForSeconds((float)10);
+		yield return new WaitForSeconds(10);
 		StartCoroutine_Auto(LS.endLevel());
 	}
 

@@ -101,7 +101,7 @@ public class Valori : MonoBehaviour
 		testo1.text = RuntimeServices.op_Addition(testovelocita.ToString(), METERS_PER_SECOND_ABBR);
 		// Only z travel since Start counts. Example: 400 units with misura 20 gives 3 × 400 / 20 =
 		// 60.
-		distanza = (int)(3 * Vector3.Distance(new Vector3((float)0, (float)0, (float)partenza), new Vector3(0, 0, camera1.position.z)) / misura);
+		distanza = (int)(3 * Vector3.Distance(new Vector3(0, 0, partenza), new Vector3(0, 0, camera1.position.z)) / misura);
 		testo2.text = RuntimeServices.op_Addition(distanza.ToString(), METERS_ABBR);
 		tempo = Time.timeSinceLevelLoad - lastStart;
 		tempo = Mathf.Round(tempo * 10) / 10;

@@ -61,8 +61,8 @@ public class shaderDisable : MonoBehaviour
 				}
 			}
 			RenderSettings.fogColor = Color.black;
-			RenderSettings.fogStartDistance = (float)0;
-			RenderSettings.fogEndDistance = (float)1300;
+			RenderSettings.fogStartDistance = 0;
+			RenderSettings.fogEndDistance = 1300;
 			RenderSettings.ambientLight = color3;
 			RenderSettings.fog = true;
 			RenderSettings.fogMode = FogMode.Linear;
@@ -79,7 +79,7 @@ public class shaderDisable : MonoBehaviour
 		// In single player, above speed 600 the light and ambient ease toward color1 and color4 at
 		// a rate of about deltaTime per frame. At or below that speed, and in multiplayer, they
 		// snap back to color2 and color3.
-		if (quality == 1) if (singleplayer) if (!(playersController[0].velocity.z <= (float)600)) {
+		if (quality == 1) if (singleplayer) if (!(playersController[0].velocity.z <= 600)) {
 			light.color = Color.Lerp(light.color, color1, 1 * Time.deltaTime);
 			RenderSettings.ambientLight = Color.Lerp(RenderSettings.ambientLight, color4, 1 * Time.deltaTime);
 		} else {
