@@ -34,7 +34,7 @@ public class slug : MonoBehaviour
 		slugArray = new GameObject[nSlug];
 		for (int index = 0; index < nSlug; index++)
 		{
-			slugArray[index] = UnityEngine.Object.Instantiate(units[0], new Vector3(0f, 0f, (float)(index * slugSize)), Quaternion.identity) as GameObject;
+			slugArray[index] = UnityEngine.Object.Instantiate(units[0], new Vector3(0f, 0f, index * slugSize), Quaternion.identity) as GameObject;
 		}
 		lastSlug = nSlug - 1;
 	}
@@ -57,7 +57,7 @@ public class slug : MonoBehaviour
 		for (int i = 0; i < nSlug; i++)
 		{
 			// Only platforms whose centre the player has passed are moved to the front.
-			if (slugArray[i].transform.position.z + (float)(slugSize / 2) >= player1.position.z)
+			if (slugArray[i].transform.position.z + slugSize / 2 >= player1.position.z)
 			{
 				continue;
 			}
@@ -66,8 +66,8 @@ public class slug : MonoBehaviour
 				nextSegment();
 			}
 			Vector3 position = slugArray[i].transform.position;
-			position.y = (float)((int)segments.platform_height(segmentName, segmentStep) * slugSize);
-			position.z = slugArray[lastSlug].transform.position.z + (float)slugSize;
+			position.y = (int)segments.platform_height(segmentName, segmentStep) * slugSize;
+			position.z = slugArray[lastSlug].transform.position.z + slugSize;
 			slugArray[i].transform.position = position;
 			slugArray[i].active = segments.platform_land(segmentName, segmentStep) != 0;
 			segmentStep++;
@@ -82,7 +82,7 @@ public class slug : MonoBehaviour
 	{
 		for (int index = 0; index < nSlug; index++)
 		{
-			slugArray[index].transform.position = new Vector3(0f, 0f, (float)(index * slugSize));
+			slugArray[index].transform.position = new Vector3(0f, 0f, index * slugSize);
 			slugArray[index].active = true;
 		}
 		lastSlug = nSlug - 1;

@@ -111,7 +111,7 @@ public class slug_tutorial : MonoBehaviour
 		GameObject[] units = GameObject.FindGameObjectsWithTag("units");
 		for (int index = 0; index < nSlug; index++)
 		{
-			slugArray.Push(UnityEngine.Object.Instantiate(units[0], new Vector3(0f, 0f, (float)(index * 40)), Quaternion.identity) as GameObject);
+			slugArray.Push(UnityEngine.Object.Instantiate(units[0], new Vector3(0f, 0f, index * 40), Quaternion.identity) as GameObject);
 		}
 		// Quality setting 1 swaps each platform's first child to the Diffuse shader with no
 		// texture.
@@ -151,9 +151,9 @@ public class slug_tutorial : MonoBehaviour
 				((TextMesh)text1.GetComponent(typeof(TextMesh))).text = "Hold any button to run";
 				if (newcon.action)
 				{
-					slugSpent = timeStep - (float)slugTotal;
+					slugSpent = timeStep - slugTotal;
 					// Example: 35 platforms against a goal of 70 shows "50 %".
-					string percent = (slugSpent / (float)slugGoal_Sprint0 * 100f).ToString("0");
+					string percent = (slugSpent / slugGoal_Sprint0 * 100f).ToString("0");
 					((TextMesh)text1.GetComponent(typeof(TextMesh))).text = percent + " %";
 					// The text drifts ahead while progress builds and snaps back to 120 on reset.
 					textPositionZ += 0.2f;
@@ -173,12 +173,12 @@ public class slug_tutorial : MonoBehaviour
 			}
 			else
 			{
-				slugSpent = timeStep - (float)slugTotal;
-				string autoText = "running is auto: " + (slugSpent / (float)slugGoal_Sprint0 * 100f).ToString("0");
+				slugSpent = timeStep - slugTotal;
+				string autoText = "running is auto: " + (slugSpent / slugGoal_Sprint0 * 100f).ToString("0");
 				((TextMesh)text1.GetComponent(typeof(TextMesh))).text = autoText + " %";
 				textPositionZ += 0.2f;
 			}
-			if (!(slugSpent < (float)slugGoal_Sprint0))
+			if (!(slugSpent < slugGoal_Sprint0))
 			{
 				tutorialStage = 1;
 				slugSpent = 0;
@@ -188,8 +188,8 @@ public class slug_tutorial : MonoBehaviour
 		case 1:
 			textPositionZ = 120f;
 			((TextMesh)text1.GetComponent(typeof(TextMesh))).text = "100 %";
-			slugSpent = timeStep - (float)slugTotal;
-			if (!(slugSpent < (float)slugGoal_Sprint1))
+			slugSpent = timeStep - slugTotal;
+			if (!(slugSpent < slugGoal_Sprint1))
 			{
 				tutorialStage = 2;
 				slugSpent = 0;
@@ -199,7 +199,7 @@ public class slug_tutorial : MonoBehaviour
 		case 2:
 			// The instruction shows until eight platforms before the hole; after that the counter
 			// or nothing.
-			if (slugSpent <= (float)(slugSpentHoleBegin - 8))
+			if (slugSpent <= slugSpentHoleBegin - 8)
 			{
 				if (controlType == 0)
 				{
@@ -218,13 +218,13 @@ public class slug_tutorial : MonoBehaviour
 			{
 				((TextMesh)text1.GetComponent(typeof(TextMesh))).text = string.Empty;
 			}
-			slugSpent = timeStep - (float)slugTotal;
+			slugSpent = timeStep - slugTotal;
 			// The curve, sampled at platform count, sets the height of upcoming platforms to shape
 			// the jump.
 			holeHeight = (int)height_jump_curve.Evaluate(slugSpent);
 			// Falling below the level floor counts as a missed jump: the floor drops by HoleDeep
 			// levels, the streak resets and placement restarts from the edge platform.
-			if (!(player1.position.y >= (float)(levelHeight * slugSize)))
+			if (!(player1.position.y >= levelHeight * slugSize))
 			{
 				slugTotal = (int)timeStep;
 				slugSpent = 0;
@@ -234,7 +234,7 @@ public class slug_tutorial : MonoBehaviour
 			}
 			// Surviving past the hole span plus nSlug platforms counts one successful jump and
 			// starts the next hole.
-			if (!(slugSpent <= (float)(slugSpentHoleBegin + nSlug)))
+			if (!(slugSpent <= slugSpentHoleBegin + nSlug))
 			{
 				slugTotal = (int)timeStep;
 				consecutiveJumps++;
@@ -252,8 +252,8 @@ public class slug_tutorial : MonoBehaviour
 			break;
 		case 4:
 			((TextMesh)text1.GetComponent(typeof(TextMesh))).text = "3 / 3";
-			slugSpent = timeStep - (float)slugTotal;
-			if (!(slugSpent < (float)slugGoal_Sprint4))
+			slugSpent = timeStep - slugTotal;
+			if (!(slugSpent < slugGoal_Sprint4))
 			{
 				tutorialStage = 5;
 				slugSpent = 0;
@@ -269,8 +269,8 @@ public class slug_tutorial : MonoBehaviour
 			{
 				((TextMesh)text1.GetComponent(typeof(TextMesh))).text = "landing is important";
 			}
-			slugSpent = timeStep - (float)slugTotal;
-			if (!(slugSpent < (float)slugGoal_Sprint4))
+			slugSpent = timeStep - slugTotal;
+			if (!(slugSpent < slugGoal_Sprint4))
 			{
 				tutorialStage = 6;
 				slugSpent = 0;
@@ -289,7 +289,7 @@ public class slug_tutorial : MonoBehaviour
 			else
 			{
 				((TextMesh)text1.GetComponent(typeof(TextMesh))).text = string.Empty;
-				slugSpent = timeStep - (float)slugTotal;
+				slugSpent = timeStep - slugTotal;
 			}
 			if (!(slugSpent <= 6f))
 			{
@@ -299,7 +299,7 @@ public class slug_tutorial : MonoBehaviour
 			}
 			break;
 		case 7:
-			slugSpent = timeStep - (float)slugTotal;
+			slugSpent = timeStep - slugTotal;
 			// Releasing always clears isHolding; control type 0 sets it while held, others while
 			// released.
 			if (newcon.actionup)
@@ -346,10 +346,10 @@ public class slug_tutorial : MonoBehaviour
 			}
 			break;
 		case 8:
-			slugSpent = timeStep - (float)slugTotal;
+			slugSpent = timeStep - slugTotal;
 			((TextMesh)text1.GetComponent(typeof(TextMesh))).text = "land on each platform";
-			slugSpent = timeStep - (float)slugTotal;
-			if (!(slugSpent < (float)slugGoal_Sprint8))
+			slugSpent = timeStep - slugTotal;
+			if (!(slugSpent < slugGoal_Sprint8))
 			{
 				tutorialStage = 9;
 				startLanding = false;
@@ -362,7 +362,7 @@ public class slug_tutorial : MonoBehaviour
 			// Falling more than one platform height below the floor fails the drill: floor drops,
 			// the rearmost platform becomes the anchor, all platforms reappear and stage 10 shows
 			// "try again".
-			if (!(player1.position.y + (float)slugSize >= (float)(levelHeight * slugSize)))
+			if (!(player1.position.y + slugSize >= levelHeight * slugSize))
 			{
 				slugTotal = (int)timeStep;
 				slugSpent = 0;
@@ -403,33 +403,33 @@ public class slug_tutorial : MonoBehaviour
 			}
 			// Landings count only after LandTestLimitBegin platforms, so ground before the first
 			// hole is ignored.
-			if (!(slugSpent <= (float)LandTestLimitBegin))
+			if (!(slugSpent <= LandTestLimitBegin))
 			{
 				startLanding = true;
 			}
 			// After CumulativeHolesLenght platforms the drill moves to the scoring stage 11.
-			if (!(slugSpent <= (float)CumulativeHolesLenght))
+			if (!(slugSpent <= CumulativeHolesLenght))
 			{
 				tutorialStage = 11;
 				slugSpent = 0;
 				slugTotal = (int)timeStep;
 			}
-			slugSpent = timeStep - (float)slugTotal;
+			slugSpent = timeStep - slugTotal;
 			break;
 		case 10:
 			((TextMesh)text1.GetComponent(typeof(TextMesh))).text = "try again";
-			slugSpent = timeStep - (float)slugTotal;
-			if (!(slugSpent < (float)CumulativeHolesLenght))
+			slugSpent = timeStep - slugTotal;
+			if (!(slugSpent < CumulativeHolesLenght))
 			{
 				slugSpent = 0;
 				slugTotal = (int)timeStep;
 				tutorialStage = 9;
 			}
-			slugSpent = timeStep - (float)slugTotal;
+			slugSpent = timeStep - slugTotal;
 			break;
 		case 11:
-			slugSpent = timeStep - (float)slugTotal;
-			if (!(player1.position.y + (float)slugSize >= (float)(levelHeight * slugSize)))
+			slugSpent = timeStep - slugTotal;
+			if (!(player1.position.y + slugSize >= levelHeight * slugSize))
 			{
 				slugTotal = (int)timeStep;
 				slugSpent = 0;
@@ -459,7 +459,7 @@ public class slug_tutorial : MonoBehaviour
 			}
 			// Once past LandTestLimitEnd, three landings pass; fewer retry stage 9 after the full
 			// hole length.
-			if (!(slugSpent <= (float)LandTestLimitEnd))
+			if (!(slugSpent <= LandTestLimitEnd))
 			{
 				if (consecutiveLandings >= 3)
 				{
@@ -470,7 +470,7 @@ public class slug_tutorial : MonoBehaviour
 				else
 				{
 					((TextMesh)text1.GetComponent(typeof(TextMesh))).text = "land on each platform";
-					if (!(slugSpent < (float)CumulativeHolesLenght))
+					if (!(slugSpent < CumulativeHolesLenght))
 					{
 						slugSpent = 0;
 						consecutiveLandings = 0;
@@ -499,7 +499,7 @@ public class slug_tutorial : MonoBehaviour
 			break;
 		case 12:
 			((TextMesh)text1.GetComponent(typeof(TextMesh))).text = "well done";
-			slugSpent = timeStep - (float)slugTotal;
+			slugSpent = timeStep - slugTotal;
 			// After 30 platforms the text slides toward the player and the ending coroutine starts
 			// once, guarded by tutorialendbool.
 			if (!(slugSpent < 30f))
@@ -523,7 +523,7 @@ public class slug_tutorial : MonoBehaviour
 		for (int i = 0; i < nSlug; i++)
 		{
 			// Only platforms whose centre the player has passed are recycled to the front.
-			if (getSlugObject(i).transform.position.z + (float)(slugSize / 2) >= player1.position.z)
+			if (getSlugObject(i).transform.position.z + slugSize / 2 >= player1.position.z)
 			{
 				continue;
 			}
@@ -550,7 +550,7 @@ public class slug_tutorial : MonoBehaviour
 	{
 		for (int i = 0; i < nSlug; i++)
 		{
-			if (!(getSlugObject(i).transform.position.z + (float)(slugSize / 2) >= player1.position.z))
+			if (!(getSlugObject(i).transform.position.z + slugSize / 2 >= player1.position.z))
 			{
 				// In stage 9, height and presence come from the "tutorial" segment at the current
 				// count; a platform_land result of 0 leaves a gap.
