@@ -57,9 +57,9 @@ public class RANDOMIZER : UnityEngine.MonoBehaviour
     public virtual void Update()
     {
         // Follows the player along z only; x and y stay put.
-        UnityEngine.Vector3 newTransform = this.transform.position;
-        newTransform.z = this.player1.transform.position.z + this.distance1;
-        this.transform.position = newTransform;
+        UnityEngine.Vector3 newPosition = this.transform.position;
+        newPosition.z = this.player1.transform.position.z + this.distance1;
+        this.transform.position = newPosition;
     }
 
     public virtual System.Collections.IEnumerator CubeLoop()

@@ -40,10 +40,9 @@ public class SonicBoom : MonoBehaviour
 	public virtual void Start()
 	{
 		gold = 0;
-		// The name is the reverse of its value: true means the "Multiplayer" pref is 0, so only
-		// player1 is tracked.
-		bool multiplayer = PlayerPrefs.GetInt("Multiplayer", 0) == 0;
-		if (multiplayer || RuntimeServices.EqualityOperator(players, null) || players.Length == 0)
+		// True when the "Multiplayer" pref is 0; then only player1 is tracked.
+		bool singleplayer = PlayerPrefs.GetInt("Multiplayer", 0) == 0;
+		if (singleplayer || RuntimeServices.EqualityOperator(players, null) || players.Length == 0)
 		{
 			players = new CharacterController[1];
 			players[0] = player1;

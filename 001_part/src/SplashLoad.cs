@@ -64,14 +64,14 @@ public class SplashLoad : MonoBehaviour
 			}
 			else
 			{
-				float rndFace = totalDistance / 100000f;
-				if (rndFace > 9)
+				float faceIndex = totalDistance / 100000f;
+				if (faceIndex > 9)
 				{
-					rndFace = 9;
+					faceIndex = 9;
 				}
 				GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty);
 				// Random.value is in 0..1, so the face shakes by less than a pixel.
-				GUI.Box(new Rect(Random.value, Random.value, Screen.width - Random.value, Screen.height - Random.value), face[(int)rndFace]);
+				GUI.Box(new Rect(Random.value, Random.value, Screen.width - Random.value, Screen.height - Random.value), face[(int)faceIndex]);
 			}
 		}
 	}

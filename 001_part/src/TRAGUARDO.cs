@@ -42,7 +42,7 @@ public class TRAGUARDO : UnityEngine.MonoBehaviour
         int buttonWidth = UnityEngine.Screen.width / 6;
         // The prompt row sits at one third of the screen height. On 1080 it starts at 360 and is
         // 54 tall. The score row starts at 360+54+13=427.
-        float buttonPadding = UnityScript.Lang.UnityBuiltins.parseFloat(UnityEngine.Screen.height / 3);
+        float promptTop = UnityScript.Lang.UnityBuiltins.parseFloat(UnityEngine.Screen.height / 3);
         // Style sizes are rewritten from the screen height on every GUI pass, so they follow
         // resolution changes.
         UnityEngine.GUI.skin.customStyles[19].fixedHeight = UnityEngine.Screen.height / 20;
@@ -60,12 +60,12 @@ public class TRAGUARDO : UnityEngine.MonoBehaviour
         
         if (!this.p1ok)
         {
-            UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), buttonPadding, buttonWidth, (UnityEngine.Screen.height / 20)), "HOLD A", "menutitle");
+            UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), promptTop, buttonWidth, (UnityEngine.Screen.height / 20)), "HOLD A", "menutitle");
         }
         
         if (!this.p2ok)
         {
-            UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), buttonPadding, buttonWidth, (UnityEngine.Screen.height / 20)), "HOLD L", "newscore");
+            UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), promptTop, buttonWidth, (UnityEngine.Screen.height / 20)), "HOLD L", "newscore");
         }
         
         // P1 takes the round by passing finale in z, or when P2 drops below altezzamorte.
@@ -82,10 +82,10 @@ public class TRAGUARDO : UnityEngine.MonoBehaviour
                 }
                 
                 this.p1wins = true;
-                UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), buttonPadding, buttonWidth, (UnityEngine.Screen.height / 20)), "P1 WINS!", "menutitle");
-                UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), buttonPadding, buttonWidth, (UnityEngine.Screen.height / 20)), "P2 LOSES", "newscore");
-                UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), (buttonPadding + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p1nwins + "]", "menutitle");
-                UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), (buttonPadding + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p2nwins + "]", "newscore");
+                UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), promptTop, buttonWidth, (UnityEngine.Screen.height / 20)), "P1 WINS!", "menutitle");
+                UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), promptTop, buttonWidth, (UnityEngine.Screen.height / 20)), "P2 LOSES", "newscore");
+                UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), (promptTop + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p1nwins + "]", "menutitle");
+                UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), (promptTop + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p2nwins + "]", "newscore");
                 this.StartCoroutine(this.Reload());
             }
         }
@@ -105,10 +105,10 @@ public class TRAGUARDO : UnityEngine.MonoBehaviour
             }
             
             this.p2wins = true;
-            UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), buttonPadding, buttonWidth, UnityEngine.Screen.height / 20), "P1 LOSES", "menutitle");
-            UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), buttonPadding, buttonWidth, UnityEngine.Screen.height / 20), "P2 WINS!", "newscore");
-            UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), (buttonPadding + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p1nwins + "]", "menutitle");
-            UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), (buttonPadding + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p2nwins + "]", "newscore");
+            UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), promptTop, buttonWidth, UnityEngine.Screen.height / 20), "P1 LOSES", "menutitle");
+            UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), promptTop, buttonWidth, UnityEngine.Screen.height / 20), "P2 WINS!", "newscore");
+            UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width / 4 - buttonWidth / 2), (promptTop + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p1nwins + "]", "menutitle");
+            UnityEngine.GUI.Button(new UnityEngine.Rect((3 * (UnityEngine.Screen.width / 4) - buttonWidth / 2), (promptTop + UnityEngine.Screen.height / 20 + UnityEngine.Screen.height / 80), buttonWidth, UnityEngine.Screen.height / 20), "SCORE: [" + TRAGUARDO.p2nwins + "]", "newscore");
             this.StartCoroutine(this.Reload());
         }
     }
