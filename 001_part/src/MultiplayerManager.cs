@@ -140,11 +140,11 @@ public class MultiplayerManager : BaseMenu {
 		buttonLabels[1] = GUI_Service.getString(GUI_Service.StringEnum.MENU);
 		
 		string stringWait = GUI_Service.getString(GUI_Service.StringEnum.PLEASE_WAIT);
-		// The localised wait string must hold one '#' separator, because both tmp[0] and tmp[1]
-		// are read.
-		string[] tmp = stringWait.Split("#"[0]);
-		waitString1 = tmp[0];
-		waitString2 = tmp[1];
+		// The localised wait string must hold one '#' separator, because both waitParts[0] and
+		// waitParts[1] are read.
+		string[] waitParts = stringWait.Split("#"[0]);
+		waitString1 = waitParts[0];
+		waitString2 = waitParts[1];
 		
 		buyString = GUI_Service.getString(GUI_Service.StringEnum.BUYNOW);
 		continueString = GUI_Service.getString(GUI_Service.StringEnum.CONTINUE);
@@ -166,12 +166,12 @@ public class MultiplayerManager : BaseMenu {
 		clickAction[BTN_REMATCH] = delegate() {
 			
 			// A rematch clears every slot's saved win count before the level is reset.
-			int[] victoThreshold = new int[PLAYER_MAX];
+			int[] zeroVictories = new int[PLAYER_MAX];
 			
 			for (int i=0; i< PLAYER_MAX; i++)
-				victoThreshold[i] = 0;
+				zeroVictories[i] = 0;
 			
-			PlayerPrefsX.SetIntArray("PlayersVictories", victoThreshold);
+			PlayerPrefsX.SetIntArray("PlayersVictories", zeroVictories);
 			
 			StartCoroutine(ResetLevel());
 		};
@@ -440,7 +440,7 @@ public class MultiplayerManager : BaseMenu {
 			int ranking = 0;
 			
 			for (int j = 0; j < playerNum; j++) {	
-				int e = (int)victoryCopy[PLAYER_MAX - 1 - j];
+				int victoryCount = (int)victoryCopy[PLAYER_MAX - 1 - j];
 							
 				int currentRank = ranking;
 				for (int i = 0; i < PLAYER_MAX; i++)
@@ -448,7 +448,7 @@ public class MultiplayerManager : BaseMenu {
 					if (activePlayers[i]) {
 						// The -1 check stops a player already placed through an earlier equal
 						// value from being placed again.
-						if (e == playerVictories[i] && playerRank[i] == -1) {
+						if (victoryCount == playerVictories[i] && playerRank[i] == -1) {
 						
 							playerRank[i] = currentRank;
 							playerOrder[ranking] = i;

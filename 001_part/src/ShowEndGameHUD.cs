@@ -105,38 +105,38 @@ public class ShowEndGameHUD : BaseMenu
 		// i*(h + gap).
 		float w = GUI_Service.getMenuButtonWidth() * 1.5f;
 		float h = GUI.skin.button.fixedHeight;
-		float MARGIN_RIGHT = Screen.width / 2 - w / 2;
+		float MARGIN_LEFT = Screen.width / 2 - w / 2;
 		int MARGIN_TOP = !GUI_Service.isLandscape() ? Screen.height / 4 : Screen.height / 6;
 		// Integer division: on a 720 pixel screen the gap is 9, and below 80 pixels it is 0.
 		float MARGIN_TOP_BOTTOM = Screen.height / 80;
-		int imin = 0;
-		GUI.Button(new Rect(MARGIN_RIGHT, MARGIN_TOP, w, h), speed + " " + METERS_PER_SECOND_ABBR, "newscore");
-		imin++;
-		GUI.Button(new Rect(MARGIN_RIGHT, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM, w, h), dist + " " + METERS_ABBR, "newscore");
-		// Skipping this row also moves the gold and score rows up, since imin only grows for rows
+		int row = 0;
+		GUI.Button(new Rect(MARGIN_LEFT, MARGIN_TOP, w, h), speed + " " + METERS_PER_SECOND_ABBR, "newscore");
+		row++;
+		GUI.Button(new Rect(MARGIN_LEFT, MARGIN_TOP + row * h + row * MARGIN_TOP_BOTTOM, w, h), dist + " " + METERS_ABBR, "newscore");
+		// Skipping this row also moves the gold and score rows up, since row only grows for rows
 		// that are drawn.
 		if (currentLevel != "RANDOM")
 		{
-			imin++;
-			GUI.Button(new Rect(MARGIN_RIGHT, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM, w, h), bonus + " " + DOTS, "newscore");
+			row++;
+			GUI.Button(new Rect(MARGIN_LEFT, MARGIN_TOP + row * h + row * MARGIN_TOP_BOTTOM, w, h), bonus + " " + DOTS, "newscore");
 		}
-		imin++;
-		GUI.Button(new Rect(MARGIN_RIGHT, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM, w, h), gold + " " + GOLD, "newscore");
-		imin++;
-		GUI.Button(new Rect(MARGIN_RIGHT, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM, w, h), score + " " + POINTS_ABBR, "newscore");
+		row++;
+		GUI.Button(new Rect(MARGIN_LEFT, MARGIN_TOP + row * h + row * MARGIN_TOP_BOTTOM, w, h), gold + " " + GOLD, "newscore");
+		row++;
+		GUI.Button(new Rect(MARGIN_LEFT, MARGIN_TOP + row * h + row * MARGIN_TOP_BOTTOM, w, h), score + " " + POINTS_ABBR, "newscore");
 		// Menu and retry buttons only appear when endLevel is set; otherwise a retry hint suited
 		// to the platform is shown.
 		if (endLevel)
 		{
-			imin++;
+			row++;
 			GUI.SetNextControlName(buttonLabels[BTN_MENU]);
-			if (GUI.Button(new Rect(MARGIN_RIGHT, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM, w, h), buttonLabels[BTN_MENU], "button_white"))
+			if (GUI.Button(new Rect(MARGIN_LEFT, MARGIN_TOP + row * h + row * MARGIN_TOP_BOTTOM, w, h), buttonLabels[BTN_MENU], "button_white"))
 			{
 				clickAction[BTN_MENU]();
 			}
-			imin++;
+			row++;
 			GUI.SetNextControlName(buttonLabels[BTN_RESTART]);
-			if (GUI.Button(new Rect(MARGIN_RIGHT, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM, w, h), buttonLabels[BTN_RESTART], "button_white"))
+			if (GUI.Button(new Rect(MARGIN_LEFT, MARGIN_TOP + row * h + row * MARGIN_TOP_BOTTOM, w, h), buttonLabels[BTN_RESTART], "button_white"))
 			{
 				clickAction[BTN_RESTART]();
 			}
@@ -148,21 +148,21 @@ public class ShowEndGameHUD : BaseMenu
 		{
 			if (GUI_Service.isOuya())
 			{
-				imin++;
-				GUI.Button(new Rect(MARGIN_RIGHT + 50, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM, w / 8, h), restartButton, "back_label");
-				GUI.Button(new Rect(MARGIN_RIGHT + h / 4, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM + 10, w, h), GUI_Service.getString(GUI_Service.StringEnum.PRESS_O_TO_RETRY), "button3");
+				row++;
+				GUI.Button(new Rect(MARGIN_LEFT + 50, MARGIN_TOP + row * h + row * MARGIN_TOP_BOTTOM, w / 8, h), restartButton, "back_label");
+				GUI.Button(new Rect(MARGIN_LEFT + h / 4, MARGIN_TOP + row * h + row * MARGIN_TOP_BOTTOM + 10, w, h), GUI_Service.getString(GUI_Service.StringEnum.PRESS_O_TO_RETRY), "button3");
 			}
 			else
 			{
 				if (GUI_Service.isMobilePlatform())
 				{
-					imin++;
-					GUI.Button(new Rect(MARGIN_RIGHT, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM, w, h), string.Empty + TAP_ANYWHERE_TO_RETRY, "button3");
+					row++;
+					GUI.Button(new Rect(MARGIN_LEFT, MARGIN_TOP + row * h + row * MARGIN_TOP_BOTTOM, w, h), string.Empty + TAP_ANYWHERE_TO_RETRY, "button3");
 				}
 				else
 				{
-					imin++;
-					GUI.Button(new Rect(MARGIN_RIGHT, MARGIN_TOP + imin * h + imin * MARGIN_TOP_BOTTOM, w, h), string.Empty + PRESS_R_TO_RETRY, "button3");
+					row++;
+					GUI.Button(new Rect(MARGIN_LEFT, MARGIN_TOP + row * h + row * MARGIN_TOP_BOTTOM, w, h), string.Empty + PRESS_R_TO_RETRY, "button3");
 				}
 			}
 		}
