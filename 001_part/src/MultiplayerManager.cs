@@ -150,13 +150,13 @@ public class MultiplayerManager : BaseMenu {
 		continueString = GUI_Service.getString(GUI_Service.StringEnum.CONTINUE);
 		featureString = GUI_Service.getString(GUI_Service.StringEnum.FEATURES) + Notification.price;
 		
-		pnString = new string[4];
+		pnString = new string[PLAYER_MAX];
 		pnString[0] = GUI_Service.getString(GUI_Service.StringEnum.P1);
 		pnString[1] = GUI_Service.getString(GUI_Service.StringEnum.P2);
 		pnString[2] = GUI_Service.getString(GUI_Service.StringEnum.P3);
 		pnString[3] = GUI_Service.getString(GUI_Service.StringEnum.P4);
 		
-		posString = new string[4];
+		posString = new string[PLAYER_MAX];
 		posString[0] = GUI_Service.getString(GUI_Service.StringEnum._1ST);
 		posString[1] = GUI_Service.getString(GUI_Service.StringEnum._2ND);
 		posString[2] = GUI_Service.getString(GUI_Service.StringEnum._3RD);
